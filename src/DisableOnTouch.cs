@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class DisableOnTOuch : MonoBehaviour
+{
+    void OnTriggerEnter(Collider obj)
+    {
+        if (obj.gameObject.tag == "Car")
+        {
+            // Only the mesh is hidden. The collider stays, so this trigger still fires.
+            gameObject.GetComponent<MeshRenderer>().enabled = false;
+        }
+    }
+}

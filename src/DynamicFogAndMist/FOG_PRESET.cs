@@ -1,0 +1,17 @@
+namespace DynamicFogAndMist
+{
+    /// <summary>
+    /// Clear is member 0 and is what an unset field holds.
+    /// </summary>
+    public enum FOG_PRESET
+    {
+        Clear,
+        Mist,
+        WindyMist,
+        GroundFog,
+        Fog,
+        HeavyFog,
+        SandStorm,
+        Custom
+    }
+}

@@ -1,0 +1,2 @@
+using GameFramework.UI.Dialogs.Components;
+using UnityEngine;
