@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Canvas and CanvasGroup: a canvas draws nothing; a group's interactable and blocksRaycasts gate the host's pointer.
+namespace UnityEngine
+{
+    public class Canvas : Behaviour { }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}
