@@ -1,6 +1,5 @@
 using GameFramework.GameObjects.Components;
 using GameFramework.GameStructure;
-using I2.Loc;
 using UnityEngine;
 
 public class BlueprintCollector : MonoBehaviour

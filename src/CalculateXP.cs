@@ -85,7 +85,7 @@ public class CalculateXP : MonoBehaviour {
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "virtual_currency_name", "xp", false);
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "xp", ((DA2Chapter)world).XPValueToUnlock, false);
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-					if (RALVENIXGameConstants.gameModePlayed == GameMode.Campaign) {
+					if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 					} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "chapter_played", "extreme", false);

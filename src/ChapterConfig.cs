@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Polyperfect;
 using UnityEngine;
 using UnityEngine.UI.Extensions;
 

@@ -2,13 +2,11 @@ using UnityEngine;
 using System.Collections;
 using Prime31;
 using System.Collections.Generic;
-using Battlehub.Utils;
 using System;
 using GameFramework;
 using GameFramework.GameObjects;
 using GameFramework.GameStructure;
 using GameFramework.Localisation.ObjectModel;
-using GameFramework.Localisation.UnityComponents;
 
 public class G2WIAPHelper : MonoBehaviour
 {

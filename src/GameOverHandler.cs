@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using Pixelplacement;
 using UnityEngine.UI;
 using System.IO;
-using GameFramework.GameStructure.Map;
 using GameFramework.GameObjects.Components;
 using UnityEngine.SceneManagement;
 using Prime31;

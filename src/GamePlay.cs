@@ -1,7 +1,6 @@
 using GameFramework.GameObjects.Components;
 using GameFramework.GameStructure;
 using GameFramework.GameStructure.Game;
-using GameFramework.GameStructure.Map;
 using Prime31;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Prime31;
 using GameFramework.GameStructure.Game;
-using GameFramework.GameObjects.Helpers;
 using GameFramework.GameObjects;
 using GameFramework.GameStructure.Levels;
 using GameFramework.GameStructure;
@@ -140,7 +139,7 @@ public class GamePlayManager : MonoBehaviour
 
 		RALVENIXGameConstants.gameModePlayed = RALVENIXGameConstants.gameMode;
 
-		if (RALVENIXGameConstants.gameMode == GameMode.Rural_Environment) 
+		if (RALVENIXGameConstants.gameMode == GameMode.Academy) 
 		{
 			// The level is cast to AcademyLevel only in Rural_Environment, because only that
 			// mode's levels carry a difficulty.
@@ -216,7 +215,7 @@ public class GamePlayManager : MonoBehaviour
 			GameObject.Find ("Rain").transform.parent = myCar.transform;
 		}
 
-		if (RALVENIXGameConstants.gameMode == GameMode.Rural_Environment)
+		if (RALVENIXGameConstants.gameMode == GameMode.Academy)
 		{
 			string LoanedVehicleName = ((AcademyLevel)GameManager.Instance.Levels.Selected).VehicleName;
 
@@ -245,7 +244,7 @@ public class GamePlayManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		if (RALVENIXGameConstants.gameMode == GameMode.Rural_Environment)
+		if (RALVENIXGameConstants.gameMode == GameMode.Academy)
 		{
 			string LoanedVehicleName = ((AcademyLevel)GameManager.Instance.Levels.Selected).VehicleName;
 
@@ -279,7 +278,7 @@ public class GamePlayManager : MonoBehaviour
 
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("start_level", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower(), false);
 
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Rural_Environment) 
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) 
 		{
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("start_level", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower (), false);
 		} 
@@ -488,7 +487,7 @@ public class GamePlayManager : MonoBehaviour
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("gameplay", "gplay_count", RALVENIXGameConstants.GamePlayCounter, false);
 		
 		// The first-time level 1 event is logged only once per install, using a PlayerPrefs flag.
-		if (RALVENIXGameConstants.gameMode == GameMode.Rural_Environment && CurrentLevelNumber == 1 && !PlayerPrefs.HasKey ("FTUE_start_level_1")) 
+		if (RALVENIXGameConstants.gameMode == GameMode.Academy && CurrentLevelNumber == 1 && !PlayerPrefs.HasKey ("FTUE_start_level_1")) 
 		{
 			PlayerPrefs.SetString ("FTUE_start_level_1", "oneTime");
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("ftue_start_level_1", "tap", "tap", false);
@@ -922,7 +921,7 @@ public class GamePlayManager : MonoBehaviour
 
             PlayerPrefs.Save();
 			
-			if (RALVENIXGameConstants.gameMode == GameMode.Rural_Environment) 
+			if (RALVENIXGameConstants.gameMode == GameMode.Academy) 
 			{
 				ACADEMYDIFFICULTY difficulty = ((AcademyLevel)LevelManager.Instance.Level).Difficulty;
 				
@@ -988,7 +987,7 @@ public class GamePlayManager : MonoBehaviour
 			{
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("revive_popup_shown", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower(), false);
 
-				if (RALVENIXGameConstants.gameModePlayed == GameMode.Rural_Environment) 
+				if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) 
 				{
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("revive_popup_shown", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower (), false);
 				} 
@@ -1320,7 +1319,7 @@ public class GamePlayManager : MonoBehaviour
 			{
 				// Entry spots hand the character manager their entry/exit position, while exit
 				// spots start the vehicle-enter routine after 0.2 s.
-				if (pSCharacterAnimationSettings.parkType == ParkingType.ENTRY) 
+				if (pSCharacterAnimationSettings.parkType == ParkingType.ENTER) 
 				{
 					VehicleCharacterSettings.instance._characterManager.EntryPositionFromParking = pSCharacterAnimationSettings.EntryExitPos; 
 				} 

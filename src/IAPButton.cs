@@ -104,7 +104,7 @@ public class IAPButton : MonoBehaviour
 		if (RALVENIXGameConstants.CurrentScene == "InterimScreen" && ShopMenu.instance == null) 
 		{
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-			if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+			if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 			} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_played", "extreme", false);
@@ -146,7 +146,7 @@ public class IAPButton : MonoBehaviour
 	{
 		RALVENIXGameConstants.fb_bought_iap = RALVENIXGameConstants.fb_bought_iap + 1;
 		_currIAPpack.IsPurchased = true;
-		P31Prefs.SetInt (RALVENIXGameConstants.KEY_COINSBALANCEPURCHASED, ScoreManager.GetCoinBalancePurchased () + _currIAPpack.RewardValue);
+		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINSBALANCEPURCHASED, ScoreManager.GetCoinBalancePurchased () + _currIAPpack.RewardValue);
 		PlayerPrefs.Save ();
 	}
 
@@ -183,7 +183,7 @@ public class IAPButton : MonoBehaviour
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("iap_buy", "session", RALVENIXGameConstants.SessionCounter, false);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("iap_buy", "days_since_install", DateMaster.instance.returnDays().ToString (), false);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("iap_buy", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("iap_buy", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 		} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("iap_buy", "chapter_played", "extreme", false);
@@ -203,7 +203,7 @@ public class IAPButton : MonoBehaviour
 
         Debug.Log ("Purchase Succeed");
 		_currIAPpack.IsPurchased = true;
-		P31Prefs.SetInt (RALVENIXGameConstants.KEY_COINSBALANCEPURCHASED, ScoreManager.GetCoinBalancePurchased () + _currIAPpack.RewardValue);
+		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINSBALANCEPURCHASED, ScoreManager.GetCoinBalancePurchased () + _currIAPpack.RewardValue);
 		PlayerPrefs.Save ();
 
 	}
@@ -231,7 +231,7 @@ public class IAPButton : MonoBehaviour
         RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "days_since_install", DateMaster.instance.returnDays().ToString(), false);
 
         RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower(), false);
-        if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal)
+        if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
         {
             RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower(), false);
         }

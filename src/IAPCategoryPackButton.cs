@@ -48,7 +48,7 @@ public class IAPCategoryPackButton : IAPButton
 		base.Start ();
 		if (_descriptionText) 
 		{
-			if (_vehicleCategorytoPurchase == VehicleCategory.SportsProtoGT1) 
+			if (_vehicleCategorytoPurchase == VehicleCategory.SPORTS) 
 			{
 				_descriptionText.text = DescriptionFormat.FormatValue (CarDynamicData.carDynamicData.SortedCategoryCars [(int)_vehicleCategorytoPurchase]._SortedCarsList.Count - 1, _vehicleCategorytoPurchase)
 					.Replace ("\\n", "\n")
@@ -68,7 +68,7 @@ public class IAPCategoryPackButton : IAPButton
 	{
 		if (_descriptionText) 
 		{
-			if (_vehicleCategorytoPurchase == VehicleCategory.SportsProtoGT1) 
+			if (_vehicleCategorytoPurchase == VehicleCategory.SPORTS) 
 			{ 
 				_descriptionText.text = DescriptionFormat.FormatValue (CarDynamicData.carDynamicData.SortedCategoryCars [(int)_vehicleCategorytoPurchase]._SortedCarsList.Count - 1, _vehicleCategorytoPurchase)
 					.Replace ("\\n", "\n")

@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Pixelplacement;
 using GameFramework.GameObjects.Components;
 using GameFramework.GameStructure;
 using GameFramework.GameStructure.Game;
-using GameFramework.GameStructure.Map;
 using UnityEngine.SceneManagement;
 
 /// <summary>

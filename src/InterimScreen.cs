@@ -9,7 +9,6 @@ using UnityEngine.UI;
 using GameFramework.Localisation.ObjectModel;
 using GameFramework.GameObjects.Components;
 using GameFramework.GameStructure;
-using GameFramework.GameStructure.Modes;
 using GameFramework.GameStructure.GameItems.ObjectModel;
 using GameFramework;
 
@@ -127,7 +126,7 @@ public class InterimScreen : MonoBehaviour {
         // Each event is sent one parameter at a time. The last call for an event passes true, and
         // the earlier calls pass false, so extra parameters must go before the true call.
         RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-        if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+        if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_and_win_screen", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
         } else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_and_win_screen", "chapter_played", "extreme", false);
@@ -141,7 +140,7 @@ public class InterimScreen : MonoBehaviour {
         long timetaken = (long)(System.DateTime.Now - RALVENIXGameConstants.levelStartTime).TotalSeconds;
 
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-        if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+        if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
         } else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "chapter_played", "extreme", false);
@@ -173,8 +172,8 @@ public class InterimScreen : MonoBehaviour {
         // With neither the all-cars-chapter pack nor the no-ads pack bought, the stored shown
         // flags are copied as they are. If either pack is owned, every flag is first forced to
         // true, which stops car unlock popups for good.
-        if (!G2WIAPHelper.instance.Store_IAPPacks[(int)IAPPurchaseType.Allcarschapterpack].IsPurchased &&
-            !G2WIAPHelper.instance.Store_IAPPacks[(int)IAPPurchaseType.noads].IsPurchased)
+        if (!G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.ALL_CARS_CHAPTERS_NOADS].IsPurchased &&
+            !G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.NO_ADS].IsPurchased)
         {
             for (var i = 0; i < totalCarsInResources; i++)
             {
@@ -258,7 +257,7 @@ public class InterimScreen : MonoBehaviour {
         // while the screen's parent objects are active.
         if (FreeGiftPopup.activeInHierarchy) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
                 RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
             } else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
                 RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "chapter_played", "extreme", false);
@@ -270,7 +269,7 @@ public class InterimScreen : MonoBehaviour {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "action", "shown", true);
         } else {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
                 RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
             } else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
                 RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_right", "chapter_played", "extreme", false);
@@ -429,7 +428,7 @@ public class InterimScreen : MonoBehaviour {
         }
 
         for (var i = 0; i < CarDynamicData.carDynamicData.SortedDynamicCars.Count; i++) {
-            if (P31Prefs.GetString ("CurrentCar") != CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName) {
+            if (P31Prefs.getString ("CurrentCar") != CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName) {
                 if (CarDynamicData.carDynamicData.SortedDynamicCars [i]._UnlockByCoin) {
                     if (!CarDynamicData.carDynamicData.SortedDynamicCars [i]._IsAssetBundle) {
                         if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._CoinValue != 0) {
@@ -467,7 +466,7 @@ public class InterimScreen : MonoBehaviour {
         // was chosen.
         ScoreManager.UpdateCoinBalance(- CarDynamicData.carDynamicData.SortedDynamicCars [RALVENIXGameConstants.CarUnlockPopUpNumber]._CoinValue);
         P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + CarDynamicData.carDynamicData.SortedDynamicCars[RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName, true);
-        P31Prefs.SetString ("CurrentCar", CarDynamicData.carDynamicData.SortedDynamicCars[RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName);
+        P31Prefs.setString ("CurrentCar", CarDynamicData.carDynamicData.SortedDynamicCars[RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName);
         PlayerPrefs.Save();
         RALVENIXGameConstants.CarUnlockBlip = false;
     }
@@ -541,7 +540,7 @@ public class InterimScreen : MonoBehaviour {
                         storeComboName = curComboUpsellName[1];
 
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower(), false);
-						if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+						if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 						} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_played", "extreme", false);
@@ -566,7 +565,7 @@ public class InterimScreen : MonoBehaviour {
                         storeComboName = curComboUpsellName[1];
 
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower(), false);
-						if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+						if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 						} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("interim_screen_upsell_popup_left", "chapter_played", "extreme", false);
@@ -707,7 +706,7 @@ public class InterimScreen : MonoBehaviour {
     {
         RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen_action", "chapter_name", RALVENIXGameConstants.gameMode.ToString().ToLower(), false);
         RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen_action", "current_level_played", RALVENIXGameConstants.CurrentLevelNumber, false);
-        if (RALVENIXGameConstants.gameMode == GameMode.Normal)
+        if (RALVENIXGameConstants.gameMode == GameMode.Academy)
         {
             RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen_action", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower(), false);
         }
@@ -731,7 +730,7 @@ public class InterimScreen : MonoBehaviour {
         RALVENIXGameConstants.replayComingFrom = "Interim Screen";
         RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen_action", "chapter_name", RALVENIXGameConstants.gameMode.ToString().ToLower(), false);
         RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen_action", "current_level_played", RALVENIXGameConstants.CurrentLevelNumber, false);
-        if (RALVENIXGameConstants.gameMode == GameMode.Normal)
+        if (RALVENIXGameConstants.gameMode == GameMode.Academy)
         {
             RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen_action", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower(), false);
         }
@@ -790,9 +789,9 @@ public class InterimScreen : MonoBehaviour {
             if(eachGameMode != GameMode.Open_World){
                 if(!P31Prefs.getBool(RALVENIXGameConstants.KEY_CHAPTERUNLOCKPOPUPSHOWN + eachGameMode) && !Singleton<GameManager>.Instance.Worlds.GetItem((int)eachGameMode+1).IsUnlocked && 
                    Singleton<GameManager>.Instance.Worlds.GetItem((int)eachGameMode+1).ValueToUnlock > nextModeToUnlockPrice &&
-                   ScoreManager.GetCoinBalance() > P31Prefs.GetInt(RALVENIXGameConstants.KEY_CHAPTERUNLOCKCOINS + eachGameMode, 0))
+                   ScoreManager.GetCoinBalance() > P31Prefs.getInt(RALVENIXGameConstants.KEY_CHAPTERUNLOCKCOINS + eachGameMode, 0))
                 {
-                    nextModeToUnlockPrice = P31Prefs.GetInt(RALVENIXGameConstants.KEY_CHAPTERUNLOCKCOINS + eachGameMode, 0);
+                    nextModeToUnlockPrice = P31Prefs.getInt(RALVENIXGameConstants.KEY_CHAPTERUNLOCKCOINS + eachGameMode, 0);
                 }
             }
         }
@@ -822,7 +821,7 @@ public class InterimScreen : MonoBehaviour {
     {
         // This uses the stored unlock coin key, not the world's ValueToUnlock, so the two must
         // hold the same amount.
-        var coinsRequiredToUnlockChapter = P31Prefs.GetInt (RALVENIXGameConstants.KEY_CHAPTERUNLOCKCOINS + ChapterModeToUnlock, 0);
+        var coinsRequiredToUnlockChapter = P31Prefs.getInt (RALVENIXGameConstants.KEY_CHAPTERUNLOCKCOINS + ChapterModeToUnlock, 0);
         ScoreManager.UpdateCoinBalance(- coinsRequiredToUnlockChapter);
         Singleton<GameManager>.Instance.Worlds.GetItem((int)ChapterModeToUnlock+1).IsUnlocked = true;
         P31Prefs.setBool (RALVENIXGameConstants.KEY_ISCHAPTERUNLOCKED + ChapterModeToUnlock, true);
@@ -876,7 +875,7 @@ public class InterimScreen : MonoBehaviour {
         RALVENIXGameConstants.CoinsEarned += DoubleCoinAmount;
 
         RALVENIXFirebaseHelper.LogFireBaseEvent ("rewarded", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-        if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal) {
+        if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("rewarded", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
         } else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
             RALVENIXFirebaseHelper.LogFireBaseEvent ("rewarded", "chapter_played", "extreme", false);

@@ -44,10 +44,10 @@ public class InterimScreenXPManager : MonoBehaviour {
 		xpLevelUP = int.Parse (xpLevel2[0]);
 		// Same split as in CalculateXP: 7.45 gives level 7 and fill 0.45.
 		float sliderIncValue = float.Parse ("." + xpLevel2[1], CultureInfo.InvariantCulture);
-		BonusCoinsText.gameObject.SetActive (xpLevelUP > P31Prefs.GetInt("currentXPValue", 0));
+		BonusCoinsText.gameObject.SetActive (xpLevelUP > P31Prefs.getInt("currentXPValue", 0));
 		// A level-up happens only when the whole level exceeds the saved one. With nothing saved,
 		// the baseline is 0.
-		if (xpLevelUP > P31Prefs.GetInt("currentXPValue", 0)) {
+		if (xpLevelUP > P31Prefs.getInt("currentXPValue", 0)) {
 			RALVENIXAdHelper.ToggleBanner (false);
 			XPPanel.SetActive (true);
 			StartXPAnim ();
@@ -75,7 +75,7 @@ public class InterimScreenXPManager : MonoBehaviour {
 		}
 		// Saved on every visit, after the comparison above, so the next screen measures from this
 		// level.
-		P31Prefs.SetInt ("currentXPValue", xpLevelUP);
+		P31Prefs.setInt ("currentXPValue", xpLevelUP);
 		RALVENIXGameConstants.previousXPInterimInt = xpLevelUP;
 		// Levels are shown one-based.
 		XPLevelText.text = (1 + xpLevelUP).ToString();
@@ -138,7 +138,7 @@ public class InterimScreenXPManager : MonoBehaviour {
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "virtual_currency_name", "xp", false);
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "xp", ((DA2Chapter)world).XPValueToUnlock, false);
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-				if (RALVENIXGameConstants.gameModePlayed == GameMode.Campaign) {
+				if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 				} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "chapter_played", "extreme", false);
@@ -147,7 +147,7 @@ public class InterimScreenXPManager : MonoBehaviour {
 				}
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, true);
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("chapter_unlock", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-				if (RALVENIXGameConstants.gameModePlayed == GameMode.Campaign) {
+				if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("chapter_unlock", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 				} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("chapter_unlock", "chapter_played", "extreme", false);
@@ -172,7 +172,7 @@ public class InterimScreenXPManager : MonoBehaviour {
 		ScoreManager.UpdateCoinBalance (RALVENIXGameConstants.XPLevelBonus);
 		RALVENIXGameConstants.CoinsEarned += RALVENIXGameConstants.XPLevelBonus;
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("xp_levelup_screen", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Campaign) {
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy) {
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("xp_levelup_screen", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 		} else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme) {
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("xp_levelup_screen", "chapter_played", "extreme", false);

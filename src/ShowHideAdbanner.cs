@@ -1,7 +1,6 @@
 using GameFramework;
 using GameFramework.GameStructure;
 using GameFramework.Preferences;
-using GameFramework.Utilities.AI;
 using UnityEngine;
 using UnityEngine.UI;
 

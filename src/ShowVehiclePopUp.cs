@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using GameFramework.GameObjects.Components;
-using GameFramework.UI.Components;
 using GameFramework.UI.Dialogs.Components;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;

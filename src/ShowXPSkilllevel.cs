@@ -1,4 +1,3 @@
-using Polyperfect;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -11,7 +11,8 @@ namespace UnityEngine
         int instanceId = nextId++;
         internal bool destroyed;
 
-        public string name { get; set; }
+        string nameField;
+        public string name { get { return this is Component c && c.go != null ? c.go.name : nameField; } set { if (this is Component c && c.go != null) c.go.name = value; else nameField = value; } }
         public HideFlags hideFlags { get; set; }
 
         internal Object CloneAsset() { var c = (Object)MemberwiseClone(); c.instanceId = nextId++; return c; }
