@@ -7,7 +7,17 @@ namespace Host.Scenes
     {
         public static void RegisterAll()
         {
-            Engine.RegisterScene("Intro", Intro.Build);
+            Engine.RegisterScene("Intro", IntroBuilder.Build);
+            Engine.RegisterScene("InstructorScene", InstructorSceneBuilder.Build);
+            Engine.RegisterScene("Menu", MenuBuilder.Build);
+            Engine.RegisterScene("Settings", SettingsBuilder.Build);
+            Engine.RegisterScene("Pause", PauseBuilder.Build);
+            Engine.RegisterScene("ChapterSelect", ChapterSelectBuilder.Build);
+            Engine.RegisterScene("Chapter_sel_itouch", ChapterSelectBuilder.Build);
+            Engine.RegisterScene("Academy_LevelSelect", AcademyLevelSelectBuilder.Build);
+            Engine.RegisterScene("LevelSelect_FreeMode", LevelSelectFreeModeBuilder.Build);
+            Engine.RegisterScene("Loading", LoadingBuilder.Build);
+            Engine.RegisterScene("Loader", LoaderBuilder.Build);
         }
     }
 }

@@ -1,0 +1,10 @@
+// Scene "Academy_LevelSelect".
+namespace Host.Scenes
+{
+    public static class AcademyLevelSelectBuilder
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Scene "InstructorScene".
+namespace Host.Scenes
+{
+    public static class InstructorSceneBuilder
+    {
+        public static void Build()
+        {
+        }
+    }
+}

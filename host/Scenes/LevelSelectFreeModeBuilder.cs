@@ -1,0 +1,10 @@
+// Scene "LevelSelect_FreeMode".
+namespace Host.Scenes
+{
+    public static class LevelSelectFreeModeBuilder
+    {
+        public static void Build()
+        {
+        }
+    }
+}

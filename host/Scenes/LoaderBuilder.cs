@@ -1,0 +1,10 @@
+// Scene "Loader".
+namespace Host.Scenes
+{
+    public static class LoaderBuilder
+    {
+        public static void Build()
+        {
+        }
+    }
+}

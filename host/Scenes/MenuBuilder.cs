@@ -1,0 +1,10 @@
+// Scene "Menu".
+namespace Host.Scenes
+{
+    public static class MenuBuilder
+    {
+        public static void Build()
+        {
+        }
+    }
+}
