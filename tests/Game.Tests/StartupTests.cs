@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -12,9 +11,7 @@ namespace Game.Tests
         [Fact]
         public void LoadingSceneOutlivesOneSceneSwitchThenGoesThreeSecondsLater()
         {
-            Engine.Reset();
-            Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-            new Host.Session(TextWriter.Null).Start();
+            new Play();
             Engine.RegisterScene("NextScene", () => new GameObject("Next"));
 
             SceneManager.LoadScene("NextScene");

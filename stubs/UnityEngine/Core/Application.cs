@@ -36,7 +36,7 @@ namespace UnityEngine
         public static bool runInBackground { get; set; }
         public static bool online { get; set; }
         public static NetworkReachability internetReachability { get { return online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; } }
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
         public static void Quit() { quitRequested = true; }

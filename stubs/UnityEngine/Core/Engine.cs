@@ -88,6 +88,7 @@ namespace UnityEngine
             roots.Clear(); LoadedScenes.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear(); pendingLoads.Clear(); pendingUnloads.Clear();
             prefabCache.Clear();
             ActiveScene = null; creationScene = null; suspend = 0; buildingPrefab = 0; fixedAccumulator = 0;
+            Application.quitRequested = false;
             Time.timeScale = 1; Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0; Time.timeSinceLevelLoad = 0; Time.fixedTime = 0;
         }
 
