@@ -37,15 +37,32 @@ namespace Host
         readonly TextWriter output;
         public Session(TextWriter output) { this.output = output; }
 
+        bool sceneLoaded;
+        void OnSceneLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded = true; }
+
         public void Start()
         {
             Scenes.SceneRegistry.RegisterAll();
+            SceneManager.sceneLoaded += OnSceneLoaded;
             Engine.LoadFirstScene("Intro");
+            Frame();
+        }
+
+        // One frame, and one more after a scene load, so that the loaded scene has started (Start) before the user's next command.
+        void Frame()
+        {
+            sceneLoaded = false;
             Engine.Step();
+            for (int i = 0; sceneLoaded && i < 10; i++)
+            {
+                sceneLoaded = false;
+                Engine.Step();
+            }
         }
 
         public void Stop()
         {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
             Engine.Broadcast("OnApplicationQuit", null);
             PlayerPrefs.Save();
         }
@@ -122,7 +139,7 @@ namespace Host
                 output.WriteLine("bad command: " + line + " (" + e.Message + ")");
                 return true;
             }
-            Engine.Step();
+            Frame();
             return true;
         }
 
@@ -141,8 +158,8 @@ namespace Host
         {
             var go = Resolve(path, out string why);
             if (go == null) { output.WriteLine("refused: " + path + ": " + why); return; }
-            string reason = action(go);
-            output.WriteLine(reason == null ? done + " " + PathOf(go) : "refused: " + PathOf(go) + ": " + reason);
+            string where = PathOf(go), reason = action(go);
+            output.WriteLine(reason == null ? done + " " + where : "refused: " + where + ": " + reason);
         }
 
         /// The object at PATH: a full path, the end of one, or a unique name; active objects first.

@@ -13,6 +13,8 @@ public class AudioManager : MonoBehaviour
         {
             instance = this;
             DontDestroyOnLoad(gameObject);
+            // The volume (0 when muted) chosen in Settings on an earlier run.
+            AudioListener.volume = PlayerPrefs.GetFloat("Volume", 1f);
         }
         else if (instance != this)
         {

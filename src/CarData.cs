@@ -14,8 +14,7 @@ public class CarData : ScriptableObject
 	public List<_DynamicCarProperties> cardata = new List<_DynamicCarProperties>(50);
 
 	/// <summary>
-	/// Rebuilds cardata from JSON keyed "1", "2", ...; the loop stops at Count-2, so with Count 10
-	/// keys "1" to "8" are read and the last entry is skipped.
+	/// Rebuilds cardata from JSON keyed "1", "2", ... up to Count.
 	/// </summary>
 	public void LoadValues()
 	{
@@ -23,7 +22,7 @@ public class CarData : ScriptableObject
 		string jsonstring = txtCD.text;
 		carDynamic_Data = JSON.Parse(jsonstring);
 
-		for (int i = 1; i < carDynamic_Data.Count-1; i++)
+		for (int i = 1; i <= carDynamic_Data.Count; i++)
 		{
 			_DynamicCarProperties cd = new _DynamicCarProperties();
 

@@ -62,7 +62,8 @@ public class LevelPackManager : MonoBehaviour
         PlayerPrefs.DeleteKey(carName + "_status");
     }
 
-    public const string Level_Pack_URL = "http://cdn.example/content/driving_academy/android/1_6/cars/Android/";
+    // The folder of car bundles: a setting (the shipped game's was "http://cdn.example/content/driving_academy/android/1_6/cars/Android/").
+    public static string Level_Pack_URL = string.Empty;
 
     UnityWebRequest[] dload;
     WWW[] wwwPack;
@@ -89,6 +90,9 @@ public class LevelPackManager : MonoBehaviour
 
     void Start()
     {
+        // A car still "downloading" from the last run starts again from not downloaded.
+        Initialize();
+        for (int i = 0; i < packNames.Count; i++) if (GetPackStatus(i) == IS_DOWNLOADING) SetPackStatus(i, NOT_DOWNLOADED);
         StartCoroutine(LoadManifestToPersistentDataPath());
     }
 
@@ -210,6 +214,7 @@ public class LevelPackManager : MonoBehaviour
             if (wwwPack[packIndex].error != null)
             {
                 SetPackStatus(packIndex, NOT_DOWNLOADED);
+                BaseGarage._inst.tempCarCounter--;
                 yield break;
             }
 

@@ -18,6 +18,7 @@ public class LoadingScene : MonoBehaviour
 	void Start ()
 	{
 		DontDestroyOnLoad (gameObject);
+		Application.logMessageReceived += HandleLog;
 		print ("Loading added ");
 		// Invoke delays use scaled time, so the timeScale reset lets Destruct fire even if the
 		// previous scene was paused.
@@ -37,6 +38,11 @@ public class LoadingScene : MonoBehaviour
 	public void Destruct ()
 	{
 		Destroy (gameObject);
+	}
+
+	void OnDestroy ()
+	{
+		Application.logMessageReceived -= HandleLog;
 	}
 
 	private void HandleLog (string logString, string stackTrace, LogType type)

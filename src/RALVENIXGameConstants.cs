@@ -17,10 +17,10 @@ public static class RALVENIXGameConstants
     public const string KEY_CHAPTERUNLOCKPOPUPSHOWN = "ChapterUnlockPopUpShown_";
     public const string KEY_CHAPTERUNLOCKCOINS = "ChapterUnlockCoins_";
 
-    // Web addresses of the dynamic data: none by default, so the bundled data in Resources is used.
-    public static string dynamicDataLink;
-    public static string AcademyLevelDataURL;
-    public static string ExtremeLevelDataURL;
+    // Web addresses of the dynamic data, device settings kept in PlayerPrefs under these names: none by default, so the bundled data in Resources is used.
+    public static string dynamicDataLink { get { return PlayerPrefs.GetString("dynamicDataLink", null); } set { PlayerPrefs.SetString("dynamicDataLink", value); } }
+    public static string AcademyLevelDataURL { get { return PlayerPrefs.GetString("AcademyLevelDataURL", null); } set { PlayerPrefs.SetString("AcademyLevelDataURL", value); } }
+    public static string ExtremeLevelDataURL { get { return PlayerPrefs.GetString("ExtremeLevelDataURL", null); } set { PlayerPrefs.SetString("ExtremeLevelDataURL", value); } }
     public static string RateUsLink = "market://details?id=" + Application.identifier;
     public static string PNSID = string.Empty;
 

@@ -410,7 +410,7 @@ public class SettingsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite its name, this toggles mute between volume 0 and 1 and stores the result as an int
+    /// Despite its name, this toggles mute between volume 0 and 1 and stores the result as a float
     /// under "Volume".
     /// </summary>
     public void ShowAudioPanel()
@@ -419,14 +419,14 @@ public class SettingsManager : MonoBehaviour
         {
             AudioListener.volume = 1;
             audioButton.image.sprite = audioOnButton;
-            PlayerPrefs.SetInt("Volume", 1);
+            PlayerPrefs.SetFloat("Volume", 1);
             PlayerPrefs.Save();
         }
         else
         {
             AudioListener.volume = 0f;
             audioButton.image.sprite = audioMuteButton;
-            PlayerPrefs.SetInt("Volume", 0);
+            PlayerPrefs.SetFloat("Volume", 0);
             PlayerPrefs.Save();
         }
     }
@@ -443,7 +443,7 @@ public class SettingsManager : MonoBehaviour
     public void ChangeAudioVolume()
     {
         // The slider value goes straight to AudioListener.volume, which is in the range 0 to 1. It
-        // is stored as a float under the same "Volume" key that ShowAudioPanel writes as an int.
+        // is stored as a float under the same "Volume" key that ShowAudioPanel writes.
         AudioListener.volume = volumeController.GetComponent<Slider>().value;
         PlayerPrefs.SetFloat("Volume", volumeController.GetComponent<Slider>().value);
         print("volume");

@@ -20,6 +20,8 @@ using GameFramework.UI.Dialogs.Components;
         void Start()
         {
             _popup = GetComponent<DialogInstance>();
+            if (!RALVENIXGameConstants.G2WGDPRPopupShown) ShowPopUp();
+            else ContinueGame();
         }
         public void ShowPopUp()
         {

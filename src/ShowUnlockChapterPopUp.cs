@@ -77,7 +77,7 @@ using System;
             BuyCoinButton.gameObject.SetActive(true);
             UnlockButton.gameObject.SetActive(false);
 
-            WatchVideoButton.GetComponentInChildren<UnityEngine.UI.Text>().text = WatchVideoButtonText.FormatValue(RALVENIXGameConstants.FreeDriveUnlockVideoCounter);
+            WatchVideoButton.GetComponentInChildren<UnityEngine.UI.Text>(true).text = WatchVideoButtonText.FormatValue(RALVENIXGameConstants.FreeDriveUnlockVideoCounter);
 
             // "\\n" in the localised text is turned into a real newline before upper-casing. {0}
             // to {2} receive the name, coin cost and XP cost.

@@ -15,6 +15,7 @@ namespace Host.Scenes
             globals.AddComponent<GameConstants>();
             globals.AddComponent<DateMaster>();
             globals.AddComponent<AudioManager>();
+            CarPrefabs.BuildCarData();
             new GameObject("PushNotifications").AddComponent<G2WPNSAndroid>();
             new GameObject("Loading").AddComponent<LoadingScene>();
             IntroDataBuilder.Build();

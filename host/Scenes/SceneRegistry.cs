@@ -18,6 +18,8 @@ namespace Host.Scenes
             Engine.RegisterScene("LevelSelect_FreeMode", LevelSelectFreeModeBuilder.Build);
             Engine.RegisterScene("Loading", LoadingBuilder.Build);
             Engine.RegisterScene("Loader", LoaderBuilder.Build);
+            foreach (var level in LevelSceneBuilder.Names) Engine.RegisterScene(level, LevelSceneBuilder.Build);
+            CarPrefabs.RegisterAll();
         }
     }
 }

@@ -14,7 +14,15 @@ namespace UnityEngine
         static string dataDir = Path.Combine(Path.GetTempPath(), "game-data");
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
-        internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
+        static bool inLogCallback;
+        // A message logged from inside a handler is written but not handed to the handlers again.
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            if (inLogCallback) return;
+            inLogCallback = true;
+            try { logMessageReceived?.Invoke(condition, stackTrace, type); }
+            finally { inLogCallback = false; }
+        }
 
         public static string persistentDataPath
         {

@@ -22,7 +22,8 @@ namespace UnityEngine
             Type type = systemTypeInstance;
             if (string.IsNullOrEmpty(path) || type == null) return null;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) return Prefab(path, type);
-            if (type == typeof(Object) && FindFile(path, textExtensions) == null) return Prefab(path, typeof(GameObject));
+            // Untyped, neither text nor a prefab: art (a texture), which is always missing, so a blank one.
+            if (type == typeof(Object) && FindFile(path, textExtensions) == null) return Prefab(path, typeof(GameObject)) ?? Blank(typeof(Texture2D), LastPart(path));
             if (type == typeof(Object)) type = typeof(TextAsset);
 
             string key = type.FullName + "|" + path.ToLowerInvariant();
