@@ -82,10 +82,4 @@ public class MenuBottomToggle : MonoBehaviour
                 break;
         }
     }
-
-    // For the Menu's buttons: the mode's chapter or level select, settings, the garage.
-    public void LoadScene(string sceneName)
-    {
-        SceneManager.LoadScene(sceneName);
-    }
 }

@@ -1,5 +1,7 @@
 // Scene "Menu": the main menu, its mode and more-games tabs, the bottom bar (MenuBottomToggle) and the back key's handler.
+// Its buttons load the scenes they open (Settings over the Menu, as SettingsManager expects).
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Host.Scenes
@@ -17,8 +19,8 @@ namespace Host.Scenes
             var bottom = toggleGo.AddComponent<MenuBottomToggle>();
 
             var top = Ui.Panel(canvas, "TopBar");
-            Ui.Button(top, "SettingsButton", () => bottom.LoadScene("Settings"));
-            Ui.Button(top, "GarageButton", () => bottom.LoadScene("Garage"));
+            Ui.Button(top, "SettingsButton", () => SceneManager.LoadScene("Settings", LoadSceneMode.Additive));
+            Ui.Button(top, "GarageButton", () => SceneManager.LoadScene("Garage"));
 
             // In MENUSTATE's order of values; Rewards and Shop_Menu have no panel.
             string[] toggles = { "Academy", "Extreme", "FreeDrive", "Rewards", "Shop", "MoreGames" };
@@ -33,9 +35,9 @@ namespace Host.Scenes
                 Ui.Text(tab, "Title", titles[i]);
                 bottom.Tabs[i] = tab;
             }
-            Ui.Button(bottom.Tabs[0], "ChaptersButton", () => bottom.LoadScene("ChapterSelect"));
-            Ui.Button(bottom.Tabs[1], "ChaptersButton", () => bottom.LoadScene("ChapterSelect"));
-            Ui.Button(bottom.Tabs[2], "PlayButton", () => bottom.LoadScene("LevelSelect_FreeMode"));
+            Ui.Button(bottom.Tabs[0], "ChaptersButton", () => SceneManager.LoadScene("ChapterSelect"));
+            Ui.Button(bottom.Tabs[1], "ChaptersButton", () => SceneManager.LoadScene("ChapterSelect"));
+            Ui.Button(bottom.Tabs[2], "PlayButton", () => SceneManager.LoadScene("LevelSelect_FreeMode"));
         }
     }
 }

@@ -1,0 +1,7 @@
+// The level's weather (rain) emitters, switched on and off by StartStopParticles zones.
+using UnityEngine;
+
+public class WeatherParticles : MonoBehaviour
+{
+    public ParticleEmitter[] myParticles;
+}
