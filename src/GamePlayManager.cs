@@ -210,11 +210,6 @@ public class GamePlayManager : MonoBehaviour
 			GameConstants.constants.currentScene = GameConstants.Scenes.LEVEL_SELECT;
 		}
 
-		if (isRaining) 
-		{
-			GameObject.Find ("Rain").transform.parent = myCar.transform;
-		}
-
 		if (RALVENIXGameConstants.gameMode == GameMode.Academy)
 		{
 			string LoanedVehicleName = ((AcademyLevel)GameManager.Instance.Levels.Selected).VehicleName;
@@ -421,6 +416,11 @@ public class GamePlayManager : MonoBehaviour
 			}
 		}
 		
+		if (isRaining) 
+		{
+			GameObject.Find ("Rain").transform.parent = myCar.transform;
+		}
+
 		GameObject temp2 = GameObject.Find ("TrafficCarsContainer");
 		GameObject lights = GameObject.Find ("trafficlights");
 		GameObject camera = GameObject.Find ("Camera");

@@ -27,7 +27,7 @@ public class StarPickup : MonoBehaviour
                        
                         
             ScoreManager.UpdateCoinBalance(RALVENIXGameConstants.FreeDriveCoinValue);
-            RALVENIXGameConstants.CoinsEarned += RALVENIXGameConstants.BlinkersCoinsReward;
+            RALVENIXGameConstants.CoinsEarned += RALVENIXGameConstants.FreeDriveCoinValue;
 
 
             FreeDriveCoin.instance.PlayCoinAnimation();

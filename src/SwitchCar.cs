@@ -33,12 +33,11 @@ public class SwitchCar : MonoBehaviour
 
 	/// <summary>
 	/// Every car is first reset to kinematic with VehicleControl and Cars disabled, so only the car
-	/// at counter can drive. counter is incremented first, so the call from Start selects index 1,
-	/// not 0.
+	/// at counter can drive. The call from Start selects index 0; each later call the next car,
+	/// back to 0 after the last.
 	/// </summary>
 	public void Switch ()
     {
-        counter++;
         int i;
         for (i = 0; i < cars.Length; i++)
         {
@@ -69,5 +68,6 @@ public class SwitchCar : MonoBehaviour
             }
         }
         print("Counter  " + counter);
+        counter = (counter + 1) % cars.Length;
     }
 }

@@ -22,7 +22,7 @@ public class Tag : MonoBehaviour {
     public IEnumerator LerpToVehicle(Transform to)
     {
         cam.Target = transform;
-        LerpHeight(cam.height, 10f);
+        StartCoroutine(LerpHeight(cam.height, 10f));
         float speed = 1;
         // Compares distances from the origin rather than the distance between the two points. Two
         // different points at the same distance from the origin end the loop.
