@@ -275,12 +275,7 @@ public class BaseGarage : MonoBehaviour
 			return;
 		}
 		RALVENIXGameConstants.stopAutoDownload = true;
-		Download(Car._CarName);
-	}
-
-	void Download(string carName)
-	{
-		LevelPackManager.Instance.DownloadLoadBundleFromCacheInv(carName);
+		LevelPackManager.Instance.DownloadLoadBundleFromCacheInv(Car._CarName);
 	}
 
 	public void StartBackgroundDownload()
@@ -308,7 +303,7 @@ public class BaseGarage : MonoBehaviour
 		{
 			if (packs.GetPackStatus(i) == packs.NOT_DOWNLOADED)
 			{
-				Download(packs.packNames[i]);
+				packs.DownloadLoadBundleFromCacheInv(packs.packNames[i]);
 				return true;
 			}
 		}

@@ -584,11 +584,11 @@ public class GameOverHandler : MonoBehaviour
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
             RateUsPanel.SetActive(false);
+            RALVENIXGameConstants.RateUsDone = true;
             Application.OpenURL(RALVENIXGameConstants.RateUsLink);
         }
         else
         {
-            RALVENIXGameConstants.RateUsDone = true;
             EtceteraAndroid.showAlert(
                                                         "NO INTERNET CONNECTION.",
                                                         "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.",

@@ -653,13 +653,13 @@ public class GamePlayManager : MonoBehaviour
 
 			if (Input.GetKeyDown(KeyCode.Escape) && UIManager.ui != null) 
 			{
-				if (LevelManager.Instance.IsLevelPaused == false) 
+				if (Pause.inPause == false) 
 				{
 					UIManager.ui._Pause ();
 				}
-				else if(PauseWindow.Instance)
+				else if(Pause.pause)
 				{
-					PauseWindow.Instance.Resume();
+					Pause.pause.Resume();
 				}
 			}
 			
@@ -698,7 +698,7 @@ public class GamePlayManager : MonoBehaviour
 					// While 2 * deltaTime is at most 1, the Lerp works out to buttonSensitivity *
 					// 7 * 2 * deltaTime. At 30 fps that is about 0.467 * buttonSensitivity before
 					// the sensitivity factor is applied.
-					myCar.CarSteer(Mathf.Lerp (0, buttonSensitivity * 7f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[RALVENIXGameConstants.tiltSensitivity]);
+					myCar.CarSteer(Mathf.Lerp (0, buttonSensitivity * 7f, 2f * Time.deltaTime) * RALVENIXGameConstants.sensitivity[tiltLevel]);
 					if (curCar != null && curCar.steeringWheel != null) 
 					{
 						curCar.steeringWheel.localEulerAngles = new Vector3 (curCar.steeringWheel.localEulerAngles.x,
@@ -843,6 +843,7 @@ public class GamePlayManager : MonoBehaviour
 					}
 
 					currentGameState = AllGameStates.REVIVE;
+					revived = true;
 					UIManager.ui.HideNotificationPanel();
 				}
 				else

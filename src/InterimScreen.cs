@@ -123,6 +123,9 @@ public class InterimScreen : MonoBehaviour {
         // from an earlier win is never carried into this screen's figures.
         RALVENIXGameConstants.interimDoubleCoinsEarned = 0;
         RALVENIXGameConstants.rewardSystemCoinsEarned = 0;
+        // This must run before the logs and the popup logic. It sets CoinsEarnedAmount and DoubleCoinAmount,
+        // and GiveDoubleCoins later relies on both.
+        SetStars_Coins();
         // Each event is sent one parameter at a time. The last call for an event passes true, and
         // the earlier calls pass false, so extra parameters must go before the true call.
         RALVENIXFirebaseHelper.LogFireBaseEvent("interim_and_win_screen", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);
@@ -151,8 +154,6 @@ public class InterimScreen : MonoBehaviour {
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "closing_coin_balance", ScoreManager.GetCoinBalance (), false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "end_reason", "win", false);
-        // This reads the static value before SetStars_Coins runs a few lines below, so it logs
-        // whatever value an earlier write left in the static.
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "coin_earned", RALVENIXGameConstants.totallevelCoinsEarnedAfterAllBonus, false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "closing_xp_balance", RALVENIXGameConstants.totalXPCount + RALVENIXGameConstants.XPEarned, false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "closing_bp_balance", ScoreManager.GetBluePrintsBalance (), false);
@@ -165,9 +166,6 @@ public class InterimScreen : MonoBehaviour {
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "xp_coins_collected", RALVENIXGameConstants.XPLevelBonus, false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("end_level", "blueprint_collect", RALVENIXGameConstants.BluePrintsEarned, true);
 
-        // This must run before the popup logic. It sets CoinsEarnedAmount and DoubleCoinAmount,
-        // and GiveDoubleCoins later relies on both.
-        SetStars_Coins();
         priceRange = RALVENIXGameConstants.InterimScreenCarPriceRange;
         // With neither the all-cars-chapter pack nor the no-ads pack bought, the stored shown
         // flags are copied as they are. If either pack is owned, every flag is first forced to

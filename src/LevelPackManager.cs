@@ -62,8 +62,8 @@ public class LevelPackManager : MonoBehaviour
         PlayerPrefs.DeleteKey(carName + "_status");
     }
 
-    // The folder of car bundles: a setting (the shipped game's was "http://cdn.example/content/driving_academy/android/1_6/cars/Android/").
-    public static string Level_Pack_URL = string.Empty;
+    // The folder of car bundles: a setting kept in PlayerPrefs (the shipped game's was "http://cdn.example/content/driving_academy/android/1_6/cars/Android/").
+    public static string Level_Pack_URL { get { return PlayerPrefs.GetString("Level_Pack_URL", string.Empty); } }
 
     UnityWebRequest[] dload;
     WWW[] wwwPack;

@@ -62,7 +62,7 @@ public class NewCarUnlocked : MonoBehaviour {
         // car is shown.
         for (int CarCount = 0; CarCount < CarDynamicData.carDynamicData.SortedDynamicCars.Count; CarCount++)
         {
-            if (RALVENIXGameConstants.CarUnlockPopUpNumber == CarDynamicData.carDynamicData.SortedDynamicCars[CarCount]._CarNumbInGarage)
+            if (RALVENIXGameConstants.CarUnlockPopUpNumber == CarCount)
             {
                 CarNoToinstantiate = CarCount;
                 Debug.Log("Car popup unlocked - " + CarDynamicData.carDynamicData.SortedDynamicCars[CarCount]._CarName + " Purchased - " + CarDynamicData.carDynamicData.SortedDynamicCars[CarCount]._IsCarUnlocked);

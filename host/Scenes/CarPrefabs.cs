@@ -36,6 +36,7 @@ namespace Host.Scenes
             body.transform.localPosition = new Vector3(0, height / 2, 0);
             body.transform.localScale = new Vector3(width, height, length);
             body.AddComponent<MeshRenderer>();
+            CarDriving.Add(car, width, height, length);
             return car;
         }
     }

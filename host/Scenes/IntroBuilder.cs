@@ -16,6 +16,8 @@ namespace Host.Scenes
             globals.AddComponent<DateMaster>();
             globals.AddComponent<AudioManager>();
             CarPrefabs.BuildCarData();
+            GarageBuilder.BuildGlobals();
+            StoreBuilder.BuildGlobals();
             new GameObject("PushNotifications").AddComponent<G2WPNSAndroid>();
             new GameObject("Loading").AddComponent<LoadingScene>();
             IntroDataBuilder.Build();

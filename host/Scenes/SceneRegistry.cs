@@ -18,7 +18,17 @@ namespace Host.Scenes
             Engine.RegisterScene("LevelSelect_FreeMode", LevelSelectFreeModeBuilder.Build);
             Engine.RegisterScene("Loading", LoadingBuilder.Build);
             Engine.RegisterScene("Loader", LoaderBuilder.Build);
+            Engine.RegisterScene("GameOver", GameOverBuilder.Build);
+            Engine.RegisterScene("HUD", HudBuilder.Build);
+            Engine.RegisterScene("Rules", RulesBuilder.Build);
+            Engine.RegisterScene("Peds", PedsBuilder.Build);
+            Engine.RegisterScene("StarSpawn", StarSpawnBuilder.Build);
             foreach (var level in LevelSceneBuilder.Names) Engine.RegisterScene(level, LevelSceneBuilder.Build);
+            Engine.RegisterScene("Open_World_Level_1", FreeDriveLevelBuilder.Build);
+            Engine.RegisterScene("Open_World_Level_2", FreeDriveLevelBuilder.Build);
+            Engine.RegisterScene("Garage", GarageBuilder.Build);
+            Engine.RegisterScene("Store", StoreBuilder.Build);
+            Engine.RegisterScene("Shop_Menu", StoreBuilder.Build);
             CarPrefabs.RegisterAll();
         }
     }

@@ -497,11 +497,15 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     if (IsSerialized(f)) yield return f;
         }
+        // References that a scene leaves empty on purpose (the code then finds the object itself): given no blank.
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>> leftEmpty = new System.Runtime.CompilerServices.ConditionalWeakTable<object, HashSet<string>>();
+        public static void LeaveEmpty(Object component, string field) { leftEmpty.GetOrCreateValue(component).Add(field); }
         static void FillFields(object target, GameObject owner, int depth)
         {
             foreach (var f in SerializedFields(target.GetType()))
             {
                 if (f.GetCustomAttributes(true).Any(a => a.GetType().Name == "HideInInspector")) continue;
+                if (leftEmpty.TryGetValue(target, out var empty) && empty.Contains(f.Name)) continue;
                 var v = f.GetValue(target);
                 if (v is Object o ? !Object.IsNull(o) : v != null)
                 {

@@ -1,4 +1,5 @@
-// Stand-in for the input module: the host's tap/hold/release/drag/slide commands, sent to handlers as Unity's EventSystem sends them.
+// Stand-in for the input module: the host's tap/hold/release/drag/slide commands, sent to handlers as Unity's EventSystem sends them,
+// each press also a touch (Input.touchCount, mouse button 0) as on a phone.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -18,6 +19,8 @@ namespace UnityEngine.EventSystems
             string refusal = Refuse(go, target, "nothing to tap");
             if (refusal != null) return refusal;
             var e = NewEvent(go);
+            Input.HostTouch(e.position, TouchPhase.Began);
+            Input.HostTouch(e.position, TouchPhase.Ended);
             Send<IPointerClickHandler>(target, h => h.OnPointerClick(e));
             return null;
         }
@@ -31,6 +34,7 @@ namespace UnityEngine.EventSystems
             foreach (var k in new List<GameObject>(held.Keys)) if (k == null) held.Remove(k);
             var p = new Press { data = NewEvent(go) };
             held[go] = p;
+            Input.HostTouch(p.data.position, TouchPhase.Began);
             if (down != null) Send<IPointerDownHandler>(down, h => h.OnPointerDown(p.data));
             return null;
         }
@@ -48,6 +52,7 @@ namespace UnityEngine.EventSystems
             // A pointer that was pressed is released wherever it is, as in Unity: no raycast or interactable check.
             else if (go == null || !go.activeInHierarchy) return "hidden";
             var e = p != null ? p.data : NewEvent(go);
+            Input.HostTouch(e.position, TouchPhase.Ended);
             if (up != null) Send<IPointerUpHandler>(up, h => h.OnPointerUp(e));
             if (p != null && p.drag != null) Send<IEndDragHandler>(p.drag, h => h.OnEndDrag(e));
             return null;
