@@ -6,7 +6,7 @@ public class BridgeSpeedLimit : MonoBehaviour
     public LocalisableText ReasonMessage;
     public int speedLimit = 50;
     /// <summary>
-    /// Never set back to true, so after one violation every later exit charges the penalty again.
+    /// Set back to true once the violation is charged on exit.
     /// </summary>
     bool isSpeedMaintained = true;
 
@@ -43,6 +43,7 @@ public class BridgeSpeedLimit : MonoBehaviour
             // count only when the UI exists.
             if (!isSpeedMaintained)
             {
+                isSpeedMaintained = true;
                 ScoreManager.UpdateCoinBalance(-RALVENIXGameConstants.RoadSignsCoinsPenalty);
                 RALVENIXGameConstants.totallevelCoinsDeducted += RALVENIXGameConstants.RoadSignsCoinsPenalty;
 

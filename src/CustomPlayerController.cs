@@ -1,6 +1,6 @@
-// The player car's crashes: a hit on anything solid while driving takes the impact speed (km/h) off the car's health; at
-// none the level is lost, unless revive is on in Settings. A rule trigger that has just charged the car sets noDamage, and
-// the hit that goes with it is not charged again.
+// The player car's crashes: a hit on anything solid while driving takes the impact speed (km/h) off the car's health,
+// a pedestrian (or train) all of it; at none the level is lost, unless revive is on in Settings. A rule trigger that has
+// just charged the car sets noDamage, and the hit that goes with it is not charged again.
 using UnityEngine;
 
 public class CustomPlayerController : MonoBehaviour
@@ -17,6 +17,15 @@ public class CustomPlayerController : MonoBehaviour
         if (gm == null || gm.currentGameState != GamePlayManager.AllGameStates.INGAME || hitSpeed < minHitSpeed)
         {
             return;
+        }
+        // Hitting a pedestrian (or a train) ends the level, with that cause on the result screen.
+        SmartPedestrian walker = collision.collider.GetComponentInParent<SmartPedestrian>();
+        if (walker != null)
+        {
+            if (walker.isTrain) RALVENIXGameConstants.gameOverByTrains = true;
+            else RALVENIXGameConstants.gameOverByPedestrian = true;
+            gm.currentDamage = 0;
+            noDamage = false;
         }
         if (noDamage)
         {

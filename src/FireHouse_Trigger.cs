@@ -10,6 +10,7 @@ public class FireHouse_Trigger : MonoBehaviour
 {
 
     VehicleControl vCar;
+    bool charged;
 
     public string reason = "Fire House";
     void Start()
@@ -33,15 +34,23 @@ public class FireHouse_Trigger : MonoBehaviour
             return;
         }
 
-        // This runs on every physics step while speed is at most 1, so a parked car keeps losing
-        // coins until it moves on or leaves.
-        if (col.gameObject.tag == "Car" && vCar.speed <= 1)
+        // A stopped car is charged once a visit; leaving the zone clears the flag.
+        if (col.gameObject.tag == "Car" && vCar.speed <= 1 && !charged)
         {
+            charged = true;
             ScoreManager.UpdateCoinBalance(-(RALVENIXGameConstants.RoadSignsCoinsPenalty));
             RALVENIXGameConstants.noOfRulesNotFollowed++;
             UIManager.ui.ShowRewardPenaltyNotification(-(RALVENIXGameConstants.RoadSignsCoinsPenalty), reason);
             print("duducted from traffic collider " + col.gameObject.name + " this name " + gameObject.name);
             RALVENIXGameConstants.totallevelCoinsDeducted += RALVENIXGameConstants.RoadSignsCoinsPenalty;
+        }
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.gameObject.tag == "Car")
+        {
+            charged = false;
         }
     }
 }

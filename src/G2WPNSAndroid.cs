@@ -11,7 +11,8 @@ public class G2WPNSAndroid : MonoBehaviour
 {
 	private static G2WPNSAndroid instance = null;
 	private string regURL;
-	const string host = "pns.example/android_devices/add";
+	// The registration server ("host:port/path"), a device setting: none by default, so nothing is registered.
+	static string host { get { return PlayerPrefs.GetString ("PNSRegistrationHost", string.Empty); } }
 	const string pnsEnvironment = "production";
 	static string pnsAppVersion;
 	string pnsID = RALVENIXGameConstants.PNSID;
@@ -97,6 +98,10 @@ public class G2WPNSAndroid : MonoBehaviour
 	private void onRegistrationReceived (object sender, TokenReceivedEventArgs token)
 	{
 		Debug.Log ("Registration Recieved " + token.Token);
+		if (!string.IsNullOrEmpty (host)) {
+			regURL = "?token=" + token.Token + "&environment=" + pnsEnvironment + "&app_version=" + pnsAppVersion + "&app_id=" + pnsID;
+			StartCoroutine (RegDeviceForPush ());
+		}
 	}
 		
 	//this function is called if registration for push notifications fails

@@ -12,7 +12,7 @@ public class GameEventsData :  ScriptableObject
 	
 	
 	/// <summary>
-	/// Same layout as the car data: keys "1" to Count-2 become events, each getting its key number
+	/// Same layout as the car data: keys "1" to Count become events, each getting its key number
 	/// as id.
 	/// </summary>
 	public void LoadValues()
@@ -21,7 +21,7 @@ public class GameEventsData :  ScriptableObject
 		string jsonstring = txtCD.text;
 		hourlyEventsDynamic_Data = JSON.Parse(jsonstring);
 
-        for (int i = 1; i < hourlyEventsDynamic_Data.Count - 1; i++)
+        for (int i = 1; i <= hourlyEventsDynamic_Data.Count; i++)
 	    {
 	        HourlyGameEvent cd = new HourlyGameEvent(i,
 	            hourlyEventsDynamic_Data[i.ToString()]["RewardType"],

@@ -7,6 +7,8 @@ using GameFramework.Localisation.ObjectModel;
 public class GameServicesHelper : MonoBehaviour {
 
 	public static void authenticate(){
+			Prime31.GPGManager.authenticationSucceededEvent -= authenticationSucceededEvent;
+			Prime31.GPGManager.authenticationSucceededEvent += authenticationSucceededEvent;
 			Prime31.PlayGameServices.authenticate ();
 		}
 		

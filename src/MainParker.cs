@@ -294,7 +294,7 @@ public class MainParker : MonoBehaviour
                 {
                     gm.notificationTime = notificationTimer;
                     VehicleParked.Invoke();
-                    gm.Parked(myParkingNumber, notificationText, true);	
+                    gm.Parked(myParkingNumber, notificationText, false);	
                 }
             }
             else
@@ -311,7 +311,7 @@ public class MainParker : MonoBehaviour
 
                 gm.notificationTime = notificationTimer;
                 VehicleParked.Invoke();
-                gm.Parked(myParkingNumber, notificationText, true);
+                gm.Parked(myParkingNumber, notificationText, false);
             }
         }
         // Runs whether or not the park above succeeded.

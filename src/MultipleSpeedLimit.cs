@@ -31,6 +31,9 @@ public class MultipleSpeedLimit : MonoBehaviour
                 return;
             }
 
+            // The night limit and reason apply while the headlights are on.
+            speedLimit = GamePlayManager.gameManager.headlightsON ? nightSpeedLimit : daySpeedLimit;
+            reason = GamePlayManager.gameManager.headlightsON ? nightReason : dayReason;
             // speed is scaled by 1.3, so a limit of 50 allows a raw speed up to about 38.5.
             if (car.speed * 1.3f > speedLimit && !damageReceived)
             {

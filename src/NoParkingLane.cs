@@ -9,6 +9,7 @@ using Prime31;
 public class NoParkingLane : MonoBehaviour
 {
     VehicleControl vCar;
+    bool charged;
 
     public string reason = "No Parking!";
     void Start()
@@ -25,15 +26,23 @@ public class NoParkingLane : MonoBehaviour
             return;
         }
 
-        // This has no once-only flag, so a stopped car is charged on every physics step it stays
-        // inside.
-        if (col.gameObject.tag == "Car" && vCar.speed <= 1)
+        // A stopped car is charged once a visit; leaving the zone clears the flag.
+        if (col.gameObject.tag == "Car" && vCar.speed <= 1 && !charged)
         {
+            charged = true;
             ScoreManager.UpdateCoinBalance(-(RALVENIXGameConstants.RoadSignsCoinsPenalty));
             RALVENIXGameConstants.noOfRulesNotFollowed++;
             UIManager.ui.ShowRewardPenaltyNotification(-(RALVENIXGameConstants.RoadSignsCoinsPenalty), reason);
             print("duducted from traffic collider " + col.gameObject.name + " this name " + gameObject.name);
             RALVENIXGameConstants.totallevelCoinsDeducted += RALVENIXGameConstants.RoadSignsCoinsPenalty;
+        }
+    }
+
+    void OnTriggerExit(Collider col)
+    {
+        if (col.gameObject.tag == "Car")
+        {
+            charged = false;
         }
     }
 }

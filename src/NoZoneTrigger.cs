@@ -33,9 +33,8 @@ public class NoZoneTrigger : MonoBehaviour
     {
         if (col.gameObject.tag == "Car")
         {
-            // The coin balance is written straight to prefs here, bypassing UpdateCoinBalance, and
-            // the level deduction total is not changed.
-            P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, (ScoreManager.GetCoinBalance() - RALVENIXGameConstants.RoadSignsCoinsPenalty));
+            // The level deduction total is not changed.
+            ScoreManager.UpdateCoinBalance(-RALVENIXGameConstants.RoadSignsCoinsPenalty);
             UIManager.ui.ShowRewardPenaltyNotification(-(RALVENIXGameConstants.RoadSignsCoinsPenalty), reason);
         }
     }
@@ -52,7 +51,7 @@ public class NoZoneTrigger : MonoBehaviour
             if (timer > waitTime && !isTriggered)
             {
                 isTriggered = true;
-                P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, (ScoreManager.GetCoinBalance() - RALVENIXGameConstants.RoadSignsCoinsPenalty));
+                ScoreManager.UpdateCoinBalance(-RALVENIXGameConstants.RoadSignsCoinsPenalty);
                 UIManager.ui.ShowRewardPenaltyNotification(-(RALVENIXGameConstants.RoadSignsCoinsPenalty), reason);
             }
         }

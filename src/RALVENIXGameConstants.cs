@@ -65,7 +65,8 @@ public static class RALVENIXGameConstants
     public static string SelectedInstructorMood = "Happy";
 
     // Coins, blueprints and keys of the level just played.
-    public static int RoadSignsCoinsPenalty = 10;
+    // Doubled inside a double fine zone.
+    public static int RoadSignsCoinsPenalty { get { return isDoubleFine ? 20 : 10; } }
     public static int TrafficSignalsCoinsPenalty = 10;
     public static int BlinkersCoinsReward = 10;
     public static int bonusCoinsEarned;
@@ -226,7 +227,7 @@ public static class RALVENIXGameConstants
     // Ads, update popup, yoyo, push and dynamic data.
     public static int IsInGameBannerOn;
     public static bool G2WGDPRPopupShown { get { return PlayerPrefs.GetInt("G2WGDPRPopupShown") == 1; } set { PlayerPrefs.SetInt("G2WGDPRPopupShown", value ? 1 : 0); } }
-    public static float LatestAppVersion;
+    public static float LatestAppVersion { get { return PlayerPrefs.GetFloat("LatestAppVersion"); } set { PlayerPrefs.SetFloat("LatestAppVersion", value); } }
     public static int TimesUpdatePopupShown { get { return PlayerPrefs.GetInt("TimesUpdatePopupShown"); } set { PlayerPrefs.SetInt("TimesUpdatePopupShown", value); } }
     public static int YoyoFrequency;
     public static string Grace_plays_message = string.Empty;

@@ -21,9 +21,11 @@ namespace Host.Scenes
             var ground = new GameObject("Ground").AddComponent<BoxCollider>();
             ground.center = new Vector3(0f, -0.5f, 500f);
             ground.size = new Vector3(200f, 1f, 1200f);
+            var points = new GameObject("StarPoints");
             for (int i = 1; i <= 40; i++)
             {
                 var point = new GameObject("StarPoint" + i) { tag = "Star" };
+                point.transform.SetParent(points.transform, false);
                 point.transform.position = new Vector3(0f, 0.5f, i * StarSpacing);
                 point.AddComponent<BoxCollider>().isTrigger = true;
             }

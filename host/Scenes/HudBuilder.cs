@@ -17,7 +17,9 @@ namespace Host.Scenes
 
             var controls = ui.onScreenUIPanel = Ui.Panel(root, "OnScreenUI");
             Pedal(controls, "Accelerator", "ACCELERATOR", ui.Accelerator);
-            ui.brakeButton = Pedal(controls, "Brake", "BRAKE", ui.Brake).AddComponent<Button>();
+            var brake = Pedal(controls, "Brake", "BRAKE", ui.Brake);
+            brake.AddComponent<Image>();
+            ui.brakeButton = brake.AddComponent<Button>();
             ui.gearButton = Ui.Button(controls, "Gear", ui.ToggleGear).gameObject;
             ui.gearText = Ui.Text(ui.gearButton, "Text", "D");
             ui.steeringRight = Ui.Panel(controls, "SteeringRight");

@@ -20,7 +20,7 @@ namespace Host.Scenes
         };
 
         // Where the course's spots stand (z, metres north of the start slot) and the barrier.
-        public const float Spot1Z = 30f, CheckpointZ = 60f, Spot2Z = 90f, BarrierZ = 130f;
+        public const float Spot1Z = 33f, CheckpointZ = 60f, Spot2Z = 96f, BarrierZ = 130f;
 
         public static void Build()
         {
@@ -42,6 +42,7 @@ namespace Host.Scenes
                 Spot("ParkingSpot2", new Vector3(0, 0, Spot2Z), false, "WELL PARKED!"),
             };
             Barrier("Barrier", new Vector3(0, 1, BarrierZ), new Vector3(12, 2, 1));
+            BlueprintSpotBuilder.Add(new Vector3(0, 1, 15));
             return gm;
         }
 

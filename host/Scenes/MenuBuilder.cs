@@ -38,6 +38,7 @@ namespace Host.Scenes
             Ui.Button(bottom.Tabs[0], "ChaptersButton", () => SceneManager.LoadScene("ChapterSelect"));
             Ui.Button(bottom.Tabs[1], "ChaptersButton", () => SceneManager.LoadScene("ChapterSelect"));
             Ui.Button(bottom.Tabs[2], "PlayButton", () => SceneManager.LoadScene("LevelSelect_FreeMode"));
+            RewardsBuilder.AddToMenu(canvas, top, bottom);
         }
     }
 }

@@ -1,5 +1,6 @@
-// Scene "Peds", loaded by GamePlayManager: the pedestrians over a level (issue 8 fills it); for now only its root.
+// Scene "Peds", loaded by GamePlayManager over a level: its root and the level's pedestrians (PedestriansCourse).
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Host.Scenes
 {
@@ -8,6 +9,7 @@ namespace Host.Scenes
         public static void Build()
         {
             new GameObject("Peds");
+            PedestriansCourse.Place(SceneManager.GetActiveScene().name);
         }
     }
 }

@@ -1,5 +1,6 @@
-// Scene "Rules", loaded by GamePlayManager: the road rules over a level (issue 8 fills it); for now only its root.
+// Scene "Rules", loaded by GamePlayManager over a level: its root and the level's group of the rules course (RulesCourse).
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Host.Scenes
 {
@@ -8,6 +9,7 @@ namespace Host.Scenes
         public static void Build()
         {
             new GameObject("Rules");
+            RulesCourse.Place(SceneManager.GetActiveScene().name);
         }
     }
 }

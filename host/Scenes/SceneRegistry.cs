@@ -11,6 +11,7 @@ namespace Host.Scenes
             Engine.RegisterScene("InstructorScene", InstructorSceneBuilder.Build);
             Engine.RegisterScene("Menu", MenuBuilder.Build);
             Engine.RegisterScene("Settings", SettingsBuilder.Build);
+            Engine.RegisterScene("Rewards", RewardsBuilder.Build);
             Engine.RegisterScene("Pause", PauseBuilder.Build);
             Engine.RegisterScene("ChapterSelect", ChapterSelectBuilder.Build);
             Engine.RegisterScene("Chapter_sel_itouch", ChapterSelectBuilder.Build);
@@ -19,13 +20,17 @@ namespace Host.Scenes
             Engine.RegisterScene("Loading", LoadingBuilder.Build);
             Engine.RegisterScene("Loader", LoaderBuilder.Build);
             Engine.RegisterScene("GameOver", GameOverBuilder.Build);
+            Engine.RegisterScene("InterimScreen", InterimScreenBuilder.Build);
             Engine.RegisterScene("HUD", HudBuilder.Build);
             Engine.RegisterScene("Rules", RulesBuilder.Build);
             Engine.RegisterScene("Peds", PedsBuilder.Build);
+            Engine.RegisterScene("CityBlock2", RulesCourse.CityBlock);
             Engine.RegisterScene("StarSpawn", StarSpawnBuilder.Build);
             foreach (var level in LevelSceneBuilder.Names) Engine.RegisterScene(level, LevelSceneBuilder.Build);
             Engine.RegisterScene("Open_World_Level_1", FreeDriveLevelBuilder.Build);
             Engine.RegisterScene("Open_World_Level_2", FreeDriveLevelBuilder.Build);
+            Engine.RegisterScene(TimeTrialLevelBuilder.Scene, TimeTrialLevelBuilder.Build);
+            Engine.RegisterScene(PassengerLevelBuilder.Scene, PassengerLevelBuilder.Build);
             Engine.RegisterScene("Garage", GarageBuilder.Build);
             Engine.RegisterScene("Store", StoreBuilder.Build);
             Engine.RegisterScene("Shop_Menu", StoreBuilder.Build);

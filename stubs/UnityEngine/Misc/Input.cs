@@ -67,6 +67,13 @@ namespace UnityEngine
             HostMouse(0, phase != TouchPhase.Ended && phase != TouchPhase.Canceled, pos);
         }
 
+        internal static void Reset()
+        {
+            keys.Clear(); keysDown.Clear(); keysUp.Clear(); keysToRelease.Clear(); touchList.Clear(); axes.Clear();
+            for (int b = 0; b < 3; b++) mouse[b] = mouseDown[b] = mouseUp[b] = false;
+            acceleration = new Vector3(0f, 0f, -1f);
+        }
+
         internal static void EndFrame()
         {
             keysDown.Clear();

@@ -1,0 +1,39 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CameraTests
+    {
+        internal static float Bearing(Transform from, Vector3 to)
+        {
+            Vector3 d = to - from.position, f = from.forward;
+            return Vector3.Angle(new Vector3(f.x, 0, f.z), new Vector3(d.x, 0, d.z));
+        }
+
+        [Fact]
+        public void TheCameraButtonCyclesInteriorBonnetAndBackViewsAndTheCompassPointsAtTheSpot()
+        {
+            GameConstants.camCounter = 0;
+            var play = new Play();
+            RALVENIXGameConstants.CurrentCar = "Jeep";
+            play = FreeDriveTests.InLevel(GameMode.Academy, 1, play);
+            var cam = CarCameras.instance;
+            play.Do("hold Accelerator", "wait 1", "release Accelerator");
+            // Behind the car, at the distance and height of its type's preset (Resources/CarTypeData/SUV).
+            Assert.Equal(new[] { 7f, 1.8f }, new[] { cam.distance, cam.height });
+            Assert.True(cam.transform.position.z < GamePlayManager.gameManager.myCar.transform.position.z);
+            var compass = GamePlayManager.gameManager.tempCompass.transform;
+            Assert.True(Bearing(compass, GamePlayManager.gameManager.currentParkingspot.transform.position) < 5f);
+
+            var views = new System.Collections.Generic.List<Cars.allCamPos>();
+            for (int i = 0; i < 3; i++)
+            {
+                play.Do("tap CameraButton");
+                views.Add(Cars.instance.currentCamPos);
+            }
+            Assert.Equal(new[] { Cars.allCamPos.interior, Cars.allCamPos.bonet, Cars.allCamPos.normal }, views);
+            Assert.Equal(0, GameConstants.camCounter);
+        }
+    }
+}
