@@ -3,6 +3,7 @@
 // the hourly events (AddToMenu): the banner, the reward clock (RewardSystem), RewardButton, LevelProgrssionPanel,
 // GameEventsManager.
 using GameFramework.Localisation.ObjectModel;
+using GameFramework.UI.Dialogs.Components;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,6 +18,7 @@ namespace Host.Scenes
         public static void Build()
         {
             AddRewardSystem();
+            AddNoInternetDialog();
             var root = Ui.Canvas("RewardScreen");
             var ri = root.AddComponent<RewardInterface>();
 
@@ -66,8 +68,25 @@ namespace Host.Scenes
 
         // The Menu's part: the banner, the free-gift button with its countdown (top bar) and the progression panel, whose
         // claim button opens the Rewards tab.
+        // The DialogManager that shows RewardButton's and RewardInterface's "NoInternetPopup" when offline.
+        static void AddNoInternetDialog()
+        {
+            new GameObject("DialogManager").AddComponent<DialogManager>();
+            Engine.RegisterPrefab("NoInternetPopup", () =>
+            {
+                var popup = new GameObject("NoInternetPopup");
+                var dialog = Ui.Panel(popup, "Dialog");
+                Ui.Text(dialog, "Title");
+                Ui.Text(dialog, "Text");
+                Ui.Text(Ui.Button(dialog, "OkButton").gameObject, "Text", "OK");
+                popup.AddComponent<DialogInstance>();
+                return popup;
+            });
+        }
+
         public static void AddToMenu(GameObject canvas, GameObject topBar, MenuBottomToggle bottom)
         {
+            AddNoInternetDialog();
             canvas.AddComponent<ShowHideAdbanner>();
             var button = Ui.Button(topBar, "RewardButton").gameObject.AddComponent<RewardButton>();
             button.timer = Ui.Text(button.gameObject, "Timer");

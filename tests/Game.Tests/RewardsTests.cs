@@ -30,6 +30,18 @@ namespace Game.Tests
         static float BarAlpha { get { return MenuBottomToggle.instance.GetComponentInParent<CanvasGroup>().alpha; } }
 
         [Fact]
+        public void OfflineTheRewardsSayThereIsNoInternetAndOkGoesBackToTheMenu()
+        {
+            var play = new Play();
+            RALVENIXGameConstants.MainMenuState = MENUSTATE.Academy_Menu;
+            SceneManager.LoadScene("Menu");
+            play.Do("wait 1", "tap Rewards");
+            Assert.Contains("NoInternetPopup/Dialog/Title: text \"NO INTERNET CONNECTION\"", play.Do("show"));
+            play.Do("tap OkButton");
+            Assert.False(SceneManager.GetSceneByName("Rewards").isLoaded);
+        }
+
+        [Fact]
         public void TheGiftButtonOpensABoxWhoseCoinsTheVideoDoublesOnceThenTheVideoUnlocksTheNextGiftEarly()
         {
             var play = AtMenu(null, 0, 10, 5);
