@@ -80,12 +80,12 @@ public class RALVENIXAdHelper : MonoBehaviour
         if (RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin)
         {
             RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = false;
-            GiveReward("InterimScreen", "GiveDoubleCoins", null);
+            FindObjectOfType<InterimScreen>()?.GiveDoubleCoins();
         }
         else if (RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin)
         {
             RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin = false;
-            GiveReward("RewardInterface", "GiveDoubleCoins", null);
+            FindObjectOfType<RewardInterface>()?.GiveDoubleCoins();
         }
         else if (RALVENIXGameConstants.isWatchVideoForRewardScreen)
         {
@@ -94,25 +94,12 @@ public class RALVENIXAdHelper : MonoBehaviour
             P31Prefs.setBool("isRewardAvailablebyVideo", true);
             P31Prefs.setBool("isRewardsUnlockablebyVideo", false);
             PlayerPrefs.Save();
-            GiveReward("RewardInterface", "ShowRewardScreen", true);
+            FindObjectOfType<RewardInterface>()?.ShowRewardScreen(true);
         }
         else if (RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock)
         {
             RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = false;
-            GiveReward("ShowUnlockChapterPopUp", "PopUpCloseAfterWatchAd", null);
-        }
-    }
-
-    // Found by name, so this helper does not depend on the screens that use it.
-    static void GiveReward(string screen, string method, object value)
-    {
-        foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>())
-        {
-            if (behaviour.GetType().Name == screen)
-            {
-                behaviour.SendMessage(method, value);
-                return;
-            }
+            FindObjectOfType<ShowUnlockChapterPopUp>()?.PopUpCloseAfterWatchAd();
         }
     }
 
