@@ -31,8 +31,8 @@ namespace Host.Scenes
             var updateDialog = Ui.Panel(update, "Dialog");
             Ui.Text(updateDialog, "Title", "UPDATE AVAILABLE");
             Ui.Text(updateDialog, "Text", "A NEW VERSION OF THE GAME IS AVAILABLE.");
-            Label(Ui.Button(updateDialog, "YesButton"), "UPDATE");
-            Label(Ui.Button(updateDialog, "CancelButton"), "LATER");
+            Ui.Label(Ui.Button(updateDialog, "YesButton"), "UPDATE");
+            Ui.Label(Ui.Button(updateDialog, "CancelButton"), "LATER");
             update.AddComponent<DialogInstance>();
             update.AddComponent<ShowUpdatePopUp>();
         }
@@ -62,17 +62,12 @@ namespace Host.Scenes
             popUp.Title = new LocalisableText(false, "UNLOCK {0}");
             popUp.Message = new LocalisableText(false, "{0}: unlock for {1} coins, or reach {2} XP.");
             popUp.WatchVideoButtonText = new LocalisableText(false, "WATCH {0} ADS TO UNLOCK OPEN WORLD");
-            popUp.BuyCoinButton = Label(Ui.Button(dialog, "YesButton"), "BUY COINS");
-            popUp.UnlockButton = Label(Ui.Button(dialog, "CancelButton"), "UNLOCK");
-            Label(Ui.Button(dialog, "NoButton"), "CLOSE");
-            popUp.WatchVideoButton = Label(Ui.Button(dialog, "WatchVideoButton"), "");
+            popUp.BuyCoinButton = Ui.Label(Ui.Button(dialog, "YesButton"), "BUY COINS");
+            popUp.UnlockButton = Ui.Label(Ui.Button(dialog, "CancelButton"), "UNLOCK");
+            Ui.Label(Ui.Button(dialog, "NoButton"), "CLOSE");
+            popUp.WatchVideoButton = Ui.Label(Ui.Button(dialog, "WatchVideoButton"), "");
             return popUp;
         }
 
-        static Button Label(Button button, string text)
-        {
-            Ui.Text(button.gameObject, "Text", text);
-            return button;
-        }
     }
 }

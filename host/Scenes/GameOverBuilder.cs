@@ -17,23 +17,23 @@ namespace Host.Scenes
             var win = over.WinPanel = Ui.Panel(root, "WinPanel");
             over.WinStarText = Ui.Text(win, "Stars");
             over.WinMessageText = Ui.Text(win, "Message");
-            over.WinStarMessages = new[] { Plain("1 STAR"), Plain("2 STARS"), Plain("3 STARS") };
-            over.WinMessages = new[] { Plain("WANT TO TRY AGAIN?"), Plain("YOU CAN DO BETTER!"), Plain("WELL DONE!") };
+            over.WinStarMessages = new[] { Ui.Plain("1 STAR"), Ui.Plain("2 STARS"), Ui.Plain("3 STARS") };
+            over.WinMessages = new[] { Ui.Plain("WANT TO TRY AGAIN?"), Ui.Plain("YOU CAN DO BETTER!"), Ui.Plain("WELL DONE!") };
 
             var lose = over.LosePanel = Ui.Panel(root, "LosePanel");
             over.LoseText = Ui.Text(lose, "Message");
-            over.LoseMessage = Plain("LEVEL FAILED! YOUR CAR IS DAMAGED OR YOUR TIME IS UP.");
-            over.PedestrainLoseMessage = Plain("OUCH! YOU HIT A PEDESTRIAN.");
-            over.TrainsLoseMessage = Plain("OOPS! YOU MET WITH AN ACCIDENT.");
-            over.FreeDriveLoseMessage = Plain("YOUR FREE DRIVE IS OVER.");
+            over.LoseMessage = Ui.Plain("LEVEL FAILED! YOUR CAR IS DAMAGED OR YOUR TIME IS UP.");
+            over.PedestrainLoseMessage = Ui.Plain("OUCH! YOU HIT A PEDESTRIAN.");
+            over.TrainsLoseMessage = Ui.Plain("OOPS! YOU MET WITH AN ACCIDENT.");
+            over.FreeDriveLoseMessage = Ui.Plain("YOUR FREE DRIVE IS OVER.");
 
             // Outside the panels: on a loss after the set number of tries, Next (the skip) and the win's Replay show.
             var buttons = Ui.Panel(root, "Buttons");
-            over.NextLevelButton = Label(Ui.Button(buttons, "Next", over.NextLevel), "");
-            over.NextLevelButtonText = Plain("NEXT LEVEL");
-            over.ContinueButtonText = Plain("CONTINUE");
-            over.ReplayLevelWin = Label(Ui.Button(buttons, "Replay", over.Replay), "REPLAY");
-            over.ReplayLevelLoseButton = Label(Ui.Button(buttons, "Retry", over.Replay), "RETRY");
+            over.NextLevelButton = Ui.Label(Ui.Button(buttons, "Next", over.NextLevel), "");
+            over.NextLevelButtonText = Ui.Plain("NEXT LEVEL");
+            over.ContinueButtonText = Ui.Plain("CONTINUE");
+            over.ReplayLevelWin = Ui.Label(Ui.Button(buttons, "Replay", over.Replay), "REPLAY");
+            over.ReplayLevelLoseButton = Ui.Label(Ui.Button(buttons, "Retry", over.Replay), "RETRY");
             Ui.Button(buttons, "LevelSelect", over.OpenLevelSelect);
             Ui.Button(buttons, "Home", over.OpenHome);
             Ui.Button(buttons, "FreeGifts", over.OpenFreeGifts);
@@ -61,12 +61,6 @@ namespace Host.Scenes
             if (RALVENIXYoYocaching.yoyo == null) new GameObject("YoYoCaching").AddComponent<RALVENIXYoYocaching>();
         }
 
-        static LocalisableText Plain(string text) { return new LocalisableText(false, text); }
 
-        static Button Label(Button button, string text)
-        {
-            Ui.Text(button.gameObject, "Text", text);
-            return button;
-        }
     }
 }

@@ -48,7 +48,7 @@ namespace Host.Scenes
             garage.NextButton = Ui.Button(canvas, "NextButton", garage.NextCar);
             garage.SelectButton = Ui.Button(canvas, "SelectButton", garage.SelectCar);
             garage.SelectButtonText = Ui.Text(garage.SelectButton.gameObject, "Text");
-            Ui.Text(Ui.Button(canvas, "BuyButton", garage.BuyCar).gameObject, "Text", "BUY");
+            Ui.Label(Ui.Button(canvas, "BuyButton", garage.BuyCar), "BUY");
             garage.BuyButton = canvas.transform.Find("BuyButton").GetComponent<Button>();
             garage.DownloadButton = Ui.Button(canvas, "DownloadButton", garage.DownloadCar);
             Ui.Text(garage.DownloadButton.gameObject, "Text", "DOWNLOAD");

@@ -20,7 +20,7 @@ namespace Host.Scenes
             var handler = root.AddComponent<GameOverHandler>();
 
             screen.captionText = Ui.Text(root, "Caption");
-            screen.StarCaptionText = new[] { Plain("WANT TO TRY AGAIN?"), Plain("YOU CAN DO BETTER!"), Plain("WELL DONE!") };
+            screen.StarCaptionText = new[] { Ui.Plain("WANT TO TRY AGAIN?"), Ui.Plain("YOU CAN DO BETTER!"), Ui.Plain("WELL DONE!") };
             handler.LevelStatusText = Ui.Text(root, "LevelStatus");
             handler.star = new GameObject[3];
             for (int i = 0; i < 3; i++) handler.star[i] = Ui.Panel(root, "Star" + (i + 1)).AddComponent<Image>().gameObject;
@@ -113,7 +113,7 @@ namespace Host.Scenes
             typeof(IAPStorePackButton).GetField("_packToPurchase", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(buy, pack);
             buy._DisplayText = Ui.Text(popup, "Name");
             buy._descriptionText = Ui.Text(popup, "Description");
-            buy.DescriptionFormat = Plain(description);
+            buy.DescriptionFormat = Ui.Plain(description);
             buy._IAPValue = Ui.Text(buy.gameObject, "Price");
             buy._buttonText = buy._IAPValue;
             Ui.Button(popup, "Close", () => popup.SetActive(false));
@@ -134,6 +134,5 @@ namespace Host.Scenes
             Ui.Button(popup, "Home", newCar.Home);
         }
 
-        static LocalisableText Plain(string text) { return new LocalisableText(false, text); }
     }
 }

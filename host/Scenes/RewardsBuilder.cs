@@ -35,7 +35,7 @@ namespace Host.Scenes
             ri.TimeRemainingPanel = Ui.Panel(screen, "TimeRemaining");
             Ui.Text(ri.TimeRemainingPanel, "Caption", "NEXT GIFT IN");
             ri.TimerText = Ui.Text(ri.TimeRemainingPanel, "Timer");
-            ri.CollectNowButton = Label(Ui.Button(screen, "UnlockNowButton", ri.WatchVideoToResetRewardTimer), "UNLOCK NOW: WATCH A VIDEO");
+            ri.CollectNowButton = Ui.Label(Ui.Button(screen, "UnlockNowButton", ri.WatchVideoToResetRewardTimer), "UNLOCK NOW: WATCH A VIDEO");
 
             var won = ri.CoinsWonPanel = Ui.Panel(root, "CoinsWonPanel", false);
             ri.BoxWon = Ui.Panel(won, "BoxWon").AddComponent<Image>();
@@ -43,8 +43,8 @@ namespace Host.Scenes
             ri.CoinsWon = Ui.Text(won, "CoinsWon");
             Ui.Text(won, "BalanceCaption", "COINS");
             ri.TotalCoinsDisplay = Ui.Text(won, "Balance");
-            ri.DoubleItButton = Label(Ui.Button(won, "DoubleItButton", ri.WatchVideoToDoubleCoins), "DOUBLE IT: WATCH A VIDEO");
-            Label(Ui.Button(won, "CollectButton", ri.CloseCoinsWonPanel), "COLLECT");
+            ri.DoubleItButton = Ui.Label(Ui.Button(won, "DoubleItButton", ri.WatchVideoToDoubleCoins), "DOUBLE IT: WATCH A VIDEO");
+            Ui.Label(Ui.Button(won, "CollectButton", ri.CloseCoinsWonPanel), "COLLECT");
             ri.YouWonCoinsText = new LocalisableText(false, "YOU WON");
             ri.TotalCoinsWonText = new LocalisableText(false, "TOTAL COINS WON");
             Ui.Button(root, "CloseButton", ri.Goback);
@@ -66,24 +66,15 @@ namespace Host.Scenes
             manager.eventsData.txtCD = Resources.Load<TextAsset>("HourlyGameEvents");
         }
 
-        // The Menu's part: the banner, the free-gift button with its countdown (top bar) and the progression panel, whose
-        // claim button opens the Rewards tab.
         // The DialogManager that shows RewardButton's and RewardInterface's "NoInternetPopup" when offline.
         static void AddNoInternetDialog()
         {
             new GameObject("DialogManager").AddComponent<DialogManager>();
-            Engine.RegisterPrefab("NoInternetPopup", () =>
-            {
-                var popup = new GameObject("NoInternetPopup");
-                var dialog = Ui.Panel(popup, "Dialog");
-                Ui.Text(dialog, "Title");
-                Ui.Text(dialog, "Text");
-                Ui.Text(Ui.Button(dialog, "OkButton").gameObject, "Text", "OK");
-                popup.AddComponent<DialogInstance>();
-                return popup;
-            });
+            Engine.RegisterPrefab("NoInternetPopup", () => Ui.Dialog("NoInternetPopup"));
         }
 
+        // The Menu's part: the banner, the free-gift button with its countdown (top bar) and the progression panel, whose
+        // claim button opens the Rewards tab.
         public static void AddToMenu(GameObject canvas, GameObject topBar, MenuBottomToggle bottom)
         {
             AddNoInternetDialog();
@@ -95,17 +86,12 @@ namespace Host.Scenes
             var panel = Ui.Panel(canvas, "LevelProgrssionPanel").AddComponent<LevelProgrssionPanel>();
             panel.FreeGiftPanel = Ui.Panel(panel.gameObject, "FreeGiftPanel");
             Toggle rewardsTab = bottom.Toggles[(int)MENUSTATE.Rewards];
-            panel.ClaimButton = Label(Ui.Button(panel.FreeGiftPanel, "ClaimButton", () => rewardsTab.OnPointerClick(null)), "CLAIM FREE GIFT").gameObject;
+            panel.ClaimButton = Ui.Label(Ui.Button(panel.FreeGiftPanel, "ClaimButton", () => rewardsTab.OnPointerClick(null)), "CLAIM FREE GIFT").gameObject;
             panel.CollectedText = Ui.Text(panel.FreeGiftPanel, "CollectedText", "FREE GIFT COLLECTED").gameObject;
 
             AddRewardSystem();
             AddGameEventsManager();
         }
 
-        static Button Label(Button button, string text)
-        {
-            Ui.Text(button.gameObject, "Text", text);
-            return button;
-        }
     }
 }

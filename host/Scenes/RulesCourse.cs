@@ -31,9 +31,9 @@ namespace Host.Scenes
         static void SpeedRules()
         {
             Zone("MinSpeedLimit", 4, 10).AddComponent<MinSpeedLimit>();
-            Zone("MinMaxSpeedLimit", 14, 26).AddComponent<MinMaxSpeedLimit>().reason = Plain("Keep within the speed limits!");
+            Zone("MinMaxSpeedLimit", 14, 26).AddComponent<MinMaxSpeedLimit>().reason = Ui.Plain("Keep within the speed limits!");
             Zone("DoubleFineZone", 38, 66).AddComponent<DoubleFineZone>();
-            Zone("BridgeSpeedLimit", 42, 60).AddComponent<BridgeSpeedLimit>().ReasonMessage = Plain("Bridge speed limit 50!");
+            Zone("BridgeSpeedLimit", 42, 60).AddComponent<BridgeSpeedLimit>().ReasonMessage = Ui.Plain("Bridge speed limit 50!");
             var limit = Zone("MultipleSpeedLimit", 72, 80).AddComponent<MultipleSpeedLimit>();
             Zone("SpeedCollider", 84, 88).AddComponent<SpeedCollider>().SpeedColliders = limit.gameObject;
         }
@@ -104,7 +104,7 @@ namespace Host.Scenes
         {
             Zone("BlinkerReward", 4, 20).AddComponent<BlinkerReward>();
             Zone("FireHouse_Trigger", 40, 50).AddComponent<FireHouse_Trigger>().reason = "Keep the fire house exit clear!";
-            Zone("EmergencySignal", 52, 60).AddComponent<EmergencySignal>().Reason = Plain("Give way to the emergency vehicles!");
+            Zone("EmergencySignal", 52, 60).AddComponent<EmergencySignal>().Reason = Ui.Plain("Give way to the emergency vehicles!");
             var bike = new GameObject("Bike");
             bike.transform.position = new Vector3(-5, 0.5f, 62);
             var rider = bike.AddComponent<Animator>();
@@ -149,7 +149,7 @@ namespace Host.Scenes
         static void Hazards()
         {
             new GameObject("DialogManager").AddComponent<DialogManager>();
-            Engine.RegisterPrefab("BrakeFailPopup", BrakeFailPopup);
+            Engine.RegisterPrefab("BrakeFailPopup", () => Ui.Dialog("BrakeFailPopup", "BRAKE FAILURE!", "YOUR BRAKES HAVE FAILED! LET GO OF THE ACCELERATOR AND ROLL TO A STOP IN THE SAFE ZONE."));
             // Its delay runs on the slowed (0.01) time: 0.04 s of it is two to three seconds of slow motion before the dialog.
             Zone("BrakeFail_Trigger", 8, 12).AddComponent<BrakeFail_Trigger>().PopUpDelay = 0.04f;
             Zone("FallingRocks_Trigger", 14, 18).AddComponent<FallingRocks_Trigger>().allFallingRocksAnimators = new[] { Animated("FallingRocks", 24, -6, false).GetComponent<Animator>() };
@@ -170,17 +170,6 @@ namespace Host.Scenes
             probe.AddComponent<CamFollw>();
             probe.AddComponent<Chaser>();
             Zone("BrakeFailEndZone", 54, 126).AddComponent<BrakeFailEndZone>();
-        }
-
-        static GameObject BrakeFailPopup()
-        {
-            var popup = new GameObject("BrakeFailPopup");
-            var dialog = Ui.Panel(popup, "Dialog");
-            Ui.Text(dialog, "Title", "BRAKE FAILURE!");
-            Ui.Text(dialog, "Text", "YOUR BRAKES HAVE FAILED! LET GO OF THE ACCELERATOR AND ROLL TO A STOP IN THE SAFE ZONE.");
-            Ui.Text(Ui.Button(dialog, "OkButton").gameObject, "Text", "OK");
-            popup.AddComponent<DialogInstance>();
-            return popup;
         }
 
         // Traffic: a red light (its stop line's detector marks the junction's), an AI car that races the player to parking
@@ -297,9 +286,5 @@ namespace Host.Scenes
             return go.transform;
         }
 
-        static LocalisableText Plain(string text)
-        {
-            return new LocalisableText(false, text);
-        }
     }
 }

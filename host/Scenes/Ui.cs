@@ -1,4 +1,6 @@
 // The host's shorthand for building scene UI: canvases, panels, texts, buttons, toggles, sliders and segmented controls.
+using GameFramework.Localisation.ObjectModel;
+using GameFramework.UI.Dialogs.Components;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -35,6 +37,26 @@ namespace Host.Scenes
             var b = Panel(parent, name).AddComponent<Button>();
             if (onClick != null) b.onClick.AddListener(onClick);
             return b;
+        }
+
+        public static Button Label(Button button, string text)
+        {
+            Text(button.gameObject, "Text", text);
+            return button;
+        }
+
+        public static LocalisableText Plain(string text) { return new LocalisableText(false, text); }
+
+        // A dialog prefab as DialogInstance shows it: its child "Dialog" with Title, Text and OkButton.
+        public static GameObject Dialog(string name, string title = "", string text = "")
+        {
+            var popup = new GameObject(name);
+            var dialog = Panel(popup, "Dialog");
+            Text(dialog, "Title", title);
+            Text(dialog, "Text", text);
+            Label(Button(dialog, "OkButton"), "OK");
+            popup.AddComponent<DialogInstance>();
+            return popup;
         }
 
         public static Toggle Toggle(GameObject parent, string name, bool isOn = false, ToggleGroup group = null)

@@ -24,7 +24,7 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
             hitInfo = default(RaycastHit);
-            float len = Len(direction);
+            float len = direction.magnitude;
             if (len <= 0f || maxDistance < 0f) return false;
             Vector3 d = direction / len;
             bool found = false;
@@ -38,7 +38,7 @@ namespace UnityEngine
                 found = true;
                 best = t;
                 float[] n = new float[3];
-                n[axis] = Get(d, axis) > 0f ? -1f : 1f;
+                n[axis] = d[axis] > 0f ? -1f : 1f;
                 hitInfo = new RaycastHit { point = origin + d * t, normal = new Vector3(n[0], n[1], n[2]), distance = t, collider = c };
             }
             return found;
@@ -54,7 +54,7 @@ namespace UnityEngine
                 float sq = 0f;
                 for (int k = 0; k < 3; k++)
                 {
-                    float off = System.Math.Abs(Get(position, k) - Get(center, k)) - Get(ext, k);
+                    float off = System.Math.Abs(position[k] - center[k]) - ext[k];
                     if (off > 0f) sq += off * off;
                 }
                 if (sq <= radius * radius) result.Add(c);
@@ -103,7 +103,7 @@ namespace UnityEngine
             tHit = 0f; axis = 0;
             for (int k = 0; k < 3; k++)
             {
-                float ok = Get(o, k), dk = Get(d, k), lo = Get(c, k) - Get(e, k), hi = Get(c, k) + Get(e, k);
+                float ok = o[k], dk = d[k], lo = c[k] - e[k], hi = c[k] + e[k];
                 if (dk == 0f)
                 {
                     if (ok < lo || ok > hi) return false;
@@ -199,7 +199,7 @@ namespace UnityEngine
             Vector3 v = body.velocity;
             if (body.useGravity) v = v + gravity * dt;
             v = v + body.pendingAcceleration * dt + body.pendingVelocityChange;
-            v = v * Clamp01(1f - dt * body.drag);
+            v = v * Mathf.Clamp01(1f - dt * body.drag);
             v = new Vector3(
                 (k & RigidbodyConstraints.FreezePositionX) != 0 ? 0f : v.x,
                 (k & RigidbodyConstraints.FreezePositionY) != 0 ? 0f : v.y,
@@ -209,13 +209,13 @@ namespace UnityEngine
                 body.transform.position = body.transform.position + v * dt;
 
             Vector3 w = body.angularVelocity + body.pendingAngularAcceleration * dt + body.pendingAngularChange;
-            w = w * Clamp01(1f - dt * body.angularDrag);
+            w = w * Mathf.Clamp01(1f - dt * body.angularDrag);
             w = new Vector3(
                 (k & RigidbodyConstraints.FreezeRotationX) != 0 ? 0f : w.x,
                 (k & RigidbodyConstraints.FreezeRotationY) != 0 ? 0f : w.y,
                 (k & RigidbodyConstraints.FreezeRotationZ) != 0 ? 0f : w.z);
             body.angularVelocity = w;
-            float rate = Len(w);
+            float rate = w.magnitude;
             if (rate > 0f)
                 body.transform.rotation = Quaternion.AngleAxis(rate * dt * 57.29578f, w / rate) * body.transform.rotation;
         }
@@ -228,10 +228,10 @@ namespace UnityEngine
             float depth = float.PositiveInfinity;
             for (int k = 0; k < 3; k++)
             {
-                float o = System.Math.Min(Get(ca, k) + Get(ea, k), Get(cb, k) + Get(eb, k)) - System.Math.Max(Get(ca, k) - Get(ea, k), Get(cb, k) - Get(eb, k));
+                float o = System.Math.Min(ca[k] + ea[k], cb[k] + eb[k]) - System.Math.Max(ca[k] - ea[k], cb[k] - eb[k]);
                 if (o < depth) { depth = o; axis = k; }
             }
-            float sign = Get(ca, axis) < Get(cb, axis) ? -1f : 1f;
+            float sign = ca[axis] < cb[axis] ? -1f : 1f;
             float share = dynA && dynB ? 0.5f : 1f;
             if (dynA) Push(c.ra, axis, sign, depth * share, corrections, order);
             if (dynB) Push(c.rb, axis, -sign, depth * share, corrections, order);
@@ -240,14 +240,15 @@ namespace UnityEngine
         static void Push(Rigidbody body, int axis, float sign, float amount, Dictionary<Rigidbody, Vector3> corrections, List<Rigidbody> order)
         {
             if (((int)body.constraints & (2 << axis)) != 0) return;
-            float vk = Get(body.velocity, axis);
-            if (vk * sign < 0f) body.velocity = Set(body.velocity, axis, 0f);
+            float vk = body.velocity[axis];
+            if (vk * sign < 0f) { Vector3 v = body.velocity; v[axis] = 0f; body.velocity = v; }
             Vector3 corr;
             if (!corrections.TryGetValue(body, out corr)) { corr = Vector3.zero; order.Add(body); }
-            float have = Get(corr, axis), want = sign * amount;
+            float have = corr[axis], want = sign * amount;
             // Several colliders of one body touching the same ground push once, not once each.
             float next = have * want > 0f ? (System.Math.Abs(want) > System.Math.Abs(have) ? want : have) : have + want;
-            corrections[body] = Set(corr, axis, next);
+            corr[axis] = next;
+            corrections[body] = corr;
         }
 
         static void Deliver(Contact c, string message)
@@ -303,9 +304,5 @@ namespace UnityEngine
             return System.Math.Abs(ca.x - cb.x) <= ea.x + eb.x && System.Math.Abs(ca.y - cb.y) <= ea.y + eb.y && System.Math.Abs(ca.z - cb.z) <= ea.z + eb.z;
         }
 
-        static float Clamp01(float f) { return f < 0f ? 0f : f > 1f ? 1f : f; }
-        static float Len(Vector3 v) { return (float)System.Math.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z); }
-        static float Get(Vector3 v, int k) { return k == 0 ? v.x : k == 1 ? v.y : v.z; }
-        static Vector3 Set(Vector3 v, int k, float f) { return new Vector3(k == 0 ? f : v.x, k == 1 ? f : v.y, k == 2 ? f : v.z); }
     }
 }
