@@ -55,7 +55,6 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 var d = (Component)Activator.CreateInstance(c.GetType(), true);
                 d.go = g;
-                d.name = g.name;
                 g.components.Add(d);
                 if (c is Behaviour cb) ((Behaviour)d).enabled = cb.enabled;
                 map[c] = d;
@@ -127,7 +126,7 @@ namespace UnityEngine
                 foreach (var e in (IList)v) nl.Add(CloneValue(e, map));
                 return nl;
             }
-            if (t.Assembly == typeof(object).Assembly || !(t.IsSerializable || t.Assembly == Engine.EngineAssembly)) return v;
+            if (!Engine.IsPlainSerializable(t)) return v;
             var n = RuntimeHelpers.GetUninitializedObject(t);
             map[v] = n;
             for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)

@@ -129,7 +129,7 @@ namespace UnityEngine
         internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
         {
             var objects = includeInactive ? AllObjects() : ActiveObjects();
-            if (type == typeof(GameObject) || type == typeof(Object) && false) return objects.Cast<Object>();
+            if (type == typeof(GameObject)) return objects.Cast<Object>();
             return objects.SelectMany(g => g.Live).Where(c => type.IsInstanceOfType(c)).Cast<Object>();
         }
 
@@ -536,7 +536,7 @@ namespace UnityEngine
                 var ct = Concrete(ft);
                 if (ct == null) return null;
                 var g = Child(owner, name);
-                return typeof(Transform).IsAssignableFrom(ct) ? g.AddComponent(ct) : g.AddComponent(ct);
+                return g.AddComponent(ct);
             }
             if (typeof(Object).IsAssignableFrom(ft))
             {

@@ -73,7 +73,6 @@ namespace UnityEngine
             }
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
-            c.name = name;
             components.Add(c);
             foreach (var req in type.GetCustomAttributes(true).Where(a => a.GetType().Name == "RequireComponent"))
                 foreach (var f in req.GetType().GetFields().Where(f => f.FieldType == typeof(Type)))

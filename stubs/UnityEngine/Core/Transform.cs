@@ -17,7 +17,7 @@ namespace UnityEngine
 
         internal void ReplaceWith(Transform other)
         {
-            other.go = go; other.name = name;
+            other.go = go;
             other.localPosition = localPosition; other.localRotation = localRotation; other.localScale = localScale;
             other.parentField = parentField;
             if (parentField != null) parentField.children[parentField.children.IndexOf(this)] = other;
