@@ -1006,6 +1006,7 @@ public class GamePlayManager : MonoBehaviour
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("revive_popup_shown", "action", "time_over", true);
 
 				RALVENIXGameConstants.Level_win_lose = false;
+				RALVENIXGameConstants.noOfRulesNotFollowed = 0;
 				currentGameState = AllGameStates.GAMELOSE;
 				SceneManager.LoadScene("GameOver");
 			}

@@ -40,6 +40,11 @@ public class UIManager : MonoBehaviour
         {
             UpdateDamage();
         }
+        // The car's type, which the camera could not write before the HUD was there.
+        if (CarCameras.instance != null)
+        {
+            CarCameras.instance.RefreshVehicle();
+        }
     }
 
     // After every Update, so that the level's timer has been counted this frame.
@@ -62,10 +67,12 @@ public class UIManager : MonoBehaviour
         {
             int t = Mathf.Max(gm.timeRemaining, 0);
             timerText.text = (t / 60) + ":" + (t % 60).ToString("00");
-            if (gm.timeRemaining <= 0)
+            // Time up ends the level with no revive, clearing the try's result as the other lose paths do.
+            if (gm.timeRemaining <= 0 && !GamePlayManager.levelEnd)
             {
-                GameData.reasonToLose = "Time Up";
-                gm.currentGameState = GamePlayManager.AllGameStates.GAMELOSE;
+                RALVENIXGameConstants.Level_win_lose = false;
+                RALVENIXGameConstants.noOfRulesNotFollowed = 0;
+                gm.TimeUp();
             }
         }
     }

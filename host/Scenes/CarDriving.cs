@@ -1,6 +1,6 @@
 // The driving parts of a car model (CarPrefabs.Model): the body (Rigidbody on the flat ground: no gravity, no climbing or
 // tipping), its "Car"-tagged collider two levels down as the rules expect, VehicleControl, Cars with the steering wheel,
-// the driver's view, indicator lamps and headlights, the crash damage (CustomPlayerController) and the engine sound.
+// the driver's and bonnet views, indicator lamps and headlights, the crash damage (CustomPlayerController) and the engine sound.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -28,6 +28,8 @@ namespace Host.Scenes
             cars.interior.transform.localPosition = new Vector3(-0.35f, height * 0.6f, 0.2f);
             cars.steeringWheel = Child(car, "Interior/SteeringWheel").transform;
             cars.interiorPoint = Child(car, "Interior/DriverView").transform;
+            cars.bonetPoint = Child(car, "BonnetView").transform;
+            cars.bonetPoint.localPosition = new Vector3(0, height + 0.2f, length * 0.3f);
             cars.leftBlinkers = Child(car, "Lights/LeftBlinkers", false);
             cars.rightBlinkers = Child(car, "Lights/RightBlinkers", false);
             cars.headlights = Child(car, "Lights/Headlights", false);

@@ -203,7 +203,7 @@ namespace Host.Scenes
 
             var oncoming = Solid("OncomingCar", 124, 3.5f, new Vector3(1.8f, 1.4f, 4.4f));
             oncoming.transform.rotation = Quaternion.Euler(0, 180, 0);
-            oncoming.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
+            AiBody(oncoming);
             oncoming.AddComponent<TSSimpleCar>().speed = 4f;
             var sensor = Zone("Sensor", 0, 6, 0, 7, oncoming.transform);
             sensor.transform.localPosition = new Vector3(1.5f, 0, 6);
@@ -220,10 +220,18 @@ namespace Host.Scenes
             route.waypoints.Add(Point("CrossRoute4", -40, 114, route.transform));
             var cross = Solid("CrossCar", 114, -30, new Vector3(1.8f, 1.4f, 4.4f));
             cross.transform.rotation = Quaternion.Euler(0, 90, 0);
-            cross.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
+            AiBody(cross);
             cross.AddComponent<SAICSmartAICar>().waypointsContainer = route;
             // The signal's timer: it turns (goes off) after 20 s and lets the held car go.
             OnEnter(new GameObject("SignalTimer"), 20, () => signal.SetActive(false));
+        }
+
+        // An AI car's body on the flat course, as the player's (CarDriving): no gravity, held level until its AI lets it go.
+        static void AiBody(GameObject car)
+        {
+            var body = car.AddComponent<Rigidbody>();
+            body.useGravity = false;
+            body.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
         }
 
         // A trigger across the road from z0 to z1, `width` wide around x, as a root (or a child of parent).

@@ -26,13 +26,16 @@ namespace Game.Tests
             var compass = GamePlayManager.gameManager.tempCompass.transform;
             Assert.True(Bearing(compass, GamePlayManager.gameManager.currentParkingspot.transform.position) < 5f);
 
-            var views = new System.Collections.Generic.List<Cars.allCamPos>();
+            // Each view after a short drive: the driver's seat and the bonnet ride with the car, the chase view follows it.
+            var car = GamePlayManager.gameManager.myCar.transform;
+            var views = new System.Collections.Generic.List<string>();
             for (int i = 0; i < 3; i++)
             {
-                play.Do("tap CameraButton");
-                views.Add(Cars.instance.currentCamPos);
+                play.Do("tap CameraButton", "hold Accelerator", "wait 0.5", "release Accelerator");
+                var mount = cam.transform.parent;
+                views.Add(Cars.instance.currentCamPos + " " + (mount == null ? "" : mount.name) + " " + car.InverseTransformPoint(cam.transform.position).z.ToString("0.0"));
             }
-            Assert.Equal(new[] { Cars.allCamPos.interior, Cars.allCamPos.bonet, Cars.allCamPos.normal }, views);
+            Assert.Equal(new[] { "interior Jeep(Clone) -0.2", "bonet BonnetView 1.3", "normal  -6.9" }, views);
             Assert.Equal(0, GameConstants.camCounter);
         }
     }

@@ -169,9 +169,25 @@ namespace Game.Tests
         public void DecliningOrLettingTheCountRunOutOrOneHitInExtremeLosesTheLevel(GameMode mode, string then)
         {
             var play = InLevel(mode: mode);
+            // A rule broken on the way: the next try does not inherit it.
+            RALVENIXGameConstants.noOfRulesNotFollowed = 1;
             play.Do(Crash);
             play.Do(then, "wait 0.1");
             Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
+            Assert.False(RALVENIXGameConstants.Level_win_lose);
+            Assert.Equal(0, RALVENIXGameConstants.noOfRulesNotFollowed);
+        }
+
+        [Fact]
+        public void RunningOutOfTimeLosesTheLevelWithNoReviveOffer()
+        {
+            var play = InLevel();
+            RALVENIXGameConstants.Level_win_lose = true;
+            play.Do("hold Accelerator", "release Accelerator");
+            Gm.maxTimeInSeconds = 1;
+            play.Do("wait 2");
+            Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
+            Assert.Equal("Time Up", GameData.reasonToLose);
             Assert.False(RALVENIXGameConstants.Level_win_lose);
         }
 

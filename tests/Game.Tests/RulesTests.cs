@@ -178,7 +178,8 @@ namespace Game.Tests
         }
 
         // Run the red light and park in spot 1 before the racer: it stops at the car; the oncoming car waits while the car is
-        // in front of it, and the cross traffic goes when its signal turns. Dawdle, and the racer takes the spot: lost.
+        // in front of it and drives on once let go, and the cross traffic goes when its signal turns. Dawdle, and the racer
+        // takes the spot: lost.
         [Fact]
         public void TrafficStopsForTheCarAndTheSignalsAndAnAICarTakingTheSpotFirstLosesTheLevel()
         {
@@ -195,6 +196,15 @@ namespace Game.Tests
             Assert.True(cross.enabled);
             Assert.False(Find<TSSimpleCar>("OncomingCar").enabled);
             Assert.Equal(INGAME, Gm.currentGameState);
+
+            // Backed out of its sensor, the oncoming car drives on down its lane; one driven into it crashes (one hit in Extreme).
+            play.Do("hold Brake", "wait 3", "release Brake", "hold Accelerator", "wait 1.5", "release Accelerator", "hold Brake", "wait 0.5", "release Brake");
+            var oncoming = GameObject.Find("OncomingCar").transform.position;
+            Assert.True(Find<TSSimpleCar>("OncomingCar").enabled);
+            Assert.Equal(new[] { 3.5f, 0.7f }, new[] { oncoming.x, oncoming.y });
+            Assert.InRange(oncoming.z, 20f, 40f);
+            play.Do("hold SteeringWheel", "drag SteeringWheel 60 0", "hold Accelerator", "wait 1", "release SteeringWheel", "wait 2");
+            Assert.Equal("GameOver", Active);
 
             play = InLevel(GameMode.Extreme, 3);
             play.Do("hold Accelerator", "wait 1", "release Accelerator", "hold Brake", "wait 1", "release Brake", "wait 10");
