@@ -1,6 +1,7 @@
 // Scene "Pause", additive over a level: Pause's panel (GamePlay's pause panel) with resume, restart, home, level select,
 // settings, garage and tilt sensitivity, and its three are-you-sure panels.
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Host.Scenes
@@ -29,9 +30,21 @@ namespace Host.Scenes
             pause.musicSlider = Ui.Slider(panel, "Music", 0, 1, 1);
             pause.musicSlider.onValueChanged.AddListener(v => pause.UpdateMusic());
 
-            pause.reallyWantToQuitPanel = Confirm(root, "QuitPanel", "DO YOU REALLY WANT TO QUIT?", pause.Yes, pause.No);
+            pause.reallyWantToQuitPanel = Confirm(root, "QuitPanel", "DO YOU REALLY WANT TO QUIT?", () => Quit(pause), pause.No);
             pause.reallyWantToRestartPanel = Confirm(root, "RestartPanel", "DO YOU REALLY WANT TO RESTART?", pause.RestartYes, pause.RestartNo);
             pause.reallyWantToGoToGaragePanel = Confirm(root, "GaragePanel", "GO TO THE GARAGE?", pause.GoToGarageYes, pause.GoToGarageNo);
+        }
+
+        // The quit panel's Yes: Pause.Yes, then out of the level as the end screen's buttons go, Home to the Menu and Level
+        // select to the Menu on the mode's tab (Pause.Yes clears the Home flag, so it is read first).
+        static void Quit(Pause pause)
+        {
+            if (!pause.OnClickedLevelHome)
+            {
+                RALVENIXGameConstants.MainMenuState = (MENUSTATE)(int)RALVENIXGameConstants.gameMode;
+            }
+            pause.Yes();
+            SceneManager.LoadScene("Menu");
         }
 
         static GameObject Confirm(GameObject root, string name, string question, UnityEngine.Events.UnityAction yes, UnityEngine.Events.UnityAction no)

@@ -1,6 +1,7 @@
 // Scene "Settings": SettingsManager's tabs (controls, tutorials, instructor), audio, revive and manual switches, links and back;
 // opened over the Menu or, additive, over a paused level.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host.Scenes
@@ -81,6 +82,25 @@ namespace Host.Scenes
             Ui.Button(root, "Achievements", s.OnGameCenter);
             Ui.Button(root, "Privacy", s.PrivacyPolicyPressed);
             Ui.Button(root, "Back", s.GoBack);
+            root.AddComponent<HoldsBackKey>();
+        }
+
+        // SettingsManager answers Android's back itself: while Settings is open, the screen under it (its BackButtonFunction,
+        // through RALVENIXBackButtonHelper) does not take the same key press; it gets it back as Settings closes.
+        public class HoldsBackKey : MonoBehaviour
+        {
+            UnityEvent under;
+
+            void OnEnable()
+            {
+                under = RALVENIXBackButtonHelper.BackButtonPressed;
+                RALVENIXBackButtonHelper.BackButtonPressed = new UnityEvent();
+            }
+
+            void OnDisable()
+            {
+                RALVENIXBackButtonHelper.BackButtonPressed = under;
+            }
         }
     }
 }

@@ -57,6 +57,10 @@ namespace Game.Tests
             play.Do("tap ChaptersButton", "key Escape");
             Assert.Equal("Menu", Active);
             Assert.Contains("MenuBottomToggle/Extreme: toggle on", play.Do("show"));
+            // Back on Settings closes Settings only.
+            play.Do("tap SettingsButton", "key Escape");
+            Assert.Equal("Menu", Active);
+            Assert.DoesNotContain("scene Settings", play.Do("show"));
 
             play.Do("tap FreeDrive", "tap PlayButton", "tap Back");
             Assert.Equal("Menu", Active);

@@ -43,6 +43,20 @@ namespace Game.Tests
             Assert.DoesNotContain("PausePanel/Restart: button", screen);
         }
 
+        [Theory]
+        [InlineData("Home", "Academy")]
+        [InlineData("LevelSelect", "Extreme")]
+        public void YesOnTheQuitPanelLeavesTheLevelForTheMenu(string button, string tab)
+        {
+            var play = Paused();
+            RALVENIXGameConstants.gameMode = GameMode.Extreme;
+            RALVENIXGameConstants.MainMenuState = MENUSTATE.Academy_Menu;
+            play.Do("tap " + button, "tap QuitPanel/Yes");
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Contains("MenuBottomToggle/" + tab + ": toggle on", play.Do("show"));
+        }
+
         [Fact]
         public void SettingsReplacePauseAndSetTheHudControls()
         {
