@@ -133,7 +133,7 @@ public class BaseGarage : MonoBehaviour
 		bool unlocked = IsUnlocked(car);
 		bool downloaded = !car._IsAssetBundle || LevelPackManager.Instance.GetPackStatus(LevelPackManager.Instance.packNames.IndexOf(car._CarName)) >= LevelPackManager.Instance.IS_DOWNLOADED;
 		PriceText.text = unlocked ? string.Empty : Price(car);
-		BuyButton.gameObject.SetActive(!unlocked && (car._UnlockByCoin || car._UnlockByBluePrints || car._UnlockByKeys));
+		BuyButton.gameObject.SetActive(!unlocked && (car._UnlockByCoin || car._UnlockByBluePrints || car._UnlockByKeys || car._UnlockByAds));
 		DownloadButton.gameObject.SetActive(unlocked && !downloaded);
 		SelectButton.gameObject.SetActive(unlocked && downloaded);
 		SelectButtonText.text = car._CarName == RALVENIXGameConstants.CurrentCar ? "SELECTED" : "SELECT";
@@ -170,8 +170,13 @@ public class BaseGarage : MonoBehaviour
 		if (car._UnlockByBluePrints) return car._BluePrintsValue + " BLUEPRINTS";
 		if (car._UnlockByKeys) return car._KeysValue + " KEYS";
 		if (car._UnlockByXP) return "XP " + car._XPValue;
-		if (car._UnlockByAds) return car._AdsValue + " ADS";
+		if (car._UnlockByAds) return AdsLeft(car) + " ADS";
 		return car._IAPValue;
+	}
+
+	static int AdsLeft(_DynamicCarProperties car)
+	{
+		return car._AdsValue - PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_CARADSWATCHED + car._CarName);
 	}
 
 	public float GetCurrentVehicleAspect()
@@ -212,7 +217,8 @@ public class BaseGarage : MonoBehaviour
 		SelectButtonText.text = "SELECTED";
 	}
 
-	// Coins: the buy-or-loan popup (the not-enough popup when even the loan is too dear); blueprints and keys are spent here.
+	// Coins: the buy-or-loan popup (the not-enough popup when even the loan is too dear); blueprints and keys are spent here;
+	// ads: a rewarded video, counted for the car (CarVideoWatched).
 	public void BuyCar()
 	{
 		_DynamicCarProperties car = Car;
@@ -246,6 +252,27 @@ public class BaseGarage : MonoBehaviour
 			}
 			ScoreManager.UpdateKeysBalance(-car._KeysValue);
 			UnlockCar(car);
+		}
+		else if (car._UnlockByAds)
+		{
+			RALVENIXGameConstants.isWatchVideoForCarUnlock = true;
+			RALVENIXAdHelper.ShowRewardedVideo();
+		}
+	}
+
+	// A rewarded video watched for the car shown: the car is unlocked once its count of videos is reached.
+	public void CarVideoWatched()
+	{
+		_DynamicCarProperties car = Car;
+		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_CARADSWATCHED + car._CarName, car._AdsValue - AdsLeft(car) + 1);
+		PlayerPrefs.Save();
+		if (AdsLeft(car) <= 0)
+		{
+			UnlockCar(car);
+		}
+		else
+		{
+			ShowCar();
 		}
 	}
 

@@ -61,10 +61,27 @@ public class CarDynamicData : MonoBehaviour
 
 	public void UnlockAllCars()
 	{
+		UnlockCars(DynamicCars.Select(x => x._CarName));
+	}
+
+	// A category pack's cars: the category's in garage order, as many as its store button counts (IAPCategoryPackButton:
+	// one fewer for SPORTS).
+	public void UnlockCategoryCars(VehicleCategory category)
+	{
+		List<_DynamicCarProperties> cars = SortedCategoryCars[(int)category]._SortedCarsList;
+		UnlockCars(cars.Take(category == VehicleCategory.SPORTS ? cars.Count - 1 : cars.Count).Select(x => x._CarName));
+	}
+
+	void UnlockCars(IEnumerable<string> names)
+	{
+		HashSet<string> unlock = new HashSet<string>(names);
 		for (int i = 0; i < DynamicCars.Length; i++)
 		{
-			P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + DynamicCars[i]._CarName, true);
-			DynamicCars[i]._IsCarUnlocked = true;
+			if (unlock.Contains(DynamicCars[i]._CarName))
+			{
+				P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + DynamicCars[i]._CarName, true);
+				DynamicCars[i]._IsCarUnlocked = true;
+			}
 		}
 		PlayerPrefs.Save();
 		SortCars();

@@ -101,6 +101,11 @@ public class RALVENIXAdHelper : MonoBehaviour
             RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = false;
             FindObjectOfType<ShowUnlockChapterPopUp>()?.PopUpCloseAfterWatchAd();
         }
+        else if (RALVENIXGameConstants.isWatchVideoForCarUnlock)
+        {
+            RALVENIXGameConstants.isWatchVideoForCarUnlock = false;
+            FindObjectOfType<BaseGarage>()?.CarVideoWatched();
+        }
     }
 
     static bool IsNoAdsPurchased()

@@ -12,6 +12,8 @@ public static class RALVENIXGameConstants
     public const string KEY_BLUEPRINTBALANCE = "BlueprintBalance";
     public const string KEY_KEYSBALANCE = "KeysBalance";
     public const string KEY_ISCARUNLOCKED = "CarIsUnlock_";
+    // Rewarded videos watched towards a car unlocked by ads, by car name.
+    public const string KEY_CARADSWATCHED = "CarAdsWatched_";
     public const string KEY_ISCHAPTERUNLOCKED = "IsChapterUnlocked_";
     public const string KEY_ISDIFFICULTYUNLOCKED = "IsDifficultyUnlocked_";
     public const string KEY_CHAPTERUNLOCKPOPUPSHOWN = "ChapterUnlockPopUpShown_";
@@ -197,6 +199,7 @@ public static class RALVENIXGameConstants
     public static bool isWatchVideoForRewardDoubleCoin;
     public static bool isWatchVideoForRewardScreen;
     public static bool isWatchVideoforFreeDriveUnlock;
+    public static bool isWatchVideoForCarUnlock;
     public static int FreeDriveUnlockVideoCount = 3;
     public static int FreeDriveUnlockVideoCounter { get { return PlayerPrefs.GetInt("FreeDriveUnlockVideoCounter", FreeDriveUnlockVideoCount); } set { PlayerPrefs.SetInt("FreeDriveUnlockVideoCounter", value); } }
 

@@ -1,7 +1,7 @@
 // Scenes "Store" and "Shop_Menu" (both loaded additively): the store's tabs of packs (car packs, coins, keys, blueprints) and the
 // balances. BuildGlobals: the IAP helper that lives through the run (Intro), its packs read from Resources/IAPConfig with the
 // helper's own loader, and each pack's reward handed on as the scene wires it (coins, keys and blueprints to the balance, the
-// unlock packs to the cars and chapters).
+// unlock packs to the cars and chapters, a category pack to its category's cars).
 using System.Reflection;
 using GameFramework.Localisation.ObjectModel;
 using UnityEngine;
@@ -41,6 +41,7 @@ namespace Host.Scenes
                 pack.OnUnlock.AddListener(() => unlockAll.SetActive(true));
             }
             else if (pack.IAPName == IAP_StorePacks.ALL_CARS_NOADS.ToString()) pack.OnUnlock.AddListener(() => CarDynamicData.carDynamicData.UnlockAllCars());
+            else if (pack is IAPCategoryPack category) pack.OnUnlock.AddListener(() => CarDynamicData.carDynamicData.UnlockCategoryCars(category._vehicleCategory));
         }
 
         public static void Build()

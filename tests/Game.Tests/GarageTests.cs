@@ -18,6 +18,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACarUnlockedByAdsCountsItsVideosAcrossRunsAndIsTakenAtTheLast()
+        {
+            var play = AtGarage();
+            Assert.Contains("Price: text \"3 ADS\"", play.Do("tap NextButton", "show"));
+            Assert.Contains("Price: text \"1 ADS\"", play.Do("tap BuyButton", "tap BuyButton", "show"));
+            Assert.NotEqual("Limo", RALVENIXGameConstants.CurrentCar);
+
+            play = AtGarage(play.Restart());
+            Assert.Contains("SelectButton/Text: text \"SELECTED\"", play.Do("tap NextButton", "tap BuyButton", "show"));
+            Assert.Equal("Limo", RALVENIXGameConstants.CurrentCar);
+        }
+
+        [Fact]
         public void GarageBrowsesCategoriesAndTheSelectedCarIsKeptForTheNextRun()
         {
             var play = AtGarage();

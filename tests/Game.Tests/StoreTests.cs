@@ -56,5 +56,16 @@ namespace Game.Tests
             Assert.True(GameManager.Instance.Worlds.GetItem(3).IsUnlocked);
             Assert.Empty(IAP.androidPurchasedItems);
         }
+
+        [Fact]
+        public void ACategoryPackUnlocksTheCarsItsDescriptionCountsAndNoOthers()
+        {
+            var play = AtShop(StorePreference.CARPACKS);
+            Assert.Contains("SPORTS_PACK/Description: text \"ALL 2 SPORTS CARS\"", play.Do("show"));
+            play.Do("tap SPORTS_PACK", "wait 0.1");
+            bool Unlocked(string car) { return P31Prefs.getBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + car); }
+            Assert.True(Unlocked("Coupe") && Unlocked("Roadster"));
+            Assert.False(Unlocked("Supercar") || Unlocked("Jeep"));
+        }
     }
 }
