@@ -194,7 +194,7 @@ public static class RALVENIXGameConstants
     public static int[] Rewards = { 500, 500000, 1000, 1500, 10000 };
     public static bool RewardsOpen;
     public static string rewardsystemClickedFrom = "home_screen";
-    public static int ShowFreeGiftOnInterim;
+    public static int ShowFreeGiftOnInterim { get { return PlayerPrefs.GetInt("ShowFreeGiftOnInterim"); } set { PlayerPrefs.SetInt("ShowFreeGiftOnInterim", value); } }
     public static bool isWatchVideoForInterimDoubleCoin;
     public static bool isWatchVideoForRewardDoubleCoin;
     public static bool isWatchVideoForRewardScreen;
@@ -232,7 +232,7 @@ public static class RALVENIXGameConstants
     public static bool G2WGDPRPopupShown { get { return PlayerPrefs.GetInt("G2WGDPRPopupShown") == 1; } set { PlayerPrefs.SetInt("G2WGDPRPopupShown", value ? 1 : 0); } }
     public static float LatestAppVersion { get { return PlayerPrefs.GetFloat("LatestAppVersion"); } set { PlayerPrefs.SetFloat("LatestAppVersion", value); } }
     public static int TimesUpdatePopupShown { get { return PlayerPrefs.GetInt("TimesUpdatePopupShown"); } set { PlayerPrefs.SetInt("TimesUpdatePopupShown", value); } }
-    public static int YoyoFrequency;
+    public static int YoyoFrequency { get { return PlayerPrefs.GetInt("YoyoFrequency"); } set { PlayerPrefs.SetInt("YoyoFrequency", value); } }
     public static string Grace_plays_message = string.Empty;
     public static bool isPNSURLOpened;
     public static bool isLevelDynamicDataLoaded;

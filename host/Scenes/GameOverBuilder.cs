@@ -56,7 +56,10 @@ namespace Host.Scenes
             var close = Ui.Button(yoyo, "YoyoClose", () => yoyo.SetActive(false));
             close.onClick.AddListener(over.YoyoClose);
 
-            Ui.Panel(root, "ChapterRewardPopup").AddComponent<ShowChapterRewardPopup>();
+            var reward = Ui.Panel(root, "ChapterRewardPopup").AddComponent<ShowChapterRewardPopup>();
+            reward.PopUp = Ui.Panel(reward.gameObject, "Panel", false);
+            reward.KeysText = Ui.Text(reward.PopUp, "Keys");
+            Ui.Button(reward.PopUp, "Close", reward.Close);
             // The banners' cache, kept through the run from the first end screen on (nothing earlier starts it).
             if (RALVENIXYoYocaching.yoyo == null) new GameObject("YoYoCaching").AddComponent<RALVENIXYoYocaching>();
         }

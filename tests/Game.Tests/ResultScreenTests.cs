@@ -114,20 +114,16 @@ namespace Game.Tests
         [Fact]
         public void TheFreeGiftTakesTurnsWithTheDoubleCoins()
         {
+            var play = new Play(online: true);
             RALVENIXGameConstants.ShowFreeGiftOnInterim = (int)ShowFreeGiftOnInterim.FreeGift;
-            try
-            {
-                var play = new Play(online: true);
-                Host.Scenes.RewardsBuilder.AddRewardSystem();
-                Assert.Contains("DoubleCoinPopUp/WatchVideo", Won(play).Do("show"));
-                var screen = Won(play).Do("show");
-                Assert.Contains("FreeGiftPopup/Collect", screen);
-                Assert.DoesNotContain("DoubleCoinPopUp", screen);
-                play.Do("tap Collect", "wait 0.5");
-                Assert.Equal("interim_screen", RALVENIXGameConstants.rewardsystemClickedFrom);
-                Assert.True(SceneManager.GetSceneByName("Rewards").isLoaded);
-            }
-            finally { RALVENIXGameConstants.ShowFreeGiftOnInterim = (int)ShowFreeGiftOnInterim.DoubleCoins; }
+            Host.Scenes.RewardsBuilder.AddRewardSystem();
+            Assert.Contains("DoubleCoinPopUp/WatchVideo", Won(play).Do("show"));
+            var screen = Won(play).Do("show");
+            Assert.Contains("FreeGiftPopup/Collect", screen);
+            Assert.DoesNotContain("DoubleCoinPopUp", screen);
+            play.Do("tap Collect", "wait 0.5");
+            Assert.Equal("interim_screen", RALVENIXGameConstants.rewardsystemClickedFrom);
+            Assert.True(SceneManager.GetSceneByName("Rewards").isLoaded);
         }
 
         // The screen's balance counts up from the level's start; the fifth win with five 3-star wins that day asks for a
@@ -188,6 +184,27 @@ namespace Game.Tests
             Assert.Equal("Academy_Level_2", RALVENIXGameConstants.LevelSceneToLoad);
         }
 
+        // Academy levels 4 to 6 are the SKILLED difficulty (2 keys in the level data).
+        [Fact]
+        public void TheWinThatCompletesADifficultyPaysItsKeysOnceWithThePopup()
+        {
+            var play = new Play();
+            var gm = GameManager.Instance;
+            gm.Levels.Selected = gm.Levels.GetItem(6);
+            RALVENIXGameConstants.gameMode = GameMode.Academy;
+            RALVENIXGameConstants.Level_win_lose = true;
+            Func<string> over = () => { SceneManager.LoadScene("GameOver"); return play.Do("wait 0.1", "show"); };
+            gm.Levels.GetItem(4).IsCompleted = gm.Levels.GetItem(6).IsCompleted = true;
+            Assert.DoesNotContain("ChapterRewardPopup/Panel", over());
+            gm.Levels.GetItem(5).IsCompleted = true;
+            Assert.Contains("ChapterRewardPopup/Panel/Keys: text \"+2 KEYS\"", over());
+            play.Do("tap ChapterRewardPopup/Panel/Close");
+            Assert.False(ShowChapterRewardPopup.Instance.isPopUpShowing);
+            // The replay pays nothing more.
+            Assert.DoesNotContain("ChapterRewardPopup/Panel", over());
+            Assert.Equal(2, ScoreManager.GetKeysBalance());
+        }
+
         [Fact]
         public void TheBannerShowsEverySoManyPlaysAndTheBackKeyClosesIt()
         {
@@ -198,17 +215,13 @@ namespace Game.Tests
             Application.persistentDataPath = dir;
             RALVENIXGameConstants.dynamicDataLink = new Uri(Path.Combine(dir, "root.json")).AbsoluteUri;
             RALVENIXGameConstants.GamePlayCounter = 1;
-            PlayerPrefs.Save();
             RALVENIXGameConstants.YoyoFrequency = 2;
-            try
-            {
-                var play = new Play(dir, online: true);
-                Assert.DoesNotContain("YoYoPanel", Lost(play).Do("wait 1", "show"));
-                Assert.DoesNotContain("YoYoPanel", Lost(play).Do("show"));
-                Assert.Contains("YoYoPanel/YoyoButton/Text: text \"BUY NOW\"", Lost(play).Do("show"));
-                Assert.DoesNotContain("YoYoPanel", play.Do("key Escape", "show"));
-            }
-            finally { RALVENIXGameConstants.YoyoFrequency = 0; }
+            PlayerPrefs.Save();
+            var play = new Play(dir, online: true);
+            Assert.DoesNotContain("YoYoPanel", Lost(play).Do("wait 1", "show"));
+            Assert.DoesNotContain("YoYoPanel", Lost(play).Do("show"));
+            Assert.Contains("YoYoPanel/YoyoButton/Text: text \"BUY NOW\"", Lost(play).Do("show"));
+            Assert.DoesNotContain("YoYoPanel", play.Do("key Escape", "show"));
         }
     }
 }
