@@ -27,7 +27,7 @@ public class GameConstants : MonoBehaviour
     public static int popupNumber;
     public static int themeNumber;
     public static string fromScreen = string.Empty;
-    public static bool isReviveOn;
+    public static bool isReviveOn { get { return PlayerPrefs.GetInt("isReviveOn") == 1; } set { PlayerPrefs.SetInt("isReviveOn", value ? 1 : 0); } }
     public static bool dynamic_rateus;
 
     void Awake()

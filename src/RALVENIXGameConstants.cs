@@ -181,7 +181,7 @@ public static class RALVENIXGameConstants
 
     // Controls. Driving side and flip both follow the settings' "drive" preference: 1 left hand, 2 right hand.
     public static float[] sensitivity = { 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f };
-    public static bool IsManualTransmission;
+    public static bool IsManualTransmission { get { return PlayerPrefs.GetInt("IsManualTransmission") == 1; } set { PlayerPrefs.SetInt("IsManualTransmission", value ? 1 : 0); } }
     public static bool ABSOn { get { return PlayerPrefs.GetInt("ABSOn", 1) == 1; } set { PlayerPrefs.SetInt("ABSOn", value ? 1 : 0); } }
     public static ControlType CurrentControlType { get { return (ControlType)PlayerPrefs.GetInt("CurrentControlType", (int)ControlType.STEERING); } set { PlayerPrefs.SetInt("CurrentControlType", (int)value); } }
     public static int tiltSensitivity { get { return (int)PlayerPrefs.GetFloat("sensitivity" + CurrentCar, 5f); } set { PlayerPrefs.SetFloat("sensitivity" + CurrentCar, value); } }

@@ -204,7 +204,7 @@ public class SettingsManager : MonoBehaviour
 
     /// <summary>
     /// Flips manual transmission and keeps the on/off indicators mutually exclusive. The choice
-    /// lives only in the static field and is not written to PlayerPrefs.
+    /// is kept in PlayerPrefs.
     /// </summary>
     public void MaultransmissionBtn()
     {
@@ -649,8 +649,8 @@ public class SettingsManager : MonoBehaviour
 
     public void SwitchRevive()
     {
-        // Revive is a session-only static flag. Green means on and red means off, matching the
-        // initial color set in Start.
+        // Revive is kept in PlayerPrefs. Green means on and red means off, matching the initial
+        // color set in Start.
         GameConstants.isReviveOn = !GameConstants.isReviveOn;
 
         if (GameConstants.isReviveOn)

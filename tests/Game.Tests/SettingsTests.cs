@@ -17,17 +17,23 @@ namespace Game.Tests
         public void ChoicesAreKeptForTheNextRun()
         {
             var play = OpenSettings(new Play());
-            play.Do("tap Buttons", "tap FlipControls", "slide TiltSensitivity 8", "tap ABS", "slide Volume 0.4",
-                "tap InstructorTab", "select InstructorControl 1", "tap Back");
+            play.Do("tap Buttons", "tap FlipControls", "slide TiltSensitivity 8", "tap ABS", "tap ManualTransmission", "tap Revive",
+                "slide Volume 0.4", "tap InstructorTab", "select InstructorControl 1", "tap Back");
             Assert.Equal(1, SceneManager.sceneCount);
+            play.Session.Stop();
 
-            var screen = OpenSettings(play.Restart()).Do("tap InstructorTab", "show", "tap ControlsTab", "show");
+            // Another device's first run has the defaults; this one's next run the choices.
+            Assert.Contains("ManualTransmission/Off: text \"MANUAL OFF\"", OpenSettings(new Play()).Do("show"));
+            Assert.False(GameConstants.isReviveOn);
+            var screen = OpenSettings(new Play(play.DataDir)).Do("tap InstructorTab", "show", "tap ControlsTab", "show");
             Assert.Equal(0.4f, AudioListener.volume, 3);
             Assert.Contains("InstructorControl: segmented 1 of", screen);
             Assert.Contains("ControlsPanel/Buttons: button (not interactable)", screen);
             Assert.Contains("FlipControls: toggle on", screen);
             Assert.Contains("TiltSensitivity: slider 8 of", screen);
             Assert.Contains("ABS: toggle off", screen);
+            Assert.Contains("ManualTransmission/On: text \"MANUAL ON\"", screen);
+            Assert.True(GameConstants.isReviveOn);
         }
 
         [Fact]
