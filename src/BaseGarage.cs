@@ -264,9 +264,10 @@ public class BaseGarage : MonoBehaviour
 	public void CarVideoWatched()
 	{
 		_DynamicCarProperties car = Car;
-		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_CARADSWATCHED + car._CarName, car._AdsValue - AdsLeft(car) + 1);
+		int watched = PlayerPrefs.GetInt(RALVENIXGameConstants.KEY_CARADSWATCHED + car._CarName) + 1;
+		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_CARADSWATCHED + car._CarName, watched);
 		PlayerPrefs.Save();
-		if (AdsLeft(car) <= 0)
+		if (watched >= car._AdsValue)
 		{
 			UnlockCar(car);
 		}
