@@ -564,6 +564,14 @@ public class CarCameras : MonoBehaviour
     }
 
     bool saveFrontCamPos;
+    // Back behind the car, with the camera button's next press starting its cycle again at the driver's seat.
+    public void ResetCamPos()
+    {
+        saveFrontCamPos = false;
+        GameConstants.camCounter = 0;
+        Cars.instance.currentCamPos = Cars.allCamPos.normal;
+        Cars.instance.OnCamPosSet.Invoke();
+    }
     public void NormalCam()
     {
         saveFrontCamPos = true;

@@ -57,6 +57,8 @@ public class TimeTrail : MonoBehaviour {
                 if (j == i - 1)
                 {
                     carobj = cars[j];
+                    // The camera leaves the car that is hidden and follows the next one, as SwitchCar's cars do.
+                    cam.ResetCamPos();
                     // carobj is a single field, so a second switch within two seconds changes
                     // which car gets hidden.
                     StartCoroutine("carDisapear");

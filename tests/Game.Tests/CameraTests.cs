@@ -37,6 +37,15 @@ namespace Game.Tests
             }
             Assert.Equal(new[] { "interior Jeep(Clone) -0.2", "bonet BonnetView 1.3", "normal  -6.9" }, views);
             Assert.Equal(0, GameConstants.camCounter);
+
+            // The time trial's next car: the camera leaves the parked car (hidden 2 s on), and the next press seats it in the car now driven.
+            play = FreeDriveTests.InLevel(GameMode.Academy, 6, play);
+            play.Do("tap CameraButton");
+            play.Do(FreeDriveTests.Leg);
+            play.Do("release Brake", "wait 6");
+            Assert.Null(CarCameras.instance.transform.parent);
+            play.Do("tap CameraButton");
+            Assert.Equal("Hatchback(Clone)", CarCameras.instance.transform.parent.name);
         }
     }
 }
