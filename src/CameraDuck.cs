@@ -19,6 +19,8 @@ public class CameraDuck : MonoBehaviour
     float normPitch;
 
     bool canChangeCam = true;
+    // The running height and pitch lerps, so a new duck or restore can stop them.
+    Coroutine heightLerp, pitchLerp;
 
 
 	public void Start ()
@@ -38,8 +40,8 @@ public class CameraDuck : MonoBehaviour
     {
         yield return new WaitForSeconds(0.05f);
         StartCoroutine(LerpDistance(cam.distance, normDistance));
-        StartCoroutine(LerpHeight(cam.height, normHeight));
-        StartCoroutine(LerpPitch(cam.pitchAngle, normPitch));
+        heightLerp = StartCoroutine(LerpHeight(cam.height, normHeight));
+        pitchLerp = StartCoroutine(LerpPitch(cam.pitchAngle, normPitch));
     }
 
     /// <summary>
@@ -64,10 +66,10 @@ public class CameraDuck : MonoBehaviour
                 canChangeCam = false;
                 // Distance snaps at once; only height and pitch are eased.
                 cam.distance = duckDistance;
-                StopCoroutine("LerpHeight");
-                StopCoroutine("LerpPitch");
-                StartCoroutine(LerpHeight(cam.height, duckHeight));
-                StartCoroutine(LerpPitch(cam.pitchAngle, duckPitch));
+                if (heightLerp != null) StopCoroutine(heightLerp);
+                if (pitchLerp != null) StopCoroutine(pitchLerp);
+                heightLerp = StartCoroutine(LerpHeight(cam.height, duckHeight));
+                pitchLerp = StartCoroutine(LerpPitch(cam.pitchAngle, duckPitch));
 
                 yield return new WaitForSeconds(1.5f);
                 canChangeCam = true;
@@ -90,10 +92,10 @@ public class CameraDuck : MonoBehaviour
             if (obstructors < 1)
             {
                 cam.distance = normDistance;
-                StopCoroutine("LerpHeight");
-                StopCoroutine("LerpPitch");
-                StartCoroutine(LerpHeight(cam.height, normHeight));
-                StartCoroutine(LerpPitch(cam.pitchAngle, normPitch));
+                if (heightLerp != null) StopCoroutine(heightLerp);
+                if (pitchLerp != null) StopCoroutine(pitchLerp);
+                heightLerp = StartCoroutine(LerpHeight(cam.height, normHeight));
+                pitchLerp = StartCoroutine(LerpPitch(cam.pitchAngle, normPitch));
             }
         }
     }

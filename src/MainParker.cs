@@ -236,7 +236,7 @@ public class MainParker : MonoBehaviour
             if (isEndSpot)
             {
                 // The end spot completes only below 0.4 speed and keeps polling until the car is
-                // that slow.
+                // that slow; once it has completed, the polling ends.
                 if (gm.myCarRigidbody.velocity.magnitude < 0.4f)
                 {
                     Debug.Log("touch down");
@@ -244,6 +244,7 @@ public class MainParker : MonoBehaviour
                     gm.notificationTime = notificationTimer;
                     VehicleParked.Invoke();
                     gm.Parked(myParkingNumber,notificationText, true);
+                    yield break;
                 }
                 yield return new WaitForSeconds(0.1f);
                 StartCoroutine(fullParked());
@@ -287,8 +288,8 @@ public class MainParker : MonoBehaviour
             float b = transform.eulerAngles.y;
             Debug.Log("a " + a + " b " + b);
             // The car's heading must be 60 to 120 degrees above the spot's; a spot at 90 accepts a
-            // car at 151 to 209.
-            if (a > b + 60 && a < b + 120)
+            // car at 151 to 209, and one at 300 a car at 1 to 59 (the headings wrap at 360).
+            if (Mathf.DeltaAngle(b, a) > 60 && Mathf.DeltaAngle(b, a) < 120)
             {
                 if (gm.myCarRigidbody.velocity.magnitude < 0.4f)
                 {

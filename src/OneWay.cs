@@ -111,7 +111,7 @@ public class OneWay : MonoBehaviour
                 RALVENIXGameConstants.noOfRulesNotFollowed++;
                 UIManager.ui.ShowRewardPenaltyNotification(-(RALVENIXGameConstants.RoadSignsCoinsPenalty), "Keep right not followed!");
             }
-            else if (!isStopSign)
+            else if (!isStopSign && !isNoLeftTurnAcrossTracks && !isDontDriveonTracks && !isTrafficSignal)
             {
                 RALVENIXGameConstants.noOfRulesNotFollowed++;
                 UIManager.ui.ShowRewardPenaltyNotification(-(RALVENIXGameConstants.RoadSignsCoinsPenalty), bikeLaneMessage.FormatValue());

@@ -24,9 +24,8 @@ public class Tag : MonoBehaviour {
         cam.Target = transform;
         StartCoroutine(LerpHeight(cam.height, 10f));
         float speed = 1;
-        // Compares distances from the origin rather than the distance between the two points. Two
-        // different points at the same distance from the origin end the loop.
-        while (Mathf.Abs(transform.position.magnitude - to.position.magnitude) >= 0.25f)
+        // Glides until the proxy is within 0.25 of the vehicle.
+        while (Vector3.Distance(transform.position, to.position) >= 0.25f)
         {
             transform.position = Vector3.Lerp(transform.position, to.position, speed * Time.deltaTime);
             transform.rotation = Quaternion.Lerp(transform.rotation, to.rotation, speed * Time.deltaTime);

@@ -41,8 +41,7 @@ namespace Host.Scenes
         // Signs (OneWay), one a second of a drive that lets the car roll on from 50 km/h: a bike lane (no flag), central
         // lane, no passing, no U-turn, turn-only and centre-only lanes, keep right, a turn restriction behind its turn
         // detector, a stop sign, the railway tracks, a traffic signal that, run, goes dark and sets off its red-light camera,
-        // a one-way street entered the right way, whose entry guard holds its charge off, and a level crossing beyond. Past
-        // the bike lane's branch the sign flags come with isStopSign (a sign).
+        // a one-way street entered the right way, whose entry guard holds its charge off, and a level crossing beyond.
         static void SignRules()
         {
             Sign("BikeLane", 3, 6);
@@ -55,11 +54,11 @@ namespace Host.Scenes
             var turn = Zone("LeftTurn", 80, 90).AddComponent<TurnRestriction>();
             Sign("NoLeftTurn", 89, 92, s => { s.isTurnRestriction = true; s.myTurnDetector = turn; });
             Sign("StopSign", 97, 99, s => s.isStopSign = true);
-            Sign("RailwayCrossing", 103, 105, s => { s.isStopSign = true; s.isNoLeftTurnAcrossTracks = true; });
-            Sign("Tracks", 108.5f, 110, s => { s.isStopSign = true; s.isDontDriveonTracks = true; });
+            Sign("RailwayCrossing", 103, 105, s => s.isNoLeftTurnAcrossTracks = true);
+            Sign("Tracks", 108.5f, 110, s => s.isDontDriveonTracks = true);
             var camera = new GameObject("RedLightCamera");
             camera.SetActive(false);
-            Sign("TrafficSignal", 113, 114.5f, s => { s.isStopSign = true; s.isTrafficSignal = true; s.OnBreakingSignal.AddListener(() => camera.SetActive(true)); });
+            Sign("TrafficSignal", 113, 114.5f, s => { s.isTrafficSignal = true; s.OnBreakingSignal.AddListener(() => camera.SetActive(true)); });
             var street = Sign("OneWayStreet", 117, 125, s => s.isStopSign = true);
             Zone("Entry", 116, 118, parent: street.transform).AddComponent<OneWay>().isTrigger = true;
             LevelCrossing(126);
@@ -259,7 +258,7 @@ namespace Host.Scenes
         // A level crossing: driving onto the tracks ends the level at once (instantGameOver).
         static void LevelCrossing(float z)
         {
-            Sign("LevelCrossing", z, z + 2, s => { s.isStopSign = true; s.isDontDriveonTracks = true; s.instantGameOver = true; });
+            Sign("LevelCrossing", z, z + 2, s => { s.isDontDriveonTracks = true; s.instantGameOver = true; });
         }
 
         // A road sign: its post (a root, which some signs switch off once run) with the OneWay trigger that charges the car.

@@ -110,6 +110,31 @@ namespace Game.Tests
             Assert.Contains("HUD/Notification/Message: text \"WELL PARKED! NOW DRIVE THROUGH THE CHECKPOINT.\"", screen);
         }
 
+        // A reverse-only spot turned to 270 takes a car heading north (0 is 90 above 270 once the headings wrap), and a
+        // last spot that is an end checkpoint, held by the stopped car, reports its park once.
+        [Fact]
+        public void AReverseOnlySpotCountsAcross360AndAnEndCheckpointReportsOnce()
+        {
+            var play = InLevel();
+            play.Do("hold Accelerator", "wait 0.5", "release Accelerator", "hold Brake", "wait 1", "release Brake");
+            var spot = Gm.allParkings[0];
+            spot.reverseDirection = true;
+            spot.transform.eulerAngles = new Vector3(0, 270, 0);
+            spot.SingleColliderPark();
+            Assert.False(spot.enabled);
+
+            var end = Gm.allParkings[2];
+            end._checkpoint = end.isEndSpot = true;
+            end.checks = 1;
+            end.gameObject.SetActive(true);
+            int parked = 0;
+            end.VehicleParked.AddListener(() => parked++);
+            play.Do("wait 0.1");
+            end.StartCoroutine(end.fullParked());
+            play.Do("wait 1");
+            Assert.Equal(1, parked);
+        }
+
         [Fact]
         public void TheLastSpotWinsTheLevelWithTheStarsCoinsAndXpOfTheRules()
         {

@@ -92,6 +92,16 @@ namespace Game.Tests
             play.Do(Leg);
             play.Do("wait 0.1");
             Assert.Equal("InterimScreen", SceneManager.GetActiveScene().name);
+
+            // A proxy as far from the origin as the car it is sent to (its mirror image) still glides there first.
+            play = InLevel(GameMode.Academy, TimeTrialLevelBuilder.Scene[^1] - '0', play);
+            var proxy = Gm.tt.tag;
+            proxy.transform.position = new Vector3(0f, 0.55f, -45f);
+            proxy.StartCoroutine(proxy.LerpToVehicle(Gm.tt.cars[1].transform));
+            play.Do("wait 0.1");
+            Assert.Same(proxy.transform, CarCameras.instance.Target);
+            play.Do("wait 3");
+            Assert.Same(Gm.tt.cars[1].transform, CarCameras.instance.Target);
         }
 
         [Fact]
@@ -103,6 +113,9 @@ namespace Game.Tests
             var people = group.Characters;
             Assert.Same(bus.GetComponent<VehicleControl>(), Gm.myCar);
             Assert.Same(bus.transform, group.transform.parent.parent);
+            // The switch key, with the bus the level's one car, keeps it driven.
+            play.Do("key H");
+            Assert.True(bus.GetComponent<VehicleControl>().enabled && !bus.GetComponent<Rigidbody>().isKinematic);
 
             play.Do(Leg);
             // Waiting at the stop, shown, turned toward the bus door.
