@@ -39,6 +39,7 @@ public class Blinkers : MonoBehaviour
 			otherBlinker.StopBlinker ();
 		    otherBlinker.blinkerOn = false;
 			blinkerOn = false;
+			CancelInvoke ("StopBlinker");
 			Invoke ("StopBlinker", 4f);
 		    if (myType == BlinkerType.Right)
             {
@@ -61,7 +62,7 @@ public class Blinkers : MonoBehaviour
                 car.StartRightBlinker(false);
 			else if (myType == BlinkerType.Left)
                 car.StartLeftBlinker(false);
-
+			c.StopBlinker();
 		}
     }
 

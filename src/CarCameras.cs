@@ -649,7 +649,7 @@ public class CarCameras : MonoBehaviour
             // from NormalCam restarts the cycle at 0.
             if (Cars.instance.interiorPoint != null)
             {
-                if (saveFrontCamPos)
+                if (saveFrontCamPos && GameConstants.camCounter != 3)
                 {
                     saveFrontCamPos = false;
                     if (GameConstants.camCounter == 1)
@@ -672,6 +672,7 @@ public class CarCameras : MonoBehaviour
                 }
                 else
                 {
+                    saveFrontCamPos = false;
                     if (GameConstants.camCounter == 3)
                     {
                         GameConstants.camCounter = 0;

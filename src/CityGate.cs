@@ -27,7 +27,7 @@ public class CityGate : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.H))
+        if (Input.GetKeyDown(KeyCode.H) && GetLoadedSceneByName("roadsignsnight") && GetLoadedSceneByName(levelToLoad))
         {
             SceneManager.UnloadScene("roadsignsnight");
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(levelToLoad));// to deal with a bug when shadows are not rendered

@@ -29,7 +29,8 @@ public class DisplayPointer : MonoBehaviour {
 	public void EnablePointer(Transform obj) {
 		pointingArrows.SetActive(true);
 		_object = obj;
-		// Started by name, so StopCoroutine("directToward") can stop it.
+		// Started by name, so StopCoroutine("directToward") stops an earlier one and the five seconds start again.
+		StopCoroutine("directToward");
 		StartCoroutine("directToward");
 	}
 

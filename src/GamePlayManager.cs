@@ -243,7 +243,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			string LoanedVehicleName = ((AcademyLevel)GameManager.Instance.Levels.Selected).VehicleName;
 
-			if(!string.IsNullOrEmpty(LoanedVehicleName))
+			if(!string.IsNullOrEmpty(LoanedVehicleName) && CarDynamicData.carDynamicData.SortedDynamicCars.Exists(x =>x._CarName == LoanedVehicleName))
 			{
 				RALVENIXGameConstants.CurrentCar = RALVENIXGameConstants.PreviousSelectedCar;
 			}
@@ -706,20 +706,20 @@ public class GamePlayManager : MonoBehaviour
 						                                                     -myCar.steer * 200f);
 					}
 					
-					// Once the steer angle passes ±180 degrees, the wheel model is pinned to ±200
-					// degrees.
+					// Once the steer angle passes ±180 degrees, the wheel model is pinned to ∓200
+					// degrees, the sign of -steer * 200 above.
 					if(myCar.steer * 200f > 180f && curCar.steeringWheel != null)
 					{
 						curCar.steeringWheel.localEulerAngles = new Vector3(curCar.steeringWheel.localEulerAngles.x,
 						                                                    curCar.steeringWheel.localEulerAngles.y,
-						                                                    200f);
+						                                                    -200f);
 					}
 
 					if(myCar.steer * 200f < -180f && curCar.steeringWheel != null)
 					{
 						curCar.steeringWheel.localEulerAngles = new Vector3(curCar.steeringWheel.localEulerAngles.x,
 						                                                    curCar.steeringWheel.localEulerAngles.y,
-						                                                    -200f);
+						                                                    200f);
 					}
 				}
 			}

@@ -47,7 +47,7 @@ public class GatePassScript : MonoBehaviour {
         {
             if (obj.gameObject.tag == "Car")
             {
-                exitpass.GetComponent<Animator>().Play("Exit_Stoper_Animation");
+                exitpass.GetComponent<Animator>().Play(isEntryStopper ? "Entry_Stoper_Animation" : "Exit_Stoper_Animation");
                 // Destroying this trigger object makes the barrier stay open, and OnTriggerExit
                 // never runs for it.
                 Destroy(this.gameObject);

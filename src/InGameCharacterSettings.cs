@@ -67,9 +67,9 @@ public class InGameCharacterSettings : MonoBehaviour
                 if (UnityEngine.Random.Range(0, 2) == 0)
                 {
                     Characters[i].gameObject.SetActive(false);
-                    // After removing an item the loop index still goes up, so the character that
-                    // moved into this slot is not checked.
+                    // The character that moves into this slot is checked next.
                     Characters.Remove(Characters[i]);
+                    i--;
                 }
             }
         }

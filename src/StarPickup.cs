@@ -31,7 +31,8 @@ public class StarPickup : MonoBehaviour
 
 
             FreeDriveCoin.instance.PlayCoinAnimation();
-            GamePlayManager.gameManager.totalFreeDriveCoinsEarned += RALVENIXGameConstants.FreeDriveCoinValue;
+            if (GamePlayManager.gameManager != null)
+                GamePlayManager.gameManager.totalFreeDriveCoinsEarned += RALVENIXGameConstants.FreeDriveCoinValue;
         }
 
     }

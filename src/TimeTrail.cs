@@ -59,9 +59,8 @@ public class TimeTrail : MonoBehaviour {
                     carobj = cars[j];
                     // The camera leaves the car that is hidden and follows the next one, as SwitchCar's cars do.
                     cam.ResetCamPos();
-                    // carobj is a single field, so a second switch within two seconds changes
-                    // which car gets hidden.
-                    StartCoroutine("carDisapear");
+                    // Each switch hides its own car, so a second switch within two seconds hides both.
+                    StartCoroutine(carDisapear(carobj));
                 }
             }
         }
@@ -69,7 +68,7 @@ public class TimeTrail : MonoBehaviour {
 
     }
     
-    IEnumerator carDisapear()
+    IEnumerator carDisapear(GameObject carobj)
     {
         yield return new WaitForSeconds(2f);
         carobj.SetActive(false);
