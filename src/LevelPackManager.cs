@@ -421,7 +421,7 @@ public class LevelPackManager : MonoBehaviour
         string[] dependencies = LevelPackManager.m_AssetBundleManifest.GetAllDependencies(request.asset.name);
         foreach (string dependency in dependencies)
         {
-            yield return AssetBundle.LoadFromFile(Path.Combine(Application.persistentDataPath, dependency));
+            yield return AssetBundleRefManager.getAssetBundle(Path.Combine(Application.persistentDataPath, dependency),1);
             Debug.Log("Path Combine " + Path.Combine(Application.persistentDataPath, dependency));
         }
         GameObject carGO = (GameObject)request.asset;

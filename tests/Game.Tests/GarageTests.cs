@@ -105,5 +105,33 @@ namespace Game.Tests
             play.Do("tap SelectButton");
             Assert.Equal("Monster", RALVENIXGameConstants.CurrentCar);
         }
+
+        [Fact]
+        public void ABundleCarDownloadedAgainInALevelLoadsItsDependencyAgainWhenTheLevelRestarts()
+        {
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllText(Path.Combine(dir, "Android"), "{\"AssetBundleManifest\":{\"Monster\":[\"MonsterParts\"]}}");
+            File.WriteAllText(Path.Combine(dir, "Monster"), "{\"Monster\":\"car\"}");
+            File.WriteAllText(Path.Combine(dir, "MonsterParts"), "{\"Parts\":\"x\"}");
+            var data = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllText(Path.Combine(data, "Monster"), "{\"Monster\":\"car\"}");
+            // Downloaded under the car list's older asset name: the level downloads it again.
+            File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"Level_Pack_URL\": \"file://" + dir + "/\", \"Monster_status\": 3, " +
+                "\"Monster_assetName\": \"OldMonster\", \"CurrentCar\": \"Monster\"}");
+            var play = new Play(data, online: true);
+            string failed = null;
+            Application.LogCallback log = (text, stack, type) => { if (text.Contains("can't be loaded")) failed = text; };
+            Application.logMessageReceived += log;
+            var gm = GameFramework.GameStructure.GameManager.Instance;
+            gm.Worlds.Selected = gm.Worlds.GetItem(1);
+            gm.Levels.Selected = gm.Levels.GetItem(1);
+            SceneManager.LoadScene("Academy_Level_1");
+            play.Do("wait 6");
+            Assert.Equal("Monster", PlayerPrefs.GetString("Monster_assetName"));
+            var screen = play.Do("tap PauseButton", "tap Restart", "tap RestartPanel/Yes", "wait 6", "show");
+            Application.logMessageReceived -= log;
+            Assert.Null(failed);
+            Assert.Contains("Monster(Clone)", screen);
+        }
     }
 }

@@ -81,7 +81,7 @@ namespace UnityEngine
             foreach (var g in ActiveObjects().ToList()) SendMessage(g, message, arg);
         }
 
-        /// Drops every object, scene, coroutine and timer, and resets time and input (for tests); the builders stay.
+        /// Drops every object, scene, coroutine, timer and loaded asset bundle, and resets time and input (for tests); the builders stay.
         public static void Reset()
         {
             foreach (var r in roots.ToList()) DestroyNow(r);
@@ -91,6 +91,7 @@ namespace UnityEngine
             Application.quitRequested = false;
             Time.timeScale = 1; Time.time = 0; Time.unscaledTime = 0; Time.frameCount = 0; Time.timeSinceLevelLoad = 0; Time.fixedTime = 0;
             Input.Reset();
+            AssetBundle.Reset();
         }
 
         public static IEnumerable<GameObject> AllObjects() { return roots.ToList().SelectMany(r => Subtree(r)); }

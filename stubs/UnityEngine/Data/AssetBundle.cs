@@ -47,6 +47,9 @@ namespace UnityEngine
             return bundle;
         }
 
+        // A fresh engine has no bundle loaded.
+        internal static void Reset() { loaded.Clear(); }
+
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 
         public Object LoadAsset(string name, Type type)
