@@ -194,10 +194,12 @@ public class LevelPackManager : MonoBehaviour
                     if (wwwdependencies.error != null)
                     {
                         Debug.Log("WWW download had an error:" + wwwdependencies.error + "dependencies " + dependencies[i]);
+                        wwwdependencies.Dispose();
                         yield break;
                     }
                     string persistentDataPath = Application.persistentDataPath + Path.DirectorySeparatorChar + dependencies[i];
                     System.IO.File.WriteAllBytes(persistentDataPath, wwwdependencies.bytes);
+                    wwwdependencies.Dispose();
                 }
             }
         }
@@ -223,6 +225,7 @@ public class LevelPackManager : MonoBehaviour
             PlayerPrefs.SetString(packNames.ElementAt(packIndex) + "_assetName", chosenCar._CarAssetName);
 
             System.IO.File.WriteAllBytes(persistentDataPath, wwwPack[packIndex].bytes); // writing asset bundle to persistent data path for later use
+            wwwPack[packIndex].Dispose();
             SetPackStatus(packIndex, IS_DOWNLOADED);
 
             BaseGarage._inst.tempCarCounter--;
@@ -265,10 +268,12 @@ public class LevelPackManager : MonoBehaviour
                     if (wwwdependencies.error != null)
                     {
                         Debug.Log("WWW download had an error:" + wwwdependencies.error + "dependencies " + dependencies[i]);
+                        wwwdependencies.Dispose();
                         yield break;
                     }
                     string dependencyPath = Application.persistentDataPath + Path.DirectorySeparatorChar + dependencies[i];
                     System.IO.File.WriteAllBytes(dependencyPath, wwwdependencies.bytes);
+                    wwwdependencies.Dispose();
                 }
             }
         }
@@ -454,6 +459,8 @@ public class LevelPackManager : MonoBehaviour
             {
                 Debug.Log("LoadBundleFromCache download error");
                 Debug.Log("LoadBundleFromCache error " + dload[packIndex].error);
+                dload[packIndex].Dispose();
+                SetPackStatus(packIndex, NOT_DOWNLOADED);
                 Response(FAIL_OTHER, packIndex);
                 Screen.sleepTimeout = SleepTimeout.SystemSetting;
 
@@ -469,6 +476,7 @@ public class LevelPackManager : MonoBehaviour
 
             yield return AB_levelPacks[packIndex];
 
+            bundle.Unload(false);
             dload[packIndex].Dispose();
             SetPackStatus(packIndex, IS_LOADED_IN_MEMORY);
             Response(SUCCESS, packIndex);
@@ -497,10 +505,8 @@ public class LevelPackManager : MonoBehaviour
                 bundle.Unload(false);
                 dload[packIndex].Dispose();
                 SetPackStatus(packIndex, IS_LOADED_IN_MEMORY);
-
-                Screen.sleepTimeout = SleepTimeout.SystemSetting;
-
             }
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Response(ALREADY_DONE, packIndex);
             yield break;
 
@@ -529,6 +535,7 @@ public class LevelPackManager : MonoBehaviour
         Debug.Log("FLOWS: CancelDownload");
         Caching.CleanCache();
         StopAllCoroutines();
+        for (int i = 0; i < packNames.Count; i++) if (GetPackStatus(i) == IS_DOWNLOADING) SetPackStatus(i, NOT_DOWNLOADED);
     }
 
     public void SetStatusofCancelledCars(string carName)
@@ -598,7 +605,8 @@ public class LevelPackManager : MonoBehaviour
         for (int i = 0; i < packNames.Count; i++)
         {
             Debug.Log("AB_bundle Unload");
-            AB_bundle[i].Unload(true);
+            if (AB_bundle[i] != null)
+                AB_bundle[i].Unload(true);
         }
     }
 
