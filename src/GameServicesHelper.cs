@@ -22,12 +22,16 @@ public class GameServicesHelper : MonoBehaviour {
         {
 			Debug.LogError("BUG --> GPGS SignIN");
 			if (Application.internetReachability != NetworkReachability.NotReachable) {
+				Prime31.GPGManager.authenticationSucceededEvent -= authenticationSucceededEvent;
 				Prime31.GPGManager.authenticationSucceededEvent += authenticationSucceededEvent;
+				Prime31.GPGManager.authenticationFailedEvent -= authenticationFailedEvent;
 				Prime31.GPGManager.authenticationFailedEvent += authenticationFailedEvent;
 
 				shouldShowAchievement = achSignal;
 				if (!Prime31.PlayGameServices.isSignedIn()) {
 					Prime31.PlayGameServices.authenticate ();
+				} else {
+					authenticationSucceededEvent (string.Empty);
 				}
 			} else {
 				Prime31.EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
@@ -118,9 +122,9 @@ public class GameServicesHelper : MonoBehaviour {
                 PlayerPrefs.SetInt("StopAutoSignIn", 1);
             }
 
-            Prime31.EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
             if (error.Contains("SERVICE_VERSION_UPDATE_REQUIRED"))
             {
+                Prime31.EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
                 Prime31.EtceteraAndroid.showAlert("Update Google Play Services", "Unfortunately your Google Play Services App is not updated. Please update it with the latest version and restart the game.", "Update Now");
             }
             else
