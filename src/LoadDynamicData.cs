@@ -71,19 +71,19 @@ public class LoadDynamicData : MonoBehaviour
             rootjsonstring = rootwww.text;
         }
         // rootjsonstring keeps its previous value when the request returns an error.
-        root_values = JSON.Parse(rootjsonstring);
+        if (rootjsonstring != null) root_values = JSON.Parse(rootjsonstring);
 
         // Each request falls back to the bundled resource of the given name if it returns an
         // error.
         StartCoroutine(GetJsonStringOnline(RALVENIXGameConstants.AcademyLevelDataURL,GameMode.Academy.ToString().ToLower()+LevelDataSuffix, json => {
             json_Academy_string = json;
+            populateValues();
         }));
 
         StartCoroutine(GetJsonStringOnline(RALVENIXGameConstants.ExtremeLevelDataURL,GameMode.Extreme.ToString().ToLower()+LevelDataSuffix, json => {
             json_Extreme_string = json;
-            // Only the Extreme callback applies the data. It uses whichever Academy string is set
-            // at that moment: the downloaded one if that request has already finished, otherwise
-            // the bundled one.
+            // Each callback applies the data with whichever strings are set at that moment, so the
+            // request that finishes last applies both downloads.
             populateValues();
             // Once this flag is set, later LoadLevelData calls apply only the bundled data and
             // skip the download.
