@@ -18,11 +18,11 @@ public class RALVENIXYoYocaching : MonoBehaviour
 		if(yoyo == null){
 			DontDestroyOnLoad(this.gameObject);
 			yoyo = this;
+			SceneManager.sceneLoaded+=OnSceneLoaded;
 		}
 		else if(yoyo != this){
 			Destroy(this.gameObject);
 		}
-		SceneManager.sceneLoaded+=OnSceneLoaded;
 	}
 
 	void Start(){
@@ -86,6 +86,9 @@ public class RALVENIXYoYocaching : MonoBehaviour
 									} else {
 										yield return null;
 									}
+									www_yoyoImage.Dispose ();
+									www_yoyoClickurl.Dispose ();
+									www_yoyoType.Dispose ();
 								}else{
 									yoyoLoaded = true;
 								}

@@ -125,6 +125,7 @@ public class RewardSystem : MonoBehaviour
                 string nowStr = string.Format("{0:D4}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
                 isInitialized = true;
             }
+            www.Dispose();
 
         }
         else
@@ -230,9 +231,9 @@ public class RewardSystem : MonoBehaviour
             UpdateNowTime();
         }
     }
-    void OnApplicationPause(bool hasFocus)
+    void OnApplicationPause(bool pauseStatus)
     {
-        if (!hasFocus)
+        if (pauseStatus)
         {
             isActualTimeSet = false;
         }
