@@ -82,6 +82,8 @@ public class InterimScreen : MonoBehaviour {
     public int highestCarUnlockPrice;
 
     private bool nothingToShow;
+    private bool upsellOrderRestarted;
+    private int storeCombosOwned;
 
     public static bool comingFromInterimScreenPopup = false;
 
@@ -595,8 +597,8 @@ public class InterimScreen : MonoBehaviour {
 
     /// <summary>
     /// When the counter wraps, every chapter unlock popup flag is reset so chapters can be offered
-    /// again. If the last entry showed nothing, the order restarts from entry 0 in the same visit.
-    /// If every entry shows nothing, this recursion never ends.
+    /// again. If the last entry showed nothing, the order restarts from entry 0 in the same visit,
+    /// once, so an order in which every entry shows nothing ends.
     /// </summary>
     void IncrementInterimScreenUpsellOrderCounter()
     {
@@ -613,15 +615,18 @@ public class InterimScreen : MonoBehaviour {
             }
 
             RALVENIXGameConstants.InterimScreenAnalyticsUpsellOrderCounter = 0;
-            if(nothingToShow)
+            if(nothingToShow && !upsellOrderRestarted)
+            {
+                upsellOrderRestarted = true;
                 IntrimScreenPopupsNew();
+            }
         }
     }
 
     /// <summary>
     /// Shows the store combo at the saved counter and skips packs that are already bought by
-    /// calling itself again. If every pack in IntermScreenStoreUpsellOrder is owned, it keeps
-    /// recursing without end. "budget" is the fallback pack when the name is not found.
+    /// calling itself again, once for each pack in IntermScreenStoreUpsellOrder at most, so it ends
+    /// when every pack is owned. "budget" is the fallback pack when the name is not found.
     /// </summary>
     void ShowStoreComboUpsellPopup()
     {
@@ -637,7 +642,7 @@ public class InterimScreen : MonoBehaviour {
 
         if (!IAppack.IsPurchased) {
             ShowCorrectStorePopupImage (storeComboName);
-        } else {
+        } else if (++storeCombosOwned < RALVENIXGameConstants.IntermScreenStoreUpsellOrder.Length) {
             IncrementComboCounter ();
             ShowStoreComboUpsellPopup ();
         }

@@ -163,12 +163,15 @@ public class InterimScreenXPManager : MonoBehaviour {
 	}
 
 	public void GiveBonus () {
+		// Paid once: a press while the panel waits to close does nothing.
+		if (IsInvoking ("CloseXpPanel")) {
+			return;
+		}
 		// A ParticleSpawner must be in the scene. Otherwise FindObjectOfType returns null and this
 		// line throws.
 		if (FindObjectOfType<ParticleSpawner> ().spawnedParticle) {
 			Destroy (FindObjectOfType<ParticleSpawner> ().spawnedParticle);
 		}
-		// Each call pays the bonus again, and nothing here blocks a repeated press.
 		ScoreManager.UpdateCoinBalance (RALVENIXGameConstants.XPLevelBonus);
 		RALVENIXGameConstants.CoinsEarned += RALVENIXGameConstants.XPLevelBonus;
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("xp_levelup_screen", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower (), false);

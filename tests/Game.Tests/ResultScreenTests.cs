@@ -89,7 +89,7 @@ namespace Game.Tests
             Assert.Contains("InterimCanvas/XPPanel/BonusCoins: text \"70\"", screen);
             Assert.Contains("InterimCanvas/XP/XPLevel: text \"2\"", screen);
             Assert.Contains("refused", play.Do("tap OkButton"));
-            play.Do("wait 3", "tap OkButton", "wait 1.1");
+            play.Do("wait 3", "tap OkButton", "tap OkButton", "wait 1.1");
             Assert.Equal(150 + 70, ScoreManager.GetCoinBalance());
             Assert.DoesNotContain("XPPanel", play.Do("show"));
 
@@ -108,6 +108,27 @@ namespace Game.Tests
             Assert.Contains("UpsellPopups/COIN_PACK_1/Description: text \"1,000 COINS\"", screen);
             Assert.DoesNotContain("UpsellPopups/NO_ADS", screen);
             Assert.Contains("UpsellPopups/ALL_CARS_CHAPTERS_NOADS/BuyButton", Won(play).Do("show"));
+        }
+
+        // An order whose packs are all owned shows no upsell: it is walked once more from its start, then the screen goes on.
+        [Fact]
+        public void AnUpsellOrderOfOwnedPacksShowsNone()
+        {
+            var order = RALVENIXGameConstants.GetInterimScreenAnalyticsUpsellOrder;
+            RALVENIXGameConstants.GetInterimScreenAnalyticsUpsellOrder = new[] { "IAP:ALL_CARS_CHAPTERS_NOADS", "IAP:NO_ADS" };
+            try
+            {
+                var play = new Play();
+                G2WIAPHelper.instance.GetIAPPack(IAP_StorePacks.ALL_CARS_CHAPTERS_NOADS).IsPurchased = true;
+                G2WIAPHelper.instance.GetIAPPack(IAP_StorePacks.NO_ADS).IsPurchased = true;
+                var screen = Won(play).Do("show");
+                Assert.Contains("InterimCanvas/Buttons/Continue", screen);
+                Assert.DoesNotContain("BuyButton", screen);
+            }
+            finally
+            {
+                RALVENIXGameConstants.GetInterimScreenAnalyticsUpsellOrder = order;
+            }
         }
 
         // In free-gift mode the gift and the double-coins offer take turns, the gift when one is due.
