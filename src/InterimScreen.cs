@@ -888,6 +888,6 @@ public class InterimScreen : MonoBehaviour {
         RALVENIXFirebaseHelper.LogFireBaseEvent ("rewarded", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("rewarded", "coins", DoubleCoinAmount.ToString (), false);
         RALVENIXFirebaseHelper.LogFireBaseEvent ("rewarded", "source", "interimscreen_doubleit_video", true);
-        RALVENIXFirebaseHelper.LogFireBaseEvent ("video_watched_cumulative", "doubleit", "interim_screen", false);
+        RALVENIXFirebaseHelper.LogFireBaseEvent ("video_watched_cumulative", "doubleit", "interim_screen", true);
     }
 }
