@@ -27,7 +27,7 @@ public class LevelSelectionAnim : MonoBehaviour {
     public bool isNewCity3;
     /// <summary>
     /// Static, so every LevelSelectionAnim instance shares one lock. A slide on any menu blocks the
-    /// others until HidePanel resets it.
+    /// others until HidePanel (or OnDisable, for a slide cut short) resets it.
     /// </summary>
     public static bool canSwitch = true;
     // Use this for initialization
@@ -100,12 +100,12 @@ public class LevelSelectionAnim : MonoBehaviour {
     }
 
     /// <summary>
-    /// panelNum only changes when the step stays in range. For example, with 5 panels it runs from
-    /// 0 to 4.
+    /// panelNum only changes when the step stays in range and no slide is running, so it follows
+    /// the panel shown. For example, with 5 panels it runs from 0 to 4.
     /// </summary>
     public void Leftbutton()
     {
-        if (panelNum > 0)
+        if (panelNum > 0 && canSwitch)
         {
             panelNum--;
             OpenPanel(panelNum);
@@ -114,7 +114,7 @@ public class LevelSelectionAnim : MonoBehaviour {
 
     public void RightBtn()
     {
-        if (panelNum < panels.Length - 1)
+        if (panelNum < panels.Length - 1 && canSwitch)
         {
             panelNum++;
             Debug.Log("next panel");
@@ -189,6 +189,18 @@ public class LevelSelectionAnim : MonoBehaviour {
         yield return new WaitForSeconds(0.3f);
         swipeenable = true;
         panels[n].SetActive(false);
+        canSwitch = true;
+    }
+
+    /// <summary>
+    /// Disabling stops HidePanel, so a slide cut short ends here as HidePanel would end it.
+    /// </summary>
+    void OnDisable()
+    {
+        for (int i = 0; i < panels.Length; i++)
+        {
+            if (i != currentPanel) panels[i].SetActive(false);
+        }
         canSwitch = true;
     }
 }

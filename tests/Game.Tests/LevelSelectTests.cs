@@ -101,6 +101,21 @@ namespace Game.Tests
             Assert.Equal(GameMode.Academy, RALVENIXGameConstants.gameMode);
         }
 
+        // A press during a slide is not counted, and a slide cut short by leaving the level select leaves the pages working.
+        [Fact]
+        public void PagesFollowThePressesDuringASlideAndAfterOneCutShort()
+        {
+            var play = AtChapters();
+            var levels = play.Do("tap Chapters/Academy", "wait 0.1", "tap Right", "tap Left", "wait 0.4", "tap Left", "wait 0.4", "show");
+            Assert.Contains("Pages/Page1/Level1", levels);
+            Assert.DoesNotContain("Page2", levels);
+
+            play.Do("tap Right", "tap Back", "wait 0.1", "tap ChaptersButton", "tap Chapters/Academy", "wait 0.1");
+            levels = play.Do("tap Right", "wait 0.4", "show");
+            Assert.Contains("Pages/Page2/Level4", levels);
+            Assert.DoesNotContain("Page1", levels);
+        }
+
         [Fact]
         public void LevelsAreChosenOnlyWhenUnlockedAndCountedByDifficulty()
         {
