@@ -477,10 +477,13 @@ public class SettingsManager : MonoBehaviour
 
         LeftHandButtonSelect.interactable = true;
         RightHandButtonSelect.interactable = true;
+        RHCTilt.interactable = true;
 
         PlayerPrefs.SetInt("drive", 1);
         PlayerPrefs.Save();
         RALVENIXGameConstants.CurrentControlType = ControlType.STEERING;
+        // "drive" 1 is the flipped layout, so the flip toggle shows it.
+        flipControlsToggle.isOn = true;
 
         if (GamePlayManager.gameManager != null)
         {

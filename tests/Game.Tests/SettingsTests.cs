@@ -36,6 +36,19 @@ namespace Game.Tests
             Assert.True(GameConstants.isReviveOn);
         }
 
+        // Left-hand steering (the older selector) is the flipped layout: the flip toggle shows it at once, and tilt may be chosen again.
+        [Fact]
+        public void LeftHandSteeringTurnsTheFlipToggleOnAndFreesTilt()
+        {
+            var play = OpenSettings(new Play());
+            play.Do("tap Tilt");
+            Object.FindObjectOfType<SettingsManager>().LHC.onClick.Invoke();
+            var screen = play.Do("show");
+            Assert.Contains("FlipControls: toggle on", screen);
+            Assert.Contains("ControlsPanel/Tilt: button\n", screen);
+            Assert.True(RALVENIXGameConstants.ControlsFlipped);
+        }
+
         [Fact]
         public void MuteTogglesTheVolumeAndIsKeptAsTheSliderIs()
         {
