@@ -48,6 +48,7 @@ public class GamePlay : MonoBehaviour
     public void OpenLevelSelect()
     {
         RALVENIXAdHelper.instance.CheckForInterstitial();
+        SceneManager.LoadScene(RALVENIXGameConstants.gameMode == GameMode.Open_World ? "LevelSelect_FreeMode" : "Academy_LevelSelect");
     }
 
     public void Retry()

@@ -57,6 +57,18 @@ namespace Game.Tests
             Assert.Contains("MenuBottomToggle/" + tab + ": toggle on", play.Do("show"));
         }
 
+        // GamePlay's level select (the pause panel's other script) leaves the level for the level select of the mode.
+        [Fact]
+        public void GamePlaysLevelSelectOpensTheModesLevelSelect()
+        {
+            var play = Paused();
+            RALVENIXGameConstants.gameMode = GameMode.Extreme;
+            Object.FindObjectOfType<GamePlay>().OpenLevelSelect();
+            Assert.Contains("Academy_LevelSelect/Pages/Page1/Level1: button", play.Do("wait 0.1", "show"));
+            Assert.Equal("Academy_LevelSelect", SceneManager.GetActiveScene().name);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
         [Fact]
         public void SettingsReplacePauseAndSetTheHudControls()
         {
