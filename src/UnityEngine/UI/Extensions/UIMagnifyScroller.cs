@@ -102,7 +102,10 @@ namespace UnityEngine.UI.Extensions
 						_arrayOfElements[i]= scroll.content.GetChild(i).gameObject;
 					}
 						
-					GetComponent<UI_InfiniteScroll>().Init();
+					if(GetComponent<UI_InfiniteScroll>())
+					{
+						GetComponent<UI_InfiniteScroll>().Init();
+					}
 				}
 			}
 		}
