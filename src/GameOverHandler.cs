@@ -598,41 +598,41 @@ public class GameOverHandler : MonoBehaviour
 
     string GetDuration()
     {
-        // Groups time since level load into 30-second bands as labels. Non-integer times that fall
-        // between bands, such as 30.5, go to "300+".
+        // Groups time since level load into 30-second bands as labels. A time between bands, such
+        // as 30.5, goes to the next band.
         if (Time.timeSinceLevelLoad >= 0 && Time.timeSinceLevelLoad <= 30)
         {
             return "0 - 30";
         }
-        else if (Time.timeSinceLevelLoad >= 31 && Time.timeSinceLevelLoad <= 60)
+        else if (Time.timeSinceLevelLoad > 30 && Time.timeSinceLevelLoad <= 60)
         {
             return "31 - 60";
         }
-        else if (Time.timeSinceLevelLoad >= 61 && Time.timeSinceLevelLoad <= 90)
+        else if (Time.timeSinceLevelLoad > 60 && Time.timeSinceLevelLoad <= 90)
         {
             return "61 - 90";
         }
-        else if (Time.timeSinceLevelLoad >= 91 && Time.timeSinceLevelLoad <= 120)
+        else if (Time.timeSinceLevelLoad > 90 && Time.timeSinceLevelLoad <= 120)
         {
             return "91 - 120";
         }
-        else if (Time.timeSinceLevelLoad >= 121 && Time.timeSinceLevelLoad <= 150)
+        else if (Time.timeSinceLevelLoad > 120 && Time.timeSinceLevelLoad <= 150)
         {
             return "121 - 150";
         }
-        else if (Time.timeSinceLevelLoad >= 151 && Time.timeSinceLevelLoad <= 180)
+        else if (Time.timeSinceLevelLoad > 150 && Time.timeSinceLevelLoad <= 180)
         {
             return "151 - 180";
         }
-        else if (Time.timeSinceLevelLoad >= 181 && Time.timeSinceLevelLoad <= 210)
+        else if (Time.timeSinceLevelLoad > 180 && Time.timeSinceLevelLoad <= 210)
         {
             return "181 - 210";
         }
-        else if (Time.timeSinceLevelLoad >= 211 && Time.timeSinceLevelLoad <= 240)
+        else if (Time.timeSinceLevelLoad > 210 && Time.timeSinceLevelLoad <= 240)
         {
             return "211 - 240";
         }
-        else if (Time.timeSinceLevelLoad >= 241 && Time.timeSinceLevelLoad <= 270)
+        else if (Time.timeSinceLevelLoad > 240 && Time.timeSinceLevelLoad <= 270)
         {
             return "241 - 270";
         }

@@ -81,7 +81,7 @@ using System;
 
             // "\\n" in the localised text is turned into a real newline before upper-casing. {0}
             // to {2} receive the name, coin cost and XP cost.
-            _popup.Show(Title.FormatValue(ChapterToUnlock.ToString()), null, Message.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
+            _popup.Show(Title.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock), null, Message.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
         }
 
 
@@ -94,7 +94,7 @@ using System;
             BuyCoinButton.gameObject.SetActive(false);
             UnlockButton.gameObject.SetActive(true);
 
-            _popup.Show(Title.FormatValue(ChapterToUnlock.ToString()), null, Message.FormatValue(w.Name, w.ValueToUnlock , w.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
+            _popup.Show(Title.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock), null, Message.FormatValue(w.Name, w.ValueToUnlock , w.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
         }
      
 
