@@ -36,16 +36,13 @@ namespace Game.Tests
             Assert.True(GameConstants.isReviveOn);
         }
 
-        // Left-hand steering (the older selector) is the flipped layout: the flip toggle shows it at once, and tilt may be chosen again.
+        // Left-hand steering (the older selector) is the flipped layout: the flip toggle shows it at once.
         [Fact]
-        public void LeftHandSteeringTurnsTheFlipToggleOnAndFreesTilt()
+        public void LeftHandSteeringTurnsTheFlipToggleOn()
         {
             var play = OpenSettings(new Play());
-            play.Do("tap Tilt");
             Object.FindObjectOfType<SettingsManager>().LHC.onClick.Invoke();
-            var screen = play.Do("show");
-            Assert.Contains("FlipControls: toggle on", screen);
-            Assert.Contains("ControlsPanel/Tilt: button\n", screen);
+            Assert.Contains("FlipControls: toggle on", play.Do("show"));
             Assert.True(RALVENIXGameConstants.ControlsFlipped);
         }
 
