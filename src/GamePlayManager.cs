@@ -141,7 +141,7 @@ public class GamePlayManager : MonoBehaviour
 
 		if (RALVENIXGameConstants.gameMode == GameMode.Academy) 
 		{
-			// The level is cast to AcademyLevel only in Rural_Environment, because only that
+			// The level is cast to AcademyLevel only in Academy mode, because only that
 			// mode's levels carry a difficulty.
 			RALVENIXGameConstants.difficultyPlayed = ((AcademyLevel)GameManager.Instance.Levels.Selected).Difficulty;
 		}
@@ -192,7 +192,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			// Every non-free mode expects at least one parking spot. Spot 0 is the first target.
 			currentParkingspot = allParkings [0].gameObject;
-			_arrow = Instantiate (ArrowCam) as GameObject;
+			_arrow = Instantiate (ArrowCam);
 			InitialiseParkingSpots ();
 
 			int[] ruleCount = PlayerPrefsX.GetIntArray (RALVENIXGameConstants.gameMode.ToString () + "_rules");
@@ -302,7 +302,7 @@ public class GamePlayManager : MonoBehaviour
 				RALVENIXGameConstants.CurrentCar = RALVENIXGameConstants.DefaultCar;
 			}
 
-			GameObject temp = null;
+			GameObject defaultCar = null;
 
 			int tempCount = 1;
 
@@ -328,20 +328,20 @@ public class GamePlayManager : MonoBehaviour
 						}
 						else
 						{
-							GameObject temp1 = (GameObject) Instantiate(Resources.Load("CarsPrefab/" + RALVENIXGameConstants.CurrentCar),
+							GameObject carObject = (GameObject) Instantiate(Resources.Load("CarsPrefab/" + RALVENIXGameConstants.CurrentCar),
 	                                                              carsContainer.allCars[0].transform.position,
 	                                                              carsContainer.allCars[0].transform.rotation);
 							
 							// Spawns the car 0.55 units above the container's first slot, probably
 							// so the wheels don't start inside the ground.
-							temp1.transform.position = new Vector3(temp1.transform.position.x,
-							                                       temp1.transform.position.y + 0.55f,
-							                                       temp1.transform.position.z);
+							carObject.transform.position = new Vector3(carObject.transform.position.x,
+							                                           carObject.transform.position.y + 0.55f,
+							                                           carObject.transform.position.z);
 							
-							temp1.SetActive(true);
+							carObject.SetActive(true);
 							
-							myCar = temp1.GetComponent<VehicleControl>();
-							curCar = temp1.GetComponent<Cars>();
+							myCar = carObject.GetComponent<VehicleControl>();
+							curCar = carObject.GetComponent<Cars>();
 							myCarRigidbody = myCar.GetComponent<Rigidbody>();
 							
 							maxDamage = CarDynamicData.carDynamicData.SortedDynamicCars[i]._Health;
@@ -354,19 +354,19 @@ public class GamePlayManager : MonoBehaviour
 					}
 					else
 					{
-						GameObject temp1 = (GameObject) Instantiate(Resources.Load("CarsPrefab/" + RALVENIXGameConstants.CurrentCar),
+						GameObject carObject = (GameObject) Instantiate(Resources.Load("CarsPrefab/" + RALVENIXGameConstants.CurrentCar),
 						                                       carsContainer.allCars[0].transform.position,
 						                                       carsContainer.allCars[0].transform.rotation);
 						
 						
-						temp1.transform.position = new Vector3(temp1.transform.position.x,
-						                                       temp1.transform.position.y + 0.55f,
-						                                       temp1.transform.position.z);
+						carObject.transform.position = new Vector3(carObject.transform.position.x,
+						                                           carObject.transform.position.y + 0.55f,
+						                                           carObject.transform.position.z);
 						
-						temp1.SetActive(true);
+						carObject.SetActive(true);
 						
-						myCar = temp1.GetComponent<VehicleControl>();
-						curCar = temp1.GetComponent<Cars>();
+						myCar = carObject.GetComponent<VehicleControl>();
+						curCar = carObject.GetComponent<Cars>();
 						myCarRigidbody = myCar.GetComponent<Rigidbody>();
 						
 						maxDamage = CarDynamicData.carDynamicData.SortedDynamicCars[i]._Health;
@@ -389,19 +389,19 @@ public class GamePlayManager : MonoBehaviour
 				Debug.Log("Car Not found");
 				RALVENIXGameConstants.CurrentCar = RALVENIXGameConstants.DefaultCar;
 
-				temp = (GameObject) Instantiate(Resources.Load("CarsPrefab/" + RALVENIXGameConstants.CurrentCar),
+				defaultCar = (GameObject) Instantiate(Resources.Load("CarsPrefab/" + RALVENIXGameConstants.CurrentCar),
 				                                       carsContainer.allCars[0].transform.position,
 				                                       carsContainer.allCars[0].transform.rotation);
 				
 				
-				temp.transform.position = new Vector3(temp.transform.position.x,
-				                                       temp.transform.position.y + 0.55f,
-				                                       temp.transform.position.z);
+				defaultCar.transform.position = new Vector3(defaultCar.transform.position.x,
+				                                            defaultCar.transform.position.y + 0.55f,
+				                                            defaultCar.transform.position.z);
 				
-				temp.SetActive(true);
+				defaultCar.SetActive(true);
 				
-				myCar = temp.GetComponent<VehicleControl>();
-				curCar = temp.GetComponent<Cars>();
+				myCar = defaultCar.GetComponent<VehicleControl>();
+				curCar = defaultCar.GetComponent<Cars>();
 				myCarRigidbody = myCar.GetComponent<Rigidbody>();
 
 				for(int i = 0 ; i < CarDynamicData.carDynamicData.DynamicCars.Length ; i++)
@@ -421,7 +421,7 @@ public class GamePlayManager : MonoBehaviour
 			GameObject.Find ("Rain").transform.parent = myCar.transform;
 		}
 
-		GameObject temp2 = GameObject.Find ("TrafficCarsContainer");
+		GameObject trafficContainer = GameObject.Find ("TrafficCarsContainer");
 		GameObject lights = GameObject.Find ("trafficlights");
 		GameObject camera = GameObject.Find ("Camera");
 		GameObject manager = GameObject.Find ("ITS Manager");
@@ -431,12 +431,12 @@ public class GamePlayManager : MonoBehaviour
 			lights = GameObject.Find ("trafficlights (1)");
 		}
 		
-		if (temp2 != null) 
+		if (trafficContainer != null) 
 		{
 			// Moving the traffic container into its own scene keeps it separate from the level
 			// scene's objects.
 			Scene traffic = SceneManager.CreateScene ("traffic");
-			SceneManager.MoveGameObjectToScene (temp2, traffic);
+			SceneManager.MoveGameObjectToScene (trafficContainer, traffic);
 		}
 		
 		print(maxDamage + " health");
@@ -556,21 +556,21 @@ public class GamePlayManager : MonoBehaviour
 	{
         Debug.Log("IABC");
 
-        GameObject temp1 = (GameObject)Instantiate(carGO,
+        GameObject carObject = Instantiate(carGO,
                                              carsContainer.allCars[0].transform.position,
                                              carsContainer.allCars[0].transform.rotation);
 
-        temp1.transform.position = new Vector3(temp1.transform.position.x,
-                                               temp1.transform.position.y + 0.55f,
-                                               temp1.transform.position.z);
+        carObject.transform.position = new Vector3(carObject.transform.position.x,
+                                                   carObject.transform.position.y + 0.55f,
+                                                   carObject.transform.position.z);
         
-        temp1.SetActive(true);
+        carObject.SetActive(true);
         
         Debug.Log("IABC SetActive");
 
 
-        myCar = temp1.GetComponent<VehicleControl>();
-        curCar = temp1.GetComponent<Cars>();
+        myCar = carObject.GetComponent<VehicleControl>();
+        curCar = carObject.GetComponent<Cars>();
         myCarRigidbody = myCar.GetComponent<Rigidbody>();
         
         for (int i = 0; i < CarDynamicData.carDynamicData.DynamicCars.Length; i++)
@@ -590,18 +590,18 @@ public class GamePlayManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 
-		GameObject temp = Instantiate(request.asset,
+		GameObject carObject = Instantiate(request.asset,
 		                          carsContainer.allCars[0].transform.position,
 		                          carsContainer.allCars[0].transform.rotation) as GameObject;
 		
-		temp.transform.position = new Vector3(temp.transform.position.x,
-		                                      temp.transform.position.y + 0.55f,
-		                                      temp.transform.position.z);
+		carObject.transform.position = new Vector3(carObject.transform.position.x,
+		                                           carObject.transform.position.y + 0.55f,
+		                                           carObject.transform.position.z);
 		
-		temp.SetActive(true);
+		carObject.SetActive(true);
 		
-		myCar = temp.GetComponent<VehicleControl> ();
-		curCar = temp.GetComponent<Cars> ();
+		myCar = carObject.GetComponent<VehicleControl> ();
+		curCar = carObject.GetComponent<Cars> ();
 		myCarRigidbody = myCar.GetComponent<Rigidbody> ();
 
 		for (int i = 0; i < CarDynamicData.carDynamicData.DynamicCars.Length; i++) 
@@ -1065,7 +1065,7 @@ public class GamePlayManager : MonoBehaviour
 		}
 	}
 
-	void OnApplicationFocus(bool pauseStatus)
+	void OnApplicationFocus(bool hasFocus)
 	{
 		if (UIManager.ui != null) 
 		{
@@ -1207,13 +1207,13 @@ public class GamePlayManager : MonoBehaviour
 
 					#endregion
 
-					temp_ref_obj = allParkings[parkingNumber + 1].GetComponent<MainParker>().refrence_for_compass;
+					compassReference = allParkings[parkingNumber + 1].GetComponent<MainParker>().refrence_for_compass;
 
 					if(allParkings[parkingNumber+1].GetComponent<MainParker>().showReversePointer == true)
 					{
-						if(temp_ref_obj != null)
+						if(compassReference != null)
 						{
-							_displayPointer (temp_ref_obj.transform);
+							_displayPointer (compassReference.transform);
 						}
 						else
 						{
@@ -1317,7 +1317,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			PSCharacterAnimationSettings pSCharacterAnimationSettings = allParkings [parkingNo].GetComponent<PSCharacterAnimationSettings>();
 		
-			if ((bool)pSCharacterAnimationSettings) 
+			if (pSCharacterAnimationSettings) 
 			{
 				// Entry spots hand the character manager their entry/exit position, while exit
 				// spots start the vehicle-enter routine after 0.2 s.
@@ -1363,18 +1363,18 @@ public class GamePlayManager : MonoBehaviour
 
 	#region Running Compass
 	
-	public void _displayPointer(Transform obj)
+	public void _displayPointer(Transform target)
 	{
 		Debug.Log ("it came to display");
 		if (!manualSelect) 
 		{
 			// In automatic mode tempObject must be set. In manual mode carCounter must be a valid
 			// index into allCars.
-			tempObject.SendMessage ("EnablePointer", obj);
+			tempObject.SendMessage ("EnablePointer", target);
 		}
 		else
 		{
-			carsContainer.allCars[carCounter].SendMessage ("EnablePointer",obj);
+			carsContainer.allCars[carCounter].SendMessage ("EnablePointer",target);
 		}
 	}
 
@@ -1462,19 +1462,19 @@ public class GamePlayManager : MonoBehaviour
 
 	private DOWNLOAD_ASSET_TYPE assetType = DOWNLOAD_ASSET_TYPE.ASSET_TYPE_NONE;
 
-	public void SwitchCar(int num)
+	public void SwitchCar(int carIndex)
 	{
 		carNumber = PlayerPrefs.GetInt ("Car", 0);
 
-		// num must be a valid index into the TimeTrail's cars array, and a TimeTrail must exist in
+		// carIndex must be a valid index into the TimeTrail's cars array, and a TimeTrail must exist in
 		// the scene.
-		GameObject temp = FindObjectOfType<TimeTrail>().cars[num];
+		GameObject carObject = FindObjectOfType<TimeTrail>().cars[carIndex];
 
-		temp.SetActive(true);
-		temp.transform.localScale = Vector3.one;
+		carObject.SetActive(true);
+		carObject.transform.localScale = Vector3.one;
 
-		myCar = temp.GetComponent<VehicleControl>();
-		myCarRigidbody = myCar.GetComponent<Rigidbody>() as Rigidbody;
+		myCar = carObject.GetComponent<VehicleControl>();
+		myCarRigidbody = myCar.GetComponent<Rigidbody>();
 	}
 
 	string persistentPath;
@@ -1525,7 +1525,7 @@ public class GamePlayManager : MonoBehaviour
 	
 	public int totalNoOfRules;
 	
-	GameObject temp_ref_obj;
+	GameObject compassReference;
 	
 	public Compass tempCompass;
 
