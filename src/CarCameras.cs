@@ -197,9 +197,9 @@ public class CarCameras : MonoBehaviour
         }
     }
 
-    private void LoadCarTypeData (string CarTyp)
+    private void LoadCarTypeData (string carType)
     {
-        string path = "CarTypeData/" + CarTyp;
+        string path = "CarTypeData/" + carType;
         carTypeData = Resources.Load<CarTypeData> (path);
         // Falls back to default data when no asset exists for the car type, so later reads never
         // hit null.
@@ -554,13 +554,13 @@ public class CarCameras : MonoBehaviour
             resetCam = Time.timeSinceLevelLoad;
         }
     }
-    static float ClampAngle(float yawAngle, float min, float max)
+    static float ClampAngle(float angle, float min, float max)
     {
-        if (yawAngle < -360F)
-            yawAngle += 360F;
-        if (yawAngle > 360F)
-            yawAngle -= 360F;
-        return Mathf.Clamp(yawAngle, min, max);
+        if (angle < -360F)
+            angle += 360F;
+        if (angle > 360F)
+            angle -= 360F;
+        return Mathf.Clamp(angle, min, max);
     }
 
     bool saveFrontCamPos;

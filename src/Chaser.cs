@@ -7,18 +7,18 @@ public class Chaser : MonoBehaviour {
         cam = FindObjectOfType<CarCameras>();
 	}
 
-    private void OnTriggerEnter(Collider obj)
+    private void OnTriggerEnter(Collider col)
     {
-        if (obj.gameObject.tag == "wall")
+        if (col.gameObject.tag == "wall")
         {
             // Camera updates freeze while touching a wall. Leaving any one wall resumes them,
             // because overlaps are not counted.
             cam.stopCameraUpdate = true;
         }
     }
-    private void OnTriggerExit(Collider obj)
+    private void OnTriggerExit(Collider col)
     {
-        if (obj.gameObject.tag == "wall")
+        if (col.gameObject.tag == "wall")
         {
             cam.stopCameraUpdate = false;
         }

@@ -24,16 +24,16 @@ public class Compass : MonoBehaviour {
         }
         // Aim rises a tenth of the last distance: 50 m away aims 5 m higher. _distance is set at
         // the end, so it lags a frame, and it stays 0 without a distance Text.
-        Vector3 targetPostition = new Vector3(target.position.x,
+        Vector3 aimPoint = new Vector3(target.position.x,
                                         target.position.y + (_distance / 10),
                                         target.position.z);
-        this.transform.LookAt(targetPostition);
+        this.transform.LookAt(aimPoint);
 
-        Vector3 targetPostition1 = target.position;
-        targetPostition1.y = this.transform.position.y;
-        Quaternion _rotation1 = Quaternion.LookRotation(targetPostition1 - this.transform.position);
+        Vector3 levelTarget = target.position;
+        levelTarget.y = this.transform.position.y;
+        Quaternion levelRotation = Quaternion.LookRotation(levelTarget - this.transform.position);
         // Eases toward a level heading, then clears pitch and roll so only yaw remains.
-        this.transform.rotation = Quaternion.Slerp(this.transform.rotation, _rotation1, 5 * Time.deltaTime);
+        this.transform.rotation = Quaternion.Slerp(this.transform.rotation, levelRotation, 5 * Time.deltaTime);
         this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y, 0);
 
         if (distance != null)

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class DisplayPointer : MonoBehaviour {
 
 	public GameObject pointingArrows;
-	Transform _object;
+	Transform _target;
 	bool lookat;
 
 	// Use this for initialization
@@ -19,16 +19,16 @@ public class DisplayPointer : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if(_object != null && lookat) {
+		if(_target != null && lookat) {
 			// Runs every frame while the coroutine keeps lookat set, so the pointer follows a
 			// moving target.
-			transform.LookAt(_object.transform.position);
+			transform.LookAt(_target.transform.position);
 		}
 	}
 
-	public void EnablePointer(Transform obj) {
+	public void EnablePointer(Transform target) {
 		pointingArrows.SetActive(true);
-		_object = obj;
+		_target = target;
 		// Started by name, so StopCoroutine("directToward") stops an earlier one and the five seconds start again.
 		StopCoroutine("directToward");
 		StartCoroutine("directToward");

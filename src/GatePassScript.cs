@@ -25,13 +25,13 @@ public class GatePassScript : MonoBehaviour {
     }
 	
 
-	void OnTriggerEnter(Collider obj)
+	void OnTriggerEnter(Collider col)
     {
         // Auto-open barriers open on entry and close again on exit. Other barriers open once and
         // then remove their trigger.
         if (autoOpen)
         {
-            if (obj.gameObject.tag == "Car")
+            if (col.gameObject.tag == "Car")
             {
                 if (!isEntryStopper)
                 {
@@ -45,7 +45,7 @@ public class GatePassScript : MonoBehaviour {
         }
         else
         {
-            if (obj.gameObject.tag == "Car")
+            if (col.gameObject.tag == "Car")
             {
                 exitpass.GetComponent<Animator>().Play(isEntryStopper ? "Entry_Stoper_Animation" : "Exit_Stoper_Animation");
                 // Destroying this trigger object makes the barrier stay open, and OnTriggerExit
@@ -54,11 +54,11 @@ public class GatePassScript : MonoBehaviour {
             }
         }
     }
-    void OnTriggerExit(Collider obj)
+    void OnTriggerExit(Collider col)
     {
         if (autoOpen)
         {
-            if (obj.gameObject.tag == "Car")
+            if (col.gameObject.tag == "Car")
             {
                 if (!isEntryStopper)
                 {

@@ -75,11 +75,11 @@ public class InGameCharacterSettings : MonoBehaviour
         }
     }
 
-    void EnableAnimators(bool flag)
+    void EnableAnimators(bool enable)
     {
         foreach (Animator item in Characters)
         {
-            item.enabled = flag;
+            item.enabled = enable;
         }
     }
 

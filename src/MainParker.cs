@@ -100,12 +100,12 @@ public class MainParker : MonoBehaviour
     /// </summary>
     public IEnumerator fullParked()
     {
-        float _tempangle = 0;
+        float carHeading = 0;
         // Without a car rigidbody the heading stays 0, which is outside the checkDirection2 and
         // checkDirection3 ranges.
         if (GamePlayManager.gameManager.myCarRigidbody != null)
         {
-            _tempangle = GamePlayManager.gameManager.myCarRigidbody.gameObject.transform.eulerAngles.y;
+            carHeading = GamePlayManager.gameManager.myCarRigidbody.gameObject.transform.eulerAngles.y;
         }
         
         if (CheckDirection)
@@ -113,8 +113,8 @@ public class MainParker : MonoBehaviour
             // eulerAngles.y lies in [0, 360). && binds tighter than ||, so this accepts (0,
             // maxAngle) or (minAngle, 360); with maxAngle 30 and minAngle 330 it accepts 10 and
             // 350 but rejects 180.
-            if (_tempangle > 0 && _tempangle < maxAngle ||
-                _tempangle < 360 && _tempangle > minAngle)
+            if (carHeading > 0 && carHeading < maxAngle ||
+                carHeading < 360 && carHeading > minAngle)
             {
                 // Polling continues only while all four checks hold, so leaving the spot ends the
                 // loop.
@@ -146,7 +146,7 @@ public class MainParker : MonoBehaviour
         else if (checkDirection2)
         {
             // Facing within 30 degrees either side of 180.
-            if (_tempangle > 150 && _tempangle < 210)
+            if (carHeading > 150 && carHeading < 210)
             {
                 if (checks == 4)
                 {
@@ -173,7 +173,7 @@ public class MainParker : MonoBehaviour
         else if (checkDirection3)
         {
             // Wider band: anything from 100 to 280 degrees.
-            if (_tempangle > 100 && _tempangle < 280)
+            if (carHeading > 100 && carHeading < 280)
             {
                 if (checks == 4)
                 {
@@ -284,12 +284,12 @@ public class MainParker : MonoBehaviour
     {
         if (reverseDirection)
         {
-            float a = GamePlayManager.gameManager.myCarRigidbody.transform.eulerAngles.y;
-            float b = transform.eulerAngles.y;
-            Debug.Log("a " + a + " b " + b);
+            float carHeading = GamePlayManager.gameManager.myCarRigidbody.transform.eulerAngles.y;
+            float spotHeading = transform.eulerAngles.y;
+            Debug.Log("a " + carHeading + " b " + spotHeading);
             // The car's heading must be 60 to 120 degrees above the spot's; a spot at 90 accepts a
             // car at 151 to 209, and one at 300 a car at 1 to 59 (the headings wrap at 360).
-            if (Mathf.DeltaAngle(b, a) > 60 && Mathf.DeltaAngle(b, a) < 120)
+            if (Mathf.DeltaAngle(spotHeading, carHeading) > 60 && Mathf.DeltaAngle(spotHeading, carHeading) < 120)
             {
                 if (gm.myCarRigidbody.velocity.magnitude < 0.4f)
                 {
