@@ -65,21 +65,21 @@ public class StarSpawner : MonoBehaviour
         {
             if (spawnedStars[0] == null)
             {
-                spawnedStars[0] = (GameObject)Instantiate(starToSpawn, new Vector3(
+                spawnedStars[0] = Instantiate(starToSpawn, new Vector3(
                     stars[randomStar].transform.position.x + Random.Range(-range, range),
                      stars[randomStar].transform.position.y + 1,
                       stars[randomStar].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
             }
             else if (spawnedStars[1] == null)
             {
-                spawnedStars[1] = (GameObject)Instantiate(starToSpawn, new Vector3(
+                spawnedStars[1] = Instantiate(starToSpawn, new Vector3(
                    stars[randomStar].transform.position.x + Random.Range(-range, range),
                     stars[randomStar].transform.position.y + 1,
                      stars[randomStar].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
             }
             else if (spawnedStars[2] == null)
             {
-                spawnedStars[2] = (GameObject)Instantiate(starToSpawn, new Vector3(
+                spawnedStars[2] = Instantiate(starToSpawn, new Vector3(
                    stars[randomStar].transform.position.x + Random.Range(-range, range),
                     stars[randomStar].transform.position.y + 1,
                      stars[randomStar].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
@@ -97,21 +97,21 @@ public class StarSpawner : MonoBehaviour
         {
             if (spawnedStars[0] == null)
             {
-                spawnedStars[0] = (GameObject)Instantiate(starToSpawn, new Vector3(
+                spawnedStars[0] = Instantiate(starToSpawn, new Vector3(
                     stars[randomStar].transform.position.x,
                      stars[randomStar].transform.position.y,
                       stars[randomStar].transform.position.z), Quaternion.identity);
             }
             else if (spawnedStars[1] == null)
             {
-                spawnedStars[1] = (GameObject)Instantiate(starToSpawn, new Vector3(
+                spawnedStars[1] = Instantiate(starToSpawn, new Vector3(
                     stars[randomStar].transform.position.x,
                      stars[randomStar].transform.position.y,
                       stars[randomStar].transform.position.z), Quaternion.identity);
             }
             else if (spawnedStars[2] == null)
             {
-                spawnedStars[2] = (GameObject)Instantiate(starToSpawn, new Vector3(
+                spawnedStars[2] = Instantiate(starToSpawn, new Vector3(
                     stars[randomStar].transform.position.x,
                      stars[randomStar].transform.position.y,
                       stars[randomStar].transform.position.z), Quaternion.identity);

@@ -41,8 +41,7 @@ public class TimeTrail : MonoBehaviour {
                 GamePlayManager.gameManager.timer = 0;
                 // Adds this car's bonus to the time already remaining. For example, 30 remaining
                 // plus a bonus of 20 gives 50.
-                int temptimer = GamePlayManager.gameManager.timeRemaining + timers[j];
-                GamePlayManager.gameManager.maxTimeInSeconds = temptimer; 
+                GamePlayManager.gameManager.maxTimeInSeconds = GamePlayManager.gameManager.timeRemaining + timers[j];
                 
                 cam.startUpdatingCamera = true;
 

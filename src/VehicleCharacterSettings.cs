@@ -57,8 +57,7 @@ public class VehicleCharacterSettings : MonoBehaviour
     {
         get {
             // Length over height of the body bounds; a zero-height bound gives infinity or NaN.
-            float ratio = vehicleBound.size.z / vehicleBound.size.y;
-            return ratio;
+            return vehicleBound.size.z / vehicleBound.size.y;
         }
     }
 
