@@ -41,8 +41,8 @@ public class ParkCheck : MonoBehaviour {
 		}
 
 	}
-	void OnTriggerStay(Collider obj){
-		if(obj.gameObject.tag == "Car" && !mp._checkpoint){
+	void OnTriggerStay(Collider c){
+		if(c.gameObject.tag == "Car" && !mp._checkpoint){
 			transform.parent.GetComponent<MainParker>().SingleColliderPark();
 
 

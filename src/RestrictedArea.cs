@@ -24,12 +24,12 @@ public class RestrictedArea : MonoBehaviour {
 			UIManager.ui.ShowNotificationPanel ("That Area Is Restricted.Sorry",false);
 		}
 	}
-    void OnTriggerEnter(Collider obj)
+    void OnTriggerEnter(Collider col)
     {
         if (!signalDodge)
         {
             // msgDisplayed keeps the warning to once per object, until something resets it.
-            if (obj.tag == "Car"&&!msgDisplayed)
+            if (col.tag == "Car"&&!msgDisplayed)
             {
                 msgDisplayed = true;
                 // Hides the linked objects on the first entry only.
@@ -45,9 +45,9 @@ public class RestrictedArea : MonoBehaviour {
         else
         {
             
-            if (obj.tag == "Car")
+            if (col.tag == "Car")
             {
-                print("other Object Name " + obj.gameObject.name);
+                print("other Object Name " + col.gameObject.name);
                 // There is no once-only guard here, so every car entry adds to the count.
                 GameConstants.signaldemage++;
 

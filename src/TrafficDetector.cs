@@ -28,13 +28,13 @@ public class TrafficDetector : MonoBehaviour {
         isRed = false;
 
     }
-	void OnTriggerEnter(Collider obj)
+	void OnTriggerEnter(Collider col)
     {
         
-        if(obj.tag == "Car")
+        if(col.tag == "Car")
         {
             // dir is computed but not read.
-            var dir = (obj.gameObject.transform.position - gameObject.transform.position).normalized;
+            var dir = (col.gameObject.transform.position - gameObject.transform.position).normalized;
 
             if (detect)
             {
@@ -53,7 +53,7 @@ public class TrafficDetector : MonoBehaviour {
                 
                     UIManager.ui.ShowRewardPenaltyNotification(-RALVENIXGameConstants.TrafficSignalsCoinsPenalty, reason);
 
-                    print("duducted from traffic collider " + obj.gameObject.name + " this name " + gameObject.name);
+                    print("duducted from traffic collider " + col.gameObject.name + " this name " + gameObject.name);
 
                     GameConstants.signaldemage++;
 

@@ -7,14 +7,14 @@ public class WrongSide : MonoBehaviour {
     public string msg;
     bool isMsgShowed;
 
-    void OnTriggerEnter(Collider obj)
+    void OnTriggerEnter(Collider col)
     {
-        if(obj.tag == "Car" && !isMsgShowed)
+        if(col.tag == "Car" && !isMsgShowed)
         {
-            Debug.Log("local angle of the vehicle" + obj.transform.rotation.y);
+            Debug.Log("local angle of the vehicle" + col.transform.rotation.y);
             // Reads the quaternion's y component, not an angle. A negative value counts as the
             // correct side.
-            if(obj.transform.rotation.y<0)
+            if(col.transform.rotation.y<0)
             {
                 Debug.Log("right side");
             }

@@ -31,9 +31,9 @@ namespace SWS
 	    
         }
 
-        void OnTriggerEnter(Collider obj)
+        void OnTriggerEnter(Collider col)
         {
-            if (obj.gameObject.tag == "Car")
+            if (col.gameObject.tag == "Car")
             {
                 // Stopping by name works only for coroutines started by name, so startcar is
                 // always started with a string.
@@ -43,9 +43,9 @@ namespace SWS
             }
         }
 
-        void OnTriggerExit(Collider obj)
+        void OnTriggerExit(Collider col)
         {
-            if (obj.gameObject.tag == "Car")
+            if (col.gameObject.tag == "Car")
             {
                 // Movement resumes at speed 5 one second after the car leaves; a new touch within
                 // that second cancels it.

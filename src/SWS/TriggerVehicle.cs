@@ -10,9 +10,9 @@ namespace SWS
     public class TriggerVehicle : MonoBehaviour {
         public minimalMove aicar;
 
-        void OnTriggerEnter(Collider obj)
+        void OnTriggerEnter(Collider col)
         {
-            if(obj.gameObject.tag == "Car")
+            if(col.gameObject.tag == "Car")
             {
                 aicar.StartMove();
                 gameObject.SetActive(false);
