@@ -62,7 +62,7 @@ public class LevelPackManager : MonoBehaviour
         PlayerPrefs.DeleteKey(carName + "_status");
     }
 
-    // The folder of car bundles: a setting kept in PlayerPrefs (the shipped game's was "http://cdn.example/content/driving_academy/android/1_6/cars/Android/").
+    // The folder of car bundles: a setting kept in PlayerPrefs (for example "http://cdn.example/content/driving_academy/android/1_6/cars/Android/").
     public static string Level_Pack_URL { get { return PlayerPrefs.GetString("Level_Pack_URL", string.Empty); } }
 
     UnityWebRequest[] dload;
@@ -295,29 +295,29 @@ public class LevelPackManager : MonoBehaviour
 
                 bool isCompleted = false;
 
-                AssetBundle AB_bundle_1 = AssetBundleRefManager.getAssetBundle(persistentDataPath_toLoad,1);
+                AssetBundle carBundle = AssetBundleRefManager.getAssetBundle(persistentDataPath_toLoad,1);
                 Debug.Log("ABRef Car Added" + persistentDataPath_toLoad);
 
-                if (AB_bundle_1 != null)
+                if (carBundle != null)
                 {
-                    GameObject AB_bundle_1_Prefab = AB_bundle_1.LoadAsset<GameObject>(packNames[packIndex]);
-                    if (AB_bundle_1_Prefab != null)
+                    GameObject carPrefab = carBundle.LoadAsset<GameObject>(packNames[packIndex]);
+                    if (carPrefab != null)
                     {
                         SetPackStatus(packIndex, IS_LOADED_IN_MEMORY);
                         isCompleted = true;
                         if (RALVENIXGameConstants.isCacheingFromGarage)
                         {
-                            BaseGarage._inst.InstantiateAssetBundleCar(AB_bundle_1_Prefab);
+                            BaseGarage._inst.InstantiateAssetBundleCar(carPrefab);
                         }
                         else
                         {
-                            GamePlayManager.gameManager.InstantiateAssetBundleCar(AB_bundle_1_Prefab);
+                            GamePlayManager.gameManager.InstantiateAssetBundleCar(carPrefab);
                         }
 
                     }
                     else
                     {
-                        Debug.Log("LBFPDP AB_bundle_1.LoadAssetAsync null");
+                        Debug.Log("LBFPDP carBundle.LoadAssetAsync null");
                     }
                 }
                 if (!isCompleted)
@@ -325,7 +325,7 @@ public class LevelPackManager : MonoBehaviour
                     File.Delete(persistentDataPath_toLoad);
                     SetPackStatus(packIndex, NOT_DOWNLOADED);
 
-                    if (AB_bundle_1 != null)
+                    if (carBundle != null)
                     {
                         AssetBundleRefManager.Unload(persistentDataPath_toLoad, 1, true);
                     }
@@ -366,15 +366,15 @@ public class LevelPackManager : MonoBehaviour
                     System.IO.File.WriteAllBytes(persistentDataPath_toLoad, wwwPack[packIndex].bytes);
                     Debug.Log("LBFPDPNEEDDOWNLOAD Saved");
 
-                    AssetBundle AB_bundle_1 = AssetBundle.LoadFromFile(persistentDataPath_toLoad);
+                    AssetBundle carBundle = AssetBundle.LoadFromFile(persistentDataPath_toLoad);
 
-                    yield return AB_bundle_1;
+                    yield return carBundle;
                     Debug.Log("LBFPDPNEEDDOWNLOAD LoadAssetBundle");
-                    AssetBundleRequest AB_levelPacks_1 = AB_bundle_1.LoadAssetAsync(packNames[packIndex], typeof(GameObject));
-                    yield return AB_levelPacks_1;
+                    AssetBundleRequest carRequest = carBundle.LoadAssetAsync(packNames[packIndex], typeof(GameObject));
+                    yield return carRequest;
 
                     Debug.Log("LBFPDPNEEDDOWNLOAD Load Asset");
-                    AB_bundle_1.Unload(false);
+                    carBundle.Unload(false);
 
                     wwwPack[packIndex].Dispose();
                     SetPackStatus(packIndex, IS_LOADED_IN_MEMORY);
@@ -382,29 +382,29 @@ public class LevelPackManager : MonoBehaviour
 
                     if (RALVENIXGameConstants.isCacheingFromGarage)
                     {
-                        BaseGarage._inst.InstantiateAssetBundleCarDependency(AB_levelPacks_1);
+                        BaseGarage._inst.InstantiateAssetBundleCarDependency(carRequest);
                     }
                     else
                     {
-                        GamePlayManager.gameManager.InstantiateAssetBundleCarDependency(AB_levelPacks_1);
+                        GamePlayManager.gameManager.InstantiateAssetBundleCarDependency(carRequest);
                     }
                 }
             }
         }
     }
 
-    void temp(int packIndex, AssetBundleRequest ab_req)
+    void InstantiateRequestedCar(int packIndex, AssetBundleRequest request)
     {
-        Debug.Log("FLOWS: temp");
-        GameObject AB_bundle_1_Prefab = (GameObject)ab_req.asset;
+        Debug.Log("FLOWS: InstantiateRequestedCar");
+        GameObject carPrefab = (GameObject)request.asset;
         
         if (RALVENIXGameConstants.isCacheingFromGarage)
         {
-            BaseGarage._inst.InstantiateAssetBundleCar(AB_bundle_1_Prefab);
+            BaseGarage._inst.InstantiateAssetBundleCar(carPrefab);
         }
         else
         {
-            GamePlayManager.gameManager.InstantiateAssetBundleCar(AB_bundle_1_Prefab);
+            GamePlayManager.gameManager.InstantiateAssetBundleCar(carPrefab);
         }
     }
 
@@ -638,7 +638,7 @@ public class LevelPackManager : MonoBehaviour
     void Response(int responseCode, int packIndex)
     {
         Debug.Log("FLOWS: Response");
-        if (responseCode == 1 || responseCode == 2)
+        if (responseCode == FAIL_CDN || responseCode == FAIL_OTHER)
         {
             string responseStr = "FAILED DOWNLOADING PACKINDEX " + packIndex;
             //cdn failed to response properly
@@ -654,7 +654,7 @@ public class LevelPackManager : MonoBehaviour
 
             Debug.Log(responseStr);
         }
-        else if (responseCode == 0)
+        else if (responseCode == SUCCESS)
         {
             Debug.Log("SUCCESS DOWNLOADING PACKINDEX " + packIndex);
         }
