@@ -131,8 +131,7 @@ public class CarAndLevelUnlockManager : MonoBehaviour
     }
     public int GetLatestUnlockedCar2()
     {
-        int returnCar = 0;
-        return returnCar;
+        return 0;
     }
     public int GetLatestUnlockedCar()
     {

@@ -89,13 +89,12 @@ public class CarData : ScriptableObject
 			carCat = cardata.Find(x => x._CarName == carName)._CarCategory;
 
 		}
-		var temp = 0;
-		temp = cardata
+		int indexInCategory = cardata
 			.Where(x => x._CarCategory == carCat)
 			.OrderBy(x => x._CarNumbInGarage)
 			.ToList()
 			.FindIndex(x => x._CarName == carName);
-		return temp + 1;
+		return indexInCategory + 1;
 	}
 
 	/// <summary>

@@ -23,14 +23,14 @@ public class GameEventsData :  ScriptableObject
 
         for (int i = 1; i <= hourlyEventsDynamic_Data.Count; i++)
 	    {
-	        HourlyGameEvent cd = new HourlyGameEvent(i,
+	        HourlyGameEvent hourlyEvent = new HourlyGameEvent(i,
 	            hourlyEventsDynamic_Data[i.ToString()]["RewardType"],
 	            hourlyEventsDynamic_Data[i.ToString()]["RewardValue"].AsInt,
 	            hourlyEventsDynamic_Data[i.ToString()]["EventType"],
 	            hourlyEventsDynamic_Data[i.ToString()]["ValueToCheck"].AsInt,
 	            hourlyEventsDynamic_Data[i.ToString()]["EventDuration"].AsInt);
 		
-	        hourlyEventData.Add(cd);
+	        hourlyEventData.Add(hourlyEvent);
 		}
 		
 	}

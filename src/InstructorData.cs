@@ -13,13 +13,13 @@ public class InstructorData :ScriptableObject
 	/// </summary>
 	public Sprite GetHappyImage(int _groupNo)
 	{
-		int randomVar = UnityEngine.Random.Range(0, _InstructorGroups[_groupNo]._Instructors.Count);
-		return _InstructorGroups[_groupNo]._Instructors[randomVar].Happy;
+		int instructorIndex = UnityEngine.Random.Range(0, _InstructorGroups[_groupNo]._Instructors.Count);
+		return _InstructorGroups[_groupNo]._Instructors[instructorIndex].Happy;
 	}
 	
 	public Sprite GetSternImage(int _groupNo)
 	{
-		int randomVar = UnityEngine.Random.Range(0, _InstructorGroups[_groupNo]._Instructors.Count);
-		return _InstructorGroups[_groupNo]._Instructors[randomVar].Stern;
+		int instructorIndex = UnityEngine.Random.Range(0, _InstructorGroups[_groupNo]._Instructors.Count);
+		return _InstructorGroups[_groupNo]._Instructors[instructorIndex].Stern;
 	}
 }

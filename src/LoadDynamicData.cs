@@ -97,12 +97,12 @@ public class LoadDynamicData : MonoBehaviour
 
     IEnumerator GetJsonStringOnline(string URL, string defaultjson, System.Action<string> callback) // callback is to activate the second function after getting http data
     {
-        WWW www_CD = new WWW(URL);
-        yield return www_CD;
+        WWW www = new WWW(URL);
+        yield return www;
         string jsonstring;
-        if (www_CD.error == null)
+        if (www.error == null)
         {
-            jsonstring = www_CD.text;
+            jsonstring = www.text;
         }
         else
         {
@@ -115,11 +115,9 @@ public class LoadDynamicData : MonoBehaviour
     }
     string GetJsonStringOffline(string defaultjson)
     {
-        string jsonstring;
         TextAsset textAsset = new TextAsset();
         textAsset = (TextAsset)Resources.Load(defaultjson, typeof(TextAsset));
-        jsonstring = textAsset.text;
-        return jsonstring;
+        return textAsset.text;
     }
     private void populateValues()
     {

@@ -66,20 +66,20 @@ public class RALVENIXYoYocaching : MonoBehaviour
 						Hashtable data = result ["ingame_multi_promo"] as Hashtable;
 						if (data != null) {
 							for (int i = 0; i < data.Count; i++) {
-								Hashtable data1 = data [(i + 1).ToString ()] as Hashtable;
-								if (data1 != null && PlayerPrefs.GetString ("yoyo_image_url" + i) != data1 ["image_url"].ToString ()) {
-									WWW www_yoyoImage = new WWW (data1 ["image_url"].ToString ());
+								Hashtable promo = data [(i + 1).ToString ()] as Hashtable;
+								if (promo != null && PlayerPrefs.GetString ("yoyo_image_url" + i) != promo ["image_url"].ToString ()) {
+									WWW www_yoyoImage = new WWW (promo ["image_url"].ToString ());
 									yield return www_yoyoImage;
-									WWW www_yoyoClickurl = new WWW (data1 ["click_url"].ToString ());
+									WWW www_yoyoClickurl = new WWW (promo ["click_url"].ToString ());
 									yield return www_yoyoClickurl;
-									WWW www_yoyoType = new WWW (data1 ["campaign"].ToString ());
+									WWW www_yoyoType = new WWW (promo ["campaign"].ToString ());
 									yield return www_yoyoType;
 									if (string.IsNullOrEmpty (www_yoyoImage.error)) {
 										yoyoLoaded = true;
 										PlayerPrefs.SetInt("yoyoCount",data.Count);
-										PlayerPrefs.SetString ("yoyo_image_url" + i, data1 ["image_url"].ToString ());
-										PlayerPrefs.SetString ("yoyo_click_url" + i, data1 ["click_url"].ToString ());
-										PlayerPrefs.SetString ("yoyo_type" + i, data1 ["campaign"].ToString ());
+										PlayerPrefs.SetString ("yoyo_image_url" + i, promo ["image_url"].ToString ());
+										PlayerPrefs.SetString ("yoyo_click_url" + i, promo ["click_url"].ToString ());
+										PlayerPrefs.SetString ("yoyo_type" + i, promo ["campaign"].ToString ());
 										savedYoYos.Clear();
 										savedYoYos.Add(i,www_yoyoImage.texture.EncodeToPNG());
 										File.WriteAllBytes(Application.persistentDataPath +  "/yoyoImg_" + i + ".yoyo", savedYoYos[i]);

@@ -156,10 +156,9 @@ public class RewardInterface : MonoBehaviour
     {
         yield return new WaitUntil(() =>
         {
-            bool b = true;
             // Stays in the waiting state forever if the clock request keeps failing, because
             // isInitialized is then never set.
-            return RewardSystem.instance.isInitialized == b;
+            return RewardSystem.instance.isInitialized;
         });
         ShowRewardScreen();
     }
@@ -213,10 +212,10 @@ public class RewardInterface : MonoBehaviour
             // The index records the box's slot in Rboxes before any move; RewardBoxOpened uses it
             // to find the sprite.
             Rboxes[i].index = i;
-            var v1 = Rboxes[i].GetComponent<RectTransform>().position;
+            var oldPosition = Rboxes[i].GetComponent<RectTransform>().position;
             int r = UnityEngine.Random.Range(i, Rboxes.Length);
             Rboxes[i].GetComponent<RectTransform>().position = Rboxes[r].GetComponent<RectTransform>().position;
-            Rboxes[r].GetComponent<RectTransform>().position = v1;
+            Rboxes[r].GetComponent<RectTransform>().position = oldPosition;
         }
         // Boxes stay locked until ShowRewardScreen decides whether a reward is available.
         RewardBoxesEnable(false);
