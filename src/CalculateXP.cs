@@ -28,10 +28,10 @@ public class CalculateXP : MonoBehaviour {
 		// The integer part of stars × multiplier is the level and the two-decimal fraction is the
 		// bar fill, so 12.37 gives level 12 and fill 0.37. Invariant culture keeps '.' as the
 		// separator that Split expects.
-		string xpLevel1 = xpLevel.ToString ("0.00", CultureInfo.InvariantCulture);
-		string[] xpLevel2 = xpLevel1.Split('.');
-		xpLevelUP = int.Parse (xpLevel2[0]);
-		float sliderIncValue = float.Parse ("." + xpLevel2[1], CultureInfo.InvariantCulture);
+		string xpLevelText = xpLevel.ToString ("0.00", CultureInfo.InvariantCulture);
+		string[] xpLevelParts = xpLevelText.Split('.');
+		xpLevelUP = int.Parse (xpLevelParts[0]);
+		float sliderIncValue = float.Parse ("." + xpLevelParts[1], CultureInfo.InvariantCulture);
 		if (SceneManager.GetActiveScene ().name == "GameOver" && !RALVENIXGameConstants.isIntroXPAnimPlayed) { // xp anim
 			StartCoroutine ("XPProgress", (xpLevel - RALVENIXGameConstants.previousXP));
 		} else { // when all stars are collected, update the XP
@@ -104,11 +104,11 @@ public class CalculateXP : MonoBehaviour {
 	void CheckForCarUnlock () {
 		if (CarDynamicData.carDynamicData) {
 			for (int i = 0; i < CarDynamicData.carDynamicData.SortedDynamicCars.Count; i++) { // function for car XP unlock
-				bool tempBool_PP = P31Prefs.getBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName);
+				bool unlockSaved = P31Prefs.getBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName);
 				if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._XPValue <= RALVENIXGameConstants.totalXPCount) {
 					// A car qualifies only if it is still marked XP-unlockable and not already
 					// saved as unlocked.
-					if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._UnlockByXP && !tempBool_PP) {
+					if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._UnlockByXP && !unlockSaved) {
 						_DynamicCarProperties tempCar = CarDynamicData.carDynamicData.SortedDynamicCars[i];
 						P31Prefs.setBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + tempCar._CarName, true);
 						PlayerPrefs.Save ();

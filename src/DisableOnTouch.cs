@@ -3,9 +3,9 @@ using UnityEngine.EventSystems;
 
 public class DisableOnTOuch : MonoBehaviour
 {
-    void OnTriggerEnter(Collider obj)
+    void OnTriggerEnter(Collider other)
     {
-        if (obj.gameObject.tag == "Car")
+        if (other.gameObject.tag == "Car")
         {
             // Only the mesh is hidden. The collider stays, so this trigger still fires.
             gameObject.GetComponent<MeshRenderer>().enabled = false;

@@ -687,15 +687,15 @@ public class InterimScreen : MonoBehaviour {
     {
         // The prefab is loaded by name from Resources/CarsPrefab. A missing prefab makes
         // Instantiate fail before the null check on Interior is reached.
-        GameObject obj = Instantiate (Resources.Load ("CarsPrefab/" + carName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
-        Transform inside = obj.transform.Find ("Interior");
+        GameObject car = Instantiate (Resources.Load ("CarsPrefab/" + carName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+        Transform inside = car.transform.Find ("Interior");
 
         if (inside != null) {
             inside.gameObject.SetActive (false);
         }
 
         // The car is parented after it is placed, so its world pose stays at the spawn point.
-        obj.transform.parent = carSpawnPoint.transform;
+        car.transform.parent = carSpawnPoint.transform;
         SetCamera (carName);
     }
 

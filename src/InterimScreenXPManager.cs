@@ -39,11 +39,11 @@ public class InterimScreenXPManager : MonoBehaviour {
 		xpLevelInc = RALVENIXGameConstants.previousXPFloat;
 		xpLevel = RALVENIXGameConstants.totalStarCount * RALVENIXGameConstants.XPMultiplier; // calculate the increment value based on stars earned
 		RALVENIXGameConstants.totalXPCount = (int) xpLevel +1; // Total XP count
-		string xpLevel1 = xpLevel.ToString ("0.00", CultureInfo.InvariantCulture);
-		string[] xpLevel2 = xpLevel1.Split('.');
-		xpLevelUP = int.Parse (xpLevel2[0]);
+		string xpLevelText = xpLevel.ToString ("0.00", CultureInfo.InvariantCulture);
+		string[] xpLevelParts = xpLevelText.Split('.');
+		xpLevelUP = int.Parse (xpLevelParts[0]);
 		// Same split as in CalculateXP: 7.45 gives level 7 and fill 0.45.
-		float sliderIncValue = float.Parse ("." + xpLevel2[1], CultureInfo.InvariantCulture);
+		float sliderIncValue = float.Parse ("." + xpLevelParts[1], CultureInfo.InvariantCulture);
 		BonusCoinsText.gameObject.SetActive (xpLevelUP > P31Prefs.getInt("currentXPValue", 0));
 		// A level-up happens only when the whole level exceeds the saved one. With nothing saved,
 		// the baseline is 0.
@@ -192,9 +192,9 @@ public class InterimScreenXPManager : MonoBehaviour {
 		if (CarDynamicData.carDynamicData) {
 			for (int i = 0; i < CarDynamicData.carDynamicData.SortedDynamicCars.Count; i++) { // function for car XP unlock
 				// The saved flag is read for every car before the XP check.
-				bool tempBool_PP = P31Prefs.getBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName);
+				bool unlockSaved = P31Prefs.getBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName);
 				if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._XPValue <= RALVENIXGameConstants.totalXPCount) {
-					if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._UnlockByXP && !tempBool_PP) {
+					if (CarDynamicData.carDynamicData.SortedDynamicCars[i]._UnlockByXP && !unlockSaved) {
 						Debug.Log(CarDynamicData.carDynamicData.SortedDynamicCars[i]._CarName + " Car XP " + CarDynamicData.carDynamicData.SortedDynamicCars[i]._XPValue + ": Total XP " + RALVENIXGameConstants.totalXPCount);
 						_DynamicCarProperties tempCar = CarDynamicData.carDynamicData.SortedDynamicCars[i];
 						P31Prefs.setBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + tempCar._CarName, true);

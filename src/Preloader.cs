@@ -4,10 +4,10 @@ using UnityEngine;
 /// Starts an asynchronous scene load as soon as this object starts.
 /// </summary>
 public class Preloader : MonoBehaviour {
-    AsyncOperation loadpre;
+    AsyncOperation loadOperation;
 	// Use this for initialization
 	void Start () {
-        loadpre = Application.LoadLevelAsync("");
+        loadOperation = Application.LoadLevelAsync("");
     }
 	
 	// Update is called once per frame

@@ -38,7 +38,7 @@ using System;
         public Button BuyCoinButton;
         public Button UnlockButton;
 
-        DA2Chapter w;
+        DA2Chapter chapter;
 
         void Awake()
         {
@@ -55,7 +55,7 @@ using System;
         _popup = GetComponent<DialogInstance>();
 
         // Cached once in Start. Later changes to the world's unlock cost are not seen.
-        w = (DA2Chapter)Singleton<GameManager>.Instance.Worlds.GetItem((int)ChapterToUnlock + 1);
+        chapter = (DA2Chapter)Singleton<GameManager>.Instance.Worlds.GetItem((int)ChapterToUnlock + 1);
 
         // Shows itself on start only if the chapter is still locked. It picks the coin-unlock
         // layout when the balance covers ValueToUnlock, and the buy-coins layout otherwise.
@@ -81,7 +81,7 @@ using System;
 
             // "\\n" in the localised text is turned into a real newline before upper-casing. {0}
             // to {2} receive the name, coin cost and XP cost.
-            _popup.Show(Title.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock), null, Message.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
+            _popup.Show(Title.FormatValue(chapter.Name, chapter.ValueToUnlock, chapter.XPValueToUnlock), null, Message.FormatValue(chapter.Name, chapter.ValueToUnlock, chapter.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
         }
 
 
@@ -94,7 +94,7 @@ using System;
             BuyCoinButton.gameObject.SetActive(false);
             UnlockButton.gameObject.SetActive(true);
 
-            _popup.Show(Title.FormatValue(w.Name, w.ValueToUnlock, w.XPValueToUnlock), null, Message.FormatValue(w.Name, w.ValueToUnlock , w.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
+            _popup.Show(Title.FormatValue(chapter.Name, chapter.ValueToUnlock, chapter.XPValueToUnlock), null, Message.FormatValue(chapter.Name, chapter.ValueToUnlock , chapter.XPValueToUnlock).Replace("\\n", "\n").ToUpper(), null, null, null, null, DoneCallback);
         }
      
 
@@ -115,18 +115,18 @@ using System;
            else if (dialogInstance.DialogResult == DialogInstance.DialogResultType.Cancel)
             {
             //Firebase Event   Btn:Unlock Chapter
-            if (ScoreManager.GetCoinBalance() >= w.ValueToUnlock)
+            if (ScoreManager.GetCoinBalance() >= chapter.ValueToUnlock)
             {
                 // Spending totals and user properties are updated before the balance is deducted.
-                RALVENIXGameConstants.CoinsSpent += w.ValueToUnlock;
-                RALVENIXGameConstants.CoinsSpentOnChapter += w.ValueToUnlock;
+                RALVENIXGameConstants.CoinsSpent += chapter.ValueToUnlock;
+                RALVENIXGameConstants.CoinsSpentOnChapter += chapter.ValueToUnlock;
                 RALVENIXFirebaseHelper.UserProperty("total_coins_spent", RALVENIXGameConstants.CoinsSpent.ToString());
                 RALVENIXFirebaseHelper.UserProperty("coins_spent_chapters", RALVENIXGameConstants.CoinsSpentOnChapter.ToString());
                 RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock_screen_popup", "action", "unlock");
 
                 //Unlock Chapter
                 //Buy Chapter  Btn:Unlock
-                ScoreManager.UpdateCoinBalance(-w.ValueToUnlock);
+                ScoreManager.UpdateCoinBalance(-chapter.ValueToUnlock);
 
                 // The unlock is saved in three places: the world item, its prefs through
                 // UpdatePlayerPrefs, and the P31 key. PlayerPrefs.Save writes them to disk at
@@ -140,10 +140,10 @@ using System;
                 RALVENIXFirebaseHelper.UserProperty("unlock_" + ChapterToUnlock.ToString(), "1");
                 // The coin source is read before the events that report it. Whether it depends on
                 // the balance already deducted is not visible here.
-                string coinSource = RALVENIXGameConstants.IsCoinsBought(w.ValueToUnlock);
+                string coinSource = RALVENIXGameConstants.IsCoinsBought(chapter.ValueToUnlock);
                 RALVENIXFirebaseHelper.LogFireBaseEvent("spend_virtual_currency", "item_name", "chapter_" + ChapterToUnlock.ToString().ToLower());
                 RALVENIXFirebaseHelper.LogFireBaseEvent("spend_virtual_currency", "virtual_currency_name", "coins");
-                RALVENIXFirebaseHelper.LogFireBaseEvent("spend_virtual_currency", "coins", w.ValueToUnlock);
+                RALVENIXFirebaseHelper.LogFireBaseEvent("spend_virtual_currency", "coins", chapter.ValueToUnlock);
                 RALVENIXFirebaseHelper.LogFireBaseEvent("spend_virtual_currency", "coin_source", coinSource);
                 // These events describe the chapter last played (gameModePlayed), not the chapter
                 // being unlocked.
@@ -180,7 +180,7 @@ using System;
                 RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock", "source", "home_screen");
                 RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock", "chapter_unlocked", ChapterToUnlock.ToString().ToLower());
                 RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock", "action", "coins");
-                RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock", "coins", w.ValueToUnlock);
+                RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock", "coins", chapter.ValueToUnlock);
                 // true on the last parameter of each event appears to finish that event's batch.
                 RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock", "coin_source", coinSource,true);
             }
@@ -201,7 +201,7 @@ using System;
         if (!Singleton<GameManager>.Instance.Worlds.GetItem((int)ChapterToUnlock + 1).IsUnlocked)
         {
             RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_unlock_screen_popup", "chapter_name", ChapterToUnlock.ToString().ToLower());
-            if (ScoreManager.GetCoinBalance() >= w.ValueToUnlock)
+            if (ScoreManager.GetCoinBalance() >= chapter.ValueToUnlock)
             {
                 ShowUnlocked();
             }

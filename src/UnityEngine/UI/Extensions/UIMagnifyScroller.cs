@@ -91,13 +91,13 @@ namespace UnityEngine.UI.Extensions
 
 			if(_arrayOfElements == null || _arrayOfElements.Length == 0)
 			{
-				int num = scroll.content.childCount;
+				int childCount = scroll.content.childCount;
 
-				if(num > 0)
+				if(childCount > 0)
 				{
-					_arrayOfElements = new GameObject[num];
+					_arrayOfElements = new GameObject[childCount];
 
-					for(int i=0; i < num; i++)
+					for(int i=0; i < childCount; i++)
 					{
 						_arrayOfElements[i]= scroll.content.GetChild(i).gameObject;
 					}
@@ -118,13 +118,13 @@ namespace UnityEngine.UI.Extensions
 			{
 				if(_arrayOfElements == null || _arrayOfElements.Length == 0)
 				{
-					int num = scrollRect.content.childCount;
+					int childCount = scrollRect.content.childCount;
 					
-					if(num > 0)
+					if(childCount > 0)
 					{
-						_arrayOfElements = new GameObject[num];
+						_arrayOfElements = new GameObject[childCount];
 						
-						for(int i=0; i < num; i++)
+						for(int i=0; i < childCount; i++)
 						{
 							_arrayOfElements[i]= scrollRect.content.GetChild(i).gameObject;
 						}
