@@ -369,7 +369,7 @@ public class BaseGarage : MonoBehaviour
 		{
 			Destroy(currentCar);
 		}
-		currentCar = (GameObject)Instantiate(carGO, CarPosition.position, CarPosition.rotation);
+		currentCar = Instantiate(carGO, CarPosition.position, CarPosition.rotation);
 		currentCar.SetActive(true);
 	}
 

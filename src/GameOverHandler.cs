@@ -500,8 +500,7 @@ public class GameOverHandler : MonoBehaviour
     {
         Texture2D texture = Resources.Load(name) as Texture2D;
         // The pivot is given in pixels here, although Sprite.Create expects a normalized pivot.
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2), 100);
-        return sprite;
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2), 100);
     }
 
     public void FeedbackButton()

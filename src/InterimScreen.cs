@@ -352,7 +352,7 @@ public class InterimScreen : MonoBehaviour {
         // Only days 1 to 3 from DateMaster can show the panel. Each of those days needs its own
         // 3-star count of at least 5 and shows the panel at most once. The method returns true for
         // days 1 to 3 even when the panel stays hidden. Start ignores the return value.
-        switch ((int)DateMaster.instance.returnDays())
+        switch (DateMaster.instance.returnDays())
         {
             case 1:
                 if(RALVENIXGameConstants.RateUs_3_StarCountDay_1 >= 5 && !RALVENIXGameConstants.RateUs_3_StarPopupShownDay_1 && !RALVENIXGameConstants.RateUsDone){
@@ -444,10 +444,10 @@ public class InterimScreen : MonoBehaviour {
                                         PlayerPrefs.Save();
                                         _CarPopUpshown.Clear();
 
-                                        RALVENIXGameConstants.CarUnlockPopUpNumber = (int)i;
+                                        RALVENIXGameConstants.CarUnlockPopUpNumber = i;
                                         Debug.Log("index " + i + "Carpopupnumber " + RALVENIXGameConstants.CarUnlockPopUpNumber);
-                                        Debug.Log("UpsellCarName " + CarDynamicData.carDynamicData.SortedDynamicCars[(int)RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName);
-                                        InstantiateCar (CarDynamicData.carDynamicData.SortedDynamicCars[(int)RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName);
+                                        Debug.Log("UpsellCarName " + CarDynamicData.carDynamicData.SortedDynamicCars[RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName);
+                                        InstantiateCar (CarDynamicData.carDynamicData.SortedDynamicCars[RALVENIXGameConstants.CarUnlockPopUpNumber]._CarName);
                                         return true; 
                                     }
                                 }
@@ -491,10 +491,10 @@ public class InterimScreen : MonoBehaviour {
             if (!CarDynamicData.carDynamicData.DynamicCars[j]._IsCarUnlocked && CarDynamicData.carDynamicData.DynamicCars[j]._UnlockByCoin && tempCarWithinRangeArr[j]==0 &&
                 ScoreManager.GetCoinBalance() >= CarDynamicData.carDynamicData.DynamicCars[j]._CoinValue - priceRange && ScoreManager.GetCoinBalance() < CarDynamicData.carDynamicData.DynamicCars[j]._CoinValue)
             {
-                coinsRequiredToUnlockCar = CarDynamicData.carDynamicData.DynamicCars[j]._CoinValue - (int)ScoreManager.GetCoinBalance();
+                coinsRequiredToUnlockCar = CarDynamicData.carDynamicData.DynamicCars[j]._CoinValue - ScoreManager.GetCoinBalance();
 
                 Debug.Log("Nearest Car " + CarDynamicData.carDynamicData.DynamicCars[j]._CarName + " coind req: " + CarDynamicData.carDynamicData.DynamicCars [j]._CoinValue + " coin bal: " + ScoreManager.GetCoinBalance() + " price " + priceRange + " nearestCarAvailableNum: " + j);
-                nearestCarAvailableNum = (int)j; 
+                nearestCarAvailableNum = j; 
                 // A value of 1 marks the car as already offered. Writing the array back stores the
                 // change, so this car is never picked again.
                 tempCarWithinRangeArr[j] = 1;

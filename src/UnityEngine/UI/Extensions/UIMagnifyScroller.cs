@@ -397,8 +397,6 @@ namespace UnityEngine.UI.Extensions
 		{
 			// Returns 0 when no element's CategoryButton has this category, so an unmatched
 			// category selects the first element.
-			int num = 0;
-
 			if(_arrayOfElements.Length > 0)
 			{
 				for(int i = 0; i < _arrayOfElements.Length; i++)
@@ -407,14 +405,13 @@ namespace UnityEngine.UI.Extensions
 					{
 						if(_arrayOfElements[i].GetComponent<CategoryButton>().CarCategory == cat)
 						{
-							num = i;
-							return num;
+							return i;
 						}
 					}
 				}
 			}
 
-			return num;
+			return 0;
 		}
 
 	}
