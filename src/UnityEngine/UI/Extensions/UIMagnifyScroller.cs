@@ -91,13 +91,13 @@ namespace UnityEngine.UI.Extensions
 
 			if(_arrayOfElements == null || _arrayOfElements.Length == 0)
 			{
-				int num = scroll.content.childCount;
+				int childCount = scroll.content.childCount;
 
-				if(num > 0)
+				if(childCount > 0)
 				{
-					_arrayOfElements = new GameObject[num];
+					_arrayOfElements = new GameObject[childCount];
 
-					for(int i=0; i < num; i++)
+					for(int i=0; i < childCount; i++)
 					{
 						_arrayOfElements[i]= scroll.content.GetChild(i).gameObject;
 					}
@@ -118,13 +118,13 @@ namespace UnityEngine.UI.Extensions
 			{
 				if(_arrayOfElements == null || _arrayOfElements.Length == 0)
 				{
-					int num = scrollRect.content.childCount;
+					int childCount = scrollRect.content.childCount;
 					
-					if(num > 0)
+					if(childCount > 0)
 					{
-						_arrayOfElements = new GameObject[num];
+						_arrayOfElements = new GameObject[childCount];
 						
-						for(int i=0; i < num; i++)
+						for(int i=0; i < childCount; i++)
 						{
 							_arrayOfElements[i]= scrollRect.content.GetChild(i).gameObject;
 						}
@@ -397,8 +397,6 @@ namespace UnityEngine.UI.Extensions
 		{
 			// Returns 0 when no element's CategoryButton has this category, so an unmatched
 			// category selects the first element.
-			int num = 0;
-
 			if(_arrayOfElements.Length > 0)
 			{
 				for(int i = 0; i < _arrayOfElements.Length; i++)
@@ -407,14 +405,13 @@ namespace UnityEngine.UI.Extensions
 					{
 						if(_arrayOfElements[i].GetComponent<CategoryButton>().CarCategory == cat)
 						{
-							num = i;
-							return num;
+							return i;
 						}
 					}
 				}
 			}
 
-			return num;
+			return 0;
 		}
 
 	}
